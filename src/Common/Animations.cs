@@ -23,13 +23,13 @@ namespace WingsSavior.Common
             var newAction = ChooseAnimation(callAction, type);
             return newAction;
         }
-        public static CCFiniteTimeAction MovePixels(float duration, int posX, int posY, string type)
+        public static CCFiniteTimeAction MovePixels(float duration, int posX, int posY, string type = "")
         {
             var callAction = new CCMoveBy(duration, new CCPoint(posX, posY));
             var newAction = ChooseAnimation(callAction, type);
             return newAction;
         }
-        public static CCFiniteTimeAction ZoomTo(float duration, float posX, float posY, string type)
+        public static CCFiniteTimeAction ZoomTo(float duration, float posX, float posY, string type = "")
         {
             var callAction = new CCScaleTo(duration, posX, posY);
             var newAction = ChooseAnimation(callAction, type);
@@ -47,13 +47,13 @@ namespace WingsSavior.Common
             var newAction = ChooseAnimation(callAction, type);
             return newAction;
         }
-        public static CCFiniteTimeAction OpacityTo(float duration, byte opacity, string type)
+        public static CCFiniteTimeAction OpacityTo(float duration, byte opacity, string type = "")
         {
             var callAction = new CCFadeTo(duration, opacity);
             var newAction = ChooseAnimation(callAction, type);
             return newAction;
         }
-        public static CCFiniteTimeAction TintTo(float duration, byte red, byte green, byte blue, string type)
+        public static CCFiniteTimeAction TintTo(float duration, byte red, byte green, byte blue, string type = "")
         {
             var callAction = new CCTintTo(duration, red, green, blue);
             var newAction = ChooseAnimation(callAction, type);
@@ -83,7 +83,7 @@ namespace WingsSavior.Common
             var newAction = ChooseAnimation(callAction, type);
             return newAction;
         }
-        public static CCFiniteTimeAction RotateBy(float duration, float angle, string type)
+        public static CCFiniteTimeAction RotateBy(float duration, float angle, string type = "")
         {
             var callAction = new CCRotateBy(duration, angle);
             var newAction = ChooseAnimation(callAction, type);

@@ -3,8 +3,6 @@ using Android.Content;
 using Android.Content.Res;
 using Android.Widget;
 using Android.Views;
-using Android.Text;
-using Android.Text.Method;
 
 namespace WingsSavior.Common
 {

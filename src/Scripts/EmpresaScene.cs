@@ -7,8 +7,6 @@ namespace WingsSavior
     using Android.Runtime;
     using CocosSharp;
     using WingsSavior.Common;
-    using WingsSavior.Easy;
-    using WingsSavior.Easy.ControlsFolder;
     using WingsSavior.Menu;
     using WingsSavior.PantallaSeleccion;
 
@@ -29,7 +27,7 @@ namespace WingsSavior
                 Director.PushScene(new MenuScene(gameview));
             });
 
-            textLayer.presents.SequenceAnimationSprite(1, false,
+            Animations.SequenceAnimationSprite(textLayer.presents, 1, false,
                 WingsSavior.Common.Animations.WaitAction(4f),
                 GoToMenuScene
                 );

@@ -8,8 +8,6 @@ namespace WingsSavior
     using CocosSharp;
     using System.IO;
     using WingsSavior.Common;
-    using WingsSavior.Easy;
-    using WingsSavior.Easy.ControlsFolder;
     using WingsSavior.Intro;
     using WingsSavior.Menu;
     using WingsSavior.PantallaHow;
@@ -76,7 +74,7 @@ namespace WingsSavior
                             GoToHowToPlay();
                         });
 
-                        textLayer.howToPlay.SequenceAnimationSprite(1, false,
+                        Animations.SequenceAnimationSprite(textLayer.howToPlay, 1, false,
                                                     Animations.ZoomTo(0.2f, MainActivity.ConvertScreenSize(0.5f, "width"), MainActivity.ConvertScreenSize(0.4f, "height"), "5.2"),
                                                     Animations.WaitAction(0.1f),
                                                     Animations.ZoomTo(0.2f, MainActivity.ConvertScreenSize(0.7f, "width"), MainActivity.ConvertScreenSize(0.6f, "height"), "5.2"),
@@ -121,7 +119,7 @@ namespace WingsSavior
                             GoToScores();
                         });
 
-                        textLayer.highScores.SequenceAnimationSprite(1, false,
+                        Animations.SequenceAnimationSprite(textLayer.highScores, 1, false,
                                                     Animations.ZoomTo(0.2f, MainActivity.ConvertScreenSize(0.6f, "width"), MainActivity.ConvertScreenSize(0.6f, "height"), "5.2"),
                                                     Animations.WaitAction(0.1f),
                                                     Animations.ZoomTo(0.2f, MainActivity.ConvertScreenSize(0.8f, "width"), MainActivity.ConvertScreenSize(0.8f, "height"), "5.2"),
@@ -221,13 +219,13 @@ namespace WingsSavior
                 Director.PushScene(new IntroScene(GameView));
             });
 
-            textLayer.hole.SequenceAnimationSprite(1, false,
+            Animations.SequenceAnimationSprite(textLayer.hole, 1, false,
                                                             Animations.ZoomTo(1f, 1.2f + MainActivity.screenXFactor * 1.2f, 1.2f + MainActivity.screenYFactor * 1.2f, "1.2"),
                                                             Animations.WaitAction(0.1f),
                                                             GoToScene
                                                            );
 
-            textLayer.smallHole.SequenceAnimationSprite(1, false,
+            Animations.SequenceAnimationSprite(textLayer.smallHole, 1, false,
                                                              Animations.WaitAction(0.8f),
                                                              Animations.OpacityTo(0.05f, 255, "1.1")
                                                                 );
@@ -252,13 +250,13 @@ namespace WingsSavior
                 Director.PushScene(new HowScene(GameView));
             });
 
-            textLayer.hole.SequenceAnimationSprite(1, false,
+            Animations.SequenceAnimationSprite(textLayer.hole, 1, false,
                                                             Animations.ZoomTo(1f, 1.2f + MainActivity.screenXFactor * 1.2f, 1.2f + MainActivity.screenYFactor * 1.2f, "1.2"),
                                                             Animations.WaitAction(0.1f),
                                                             GoToScene
                                                            );
 
-            textLayer.smallHole.SequenceAnimationSprite(1, false,
+            Animations.SequenceAnimationSprite(textLayer.smallHole, 1, false,
                                                              Animations.WaitAction(0.8f),
                                                              Animations.OpacityTo(0.05f, 255, "1.1")
                                                                 );
@@ -283,13 +281,13 @@ namespace WingsSavior
                 Director.PushScene(new SelectScene(GameView));
             });
 
-            textLayer.hole.SequenceAnimationSprite(1, false,
+            Animations.SequenceAnimationSprite(textLayer.hole, 1, false,
                                                             Animations.ZoomTo(1f, 1.2f + MainActivity.screenXFactor * 1.2f, 1.2f + MainActivity.screenYFactor * 1.2f, "1.2"),
                                                             Animations.WaitAction(0.1f),
                                                             GoToScene
                                                            );
 
-            textLayer.smallHole.SequenceAnimationSprite(1, false,
+            Animations.SequenceAnimationSprite(textLayer.smallHole, 1, false,
                                                              Animations.WaitAction(0.8f),
                                                              Animations.OpacityTo(0.05f, 255, "1.1")
                                                                 );
@@ -318,13 +316,13 @@ namespace WingsSavior
                 Director.PushScene(new RecordScene(GameView, 0, 99, 100, 0));
             });
 
-            textLayer.hole.SequenceAnimationSprite(1, false,
+            Animations.SequenceAnimationSprite(textLayer.hole, 1, false,
                                                             Animations.ZoomTo(1f, 1.2f + MainActivity.screenXFactor * 1.2f, 1.2f + MainActivity.screenYFactor * 1.2f, "1.2"),
                                                             Animations.WaitAction(0.1f),
                                                             GoToScene
                                                            );
 
-            textLayer.smallHole.SequenceAnimationSprite(1, false,
+            Animations.SequenceAnimationSprite(textLayer.smallHole, 1, false,
                                                              Animations.WaitAction(0.8f),
                                                              Animations.OpacityTo(0.05f, 255, "1.1")
                                                                 );

@@ -4,21 +4,17 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.Media;
-using Android.Media.Session;
 using Android.OS;
 using Android.Runtime;
-using Android.Telephony;
 using Android.Views;
 using AndroidX.AppCompat.App;
 using CocosSharp;
 using Xamarin.Essentials;
-using WingsSavior.Scenes;
 using WingsSavior.Common;
 
 using Java.Util;
 using Android.Gms.Ads;
 using Android.Util;
-using Android.Net;
 
 namespace WingsSavior
 {
@@ -351,11 +347,11 @@ namespace WingsSavior
             view.RunWithScene(gamePlayScene);
         }
 
-        public static float ConvertScreenSize(float toConvert, string type)
+        public static float ConvertScreenSize(float toConvert, string width)
         {
             float converted = 0.0f;
 
-            if (type == "height")
+            if (width == "height")
             {
                 converted = toConvert + ( screenYFactor * toConvert);
             }

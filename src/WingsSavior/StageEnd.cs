@@ -5,7 +5,6 @@ using CocosSharp;
 using Android.Media;
 using WingsSavior.Common.Layers.Player;
 using Android.App;
-using WingsSavior.Scenes;
 using WingsSavior.Menu;
 
 namespace WingsSavior.Common.Layers

@@ -1,6 +1,5 @@
 using System;
 using CocosSharp;
-using Microsoft.Xna.Framework;
 using WingsSavior.Common;
 using static WingsSavior.MainActivity;
 

@@ -2,7 +2,6 @@ using CocosSharp;
 using System;
 using System.Collections.Generic;
 using Xamarin.Essentials;
-using static Android.Graphics.ColorSpace;
 
 namespace WingsSavior.Common.Layers
 {
@@ -411,5 +410,11 @@ namespace WingsSavior.Common.Layers
                 SequenceAnimationSprite(bullet, 1, false, MoveTo(bulletSpeed, Convert.ToInt32(destinationX), Convert.ToInt32(destinationY), "1.2"));
             }
         }
+    }
+
+    public enum EntitiesOrder
+    {
+        background,
+        bullet
     }
 }

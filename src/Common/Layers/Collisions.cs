@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Android.Media;
 using CocosSharp;
 using WingsSavior.Common.Layers.Player;
-using WingsSavior.Data;
 using WingsSavior.Menu;
 
 namespace WingsSavior.Common.Layers

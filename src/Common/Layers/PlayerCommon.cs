@@ -1,8 +1,6 @@
 using System.Linq;
 using CocosSharp;
-using WingsSavior.Abstraction.Player;
 using WingsSavior.Common.Layers;
-using WingsSavior.Common.Spaceships.Bullets;
 using System.Collections.Generic;
 using WingsSavior.Menu;
 using Android.Media;

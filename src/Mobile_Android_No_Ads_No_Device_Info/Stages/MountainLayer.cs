@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Numerics;
 using CocosSharp;
 using WingsSavior.Common;
 using WingsSavior.Common.Layers;
 using WingsSavior.Common.Layers.Player;
 using WingsSavior.Mountain;
-using WingsSavior.Shared;
 using WingsSavior.Stages.Mountain;
 
 namespace WingsSavior

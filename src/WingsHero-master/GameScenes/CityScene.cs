@@ -1,7 +1,6 @@
 using System;
 using Android.App;
 using Android.Content;
-using Android.Graphics;
 using Android.Media;
 using CocosSharp;
 using WingsSavior.Common;
@@ -231,7 +230,7 @@ namespace WingsSavior
                         Constants.suenaBackgroundMap.Pause();
                     });
 
-                    commonScene.map.nextButton.SequenceAnimationSprite(1,false,
+                    Animations.SequenceAnimationSprite(commonScene.map.nextButton, 1, false,
                     Animations.ZoomTo(0.2f, MainActivity.ConvertScreenSize(1.1f, "width"), MainActivity.ConvertScreenSize(1.1f, "height"), "5.2" ),
                     Animations.WaitAction(0.1f),
                     Animations.ZoomTo(0.2f, MainActivity.ConvertScreenSize(1.3f, "width"), MainActivity.ConvertScreenSize(1.3f, "height"),"5.2"),
@@ -289,7 +288,7 @@ namespace WingsSavior
 
             if (name != "")
             {
-                commonScene.gameOver.SequenceAnimationLayer(1, false, Animations.WaitAction(2f), goToGameOver);
+                Animations.SequenceAnimationLayer(commonScene.gameOver, 1, false, Animations.WaitAction(2f), goToGameOver);
             }
         }
 

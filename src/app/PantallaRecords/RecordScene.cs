@@ -7,7 +7,6 @@ using CocosSharp;
 using System;
 using System.Collections.Generic;
 using WingsSavior.Common;
-using static Android.Provider.MediaStore;
 
 namespace WingsSavior.PantallaRecords
 {

@@ -3,8 +3,6 @@ using CocosSharp;
 using System;
 using System.Collections.Generic;
 using WingsSavior.Common.Layers;
-using WingsSavior.Common.Level;
-using WingsSavior.Core.Core;
 using WingsSavior.Menu;
 
 namespace WingsSavior.Common.Layers.Boss

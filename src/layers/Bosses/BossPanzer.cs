@@ -1,8 +1,6 @@
-using Android.Animation;
 using CocosSharp;
 using System;
 using WingsSavior.Common.Layers;
-using WingsSavior.Core.Core;
 
 namespace WingsSavior.Common.Layers.Boss
 {

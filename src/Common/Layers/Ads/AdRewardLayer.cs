@@ -1,6 +1,4 @@
 using CocosSharp;
-using CocosDenshion;
-using Microsoft.Xna.Framework;
 
 namespace WingsSavior.Common.Layers
 {

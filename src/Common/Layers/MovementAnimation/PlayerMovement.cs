@@ -1,7 +1,5 @@
 using System;
 using CocosSharp;
-using CocosDenshion;
-using Microsoft.Xna.Framework;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -1,5 +1,4 @@
 using CocosSharp;
-using Microsoft.Xna.Framework;
 using System.Collections.Generic;
 using WingsSavior.Common;
 using WingsSavior.Common.Layers;

@@ -2,7 +2,6 @@ using System;
 
 using CocosSharp;
 
-using CocosDenshion;
 
 
 

@@ -294,7 +294,7 @@ namespace WingsSavior.Forest
 			Common.Animations.SequenceAnimationSprite(background, 1, false, Common.Animations.WaitAction(4), call1);
 
 		}
-		public void StandardPlaneActivity(float frameTimeInSeconds, Player.Player player, Player.Bullets bullets, Player.HudLevelBar levelBar, HudEffects effects, HudPlayerInfo playerInfo, HudTexts hudTexts, BulletsEnemy bulletsEnemy, Cabin cabin)
+		public void StandardPlaneActivity(float frameTimeInSeconds, Common.Layers.Player.Player player, Common.Layers.Player.Bullets bullets, Common.Layers.Player.HudLevelBar levelBar, HudEffects effects, HudPlayerInfo playerInfo, HudTexts hudTexts, BulletsEnemy bulletsEnemy, Cabin cabin)
 		{
 			this.standardPlaneCollision.ActivityControl(frameTimeInSeconds, "plane_forest", bulletsEnemy);
 			this.standardPlaneCollision.EnemyTiming(frameTimeInSeconds, 3, () =>
@@ -312,7 +312,7 @@ namespace WingsSavior.Forest
 			effects.LogicaCombo(frameTimeInSeconds);
 			player.playerCharacteristics.InteractionBulletPlayer(bulletsEnemy, bullets, player, playerInfo, levelBar, ref frameTimeInSeconds, effects, cabin);
 		}
-		public void ApacheActivity(float frameTimeInSeconds, Player.Player player, Player.Bullets bullets, Player.HudLevelBar levelBar, HudEffects effects, HudPlayerInfo playerInfo, BulletsEnemy bulletsEnemy, Cabin cabin, HudTexts hudTexts)
+		public void ApacheActivity(float frameTimeInSeconds, Common.Layers.Player.Player player, Common.Layers.Player.Bullets bullets, Common.Layers.Player.HudLevelBar levelBar, HudEffects effects, HudPlayerInfo playerInfo, BulletsEnemy bulletsEnemy, Cabin cabin, HudTexts hudTexts)
 		{
 			this.apachesCollision.ActivityControl(frameTimeInSeconds, "apache", bulletsEnemy);
 			this.apachesCollision.EnemyTiming(frameTimeInSeconds, 5, () =>

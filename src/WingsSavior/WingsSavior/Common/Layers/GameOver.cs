@@ -5,7 +5,6 @@ namespace WingsSavior.Common.Layers
     using WingsSavior.Menu;
     using Android.Media;
     using Android.App;
-    using WingsSavior.Common.Layers.Stage5;
 
     public class GameOver : Animations
     {
@@ -42,7 +41,7 @@ namespace WingsSavior.Common.Layers
             AddChild(gameOverText, 1);
         }
 
-        public void ShowGameOver(CCSprite background, Player player, HudLevelBar levelBar, HudBossInfo bossInfo, HudTexts hudTexts,
+        public void ShowGameOver(CCSprite background, Player.Player player, HudLevelBar levelBar, HudBossInfo bossInfo, HudTexts hudTexts,
                                                         HudPlayerInfo playerInfo, StageStart startLetters, HudEffects effects, Cabin cabin, CCCallFunc toRecords)
         {
             TextMenuLayer.PlayMySound(mySoundPool, gameOverSound, 0.5f, 0.5f);

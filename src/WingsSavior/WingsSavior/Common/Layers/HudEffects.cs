@@ -342,7 +342,7 @@ namespace WingsSavior.Common.Layers
             }
         }
 
-        public void EfectoSpecial(Player jugador)
+        public void EfectoSpecial(Player.Player jugador)
         {
             int correccionPosX = -10;
             int correccionPosY = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 67f));

@@ -1,10 +1,8 @@
 using Android.Content;
 using Android.Gms.Ads;
 using CocosSharp;
-using Microsoft.Xna.Framework;
 using System;
 using WingsSavior.Common;
-using WingsSavior.Music;
 
 namespace WingsSavior.PantallaSeleccion
 {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
-using WingsSavior.PantallaDerrota;
 using Android.Gms.Ads;
 using Android.Content;
 using CocosSharp;
 using WingsSavior.Common;
-using Android.Gms.Ads.AppOpen;
 
 namespace WingsSavior.PantallaSeleccion
 {
