@@ -81,7 +81,7 @@ namespace Host
                 var box = node.BoundingBoxTransformedToWorld;
                 var a = view.WorldToScreen(new CCPoint(box.X, box.Y + box.Height));
                 var b = view.WorldToScreen(new CCPoint(box.X + box.Width, box.Y));
-                bool onScreen = b.X > 0 && a.X < display.WidthPixels && b.Y > 0 && a.Y < display.HeightPixels;
+                bool onScreen = b.X > Math.Max(a.X, 0) && a.X < display.WidthPixels && b.Y > Math.Max(a.Y, 0) && a.Y < display.HeightPixels;
                 if (name != null && node.Opacity > 0 && node.Visible && onScreen)
                 {
                     text.AppendLine($"  {name} ({a.X:0}, {a.Y:0}, {b.X - a.X:0}x{b.Y - a.Y:0})");

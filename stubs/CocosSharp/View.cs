@@ -179,9 +179,12 @@ namespace CocosSharp
         internal static string Root = Path.Combine(AppContext.BaseDirectory, "Assets", "Content");
         static readonly HashSet<string> missing = new HashSet<string>();
 
-        static string Find(string name)
+        // An image named without its extension, or by its sheet's plist, is looked for as .webp and .png.
+        static string Find(string name, bool image)
         {
-            var candidates = Path.HasExtension(name) ? new[] { name } : new[] { name + ".webp", name + ".png" };
+            var extension = Path.GetExtension(name);
+            var candidates = !image || extension == ".webp" || extension == ".png" ? new[] { name }
+                : new[] { Path.ChangeExtension(name, ".webp"), Path.ChangeExtension(name, ".png") };
             foreach (var candidate in candidates)
             {
                 var path = Path.Combine(Root, candidate);
@@ -199,7 +202,7 @@ namespace CocosSharp
 
         internal static CCSize ImageSize(string name)
         {
-            var path = Find(name);
+            var path = Find(name, true);
             if (path == null)
             {
                 return new CCSize(0, 0);
@@ -227,7 +230,7 @@ namespace CocosSharp
         internal static List<CCSpriteFrame> SheetFrames(string name)
         {
             var frames = new List<CCSpriteFrame>();
-            var path = Find(name);
+            var path = Find(name, false);
             if (path == null)
             {
                 return frames;
