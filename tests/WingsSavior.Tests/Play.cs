@@ -22,6 +22,18 @@ namespace WingsSavior.Tests
             return phone;
         }
 
+        // The stage as plane select starts it (plane 1 blue, 2 yellow, 3 red), pushed from the menu.
+        public static BeachScene ToBeach(this Phone phone, int plane, int lives = 2, int touches = 4, int score = 0, int rank = 99)
+        {
+            phone.Scene.Director.PushScene(new BeachScene(phone.Scene.GameView, score, rank, 100, ref lives, ref plane, ref touches, 0));
+            phone.Wait(0.1f);
+            return (BeachScene)phone.Scene;
+        }
+
+        // A private field of a game object (the stage's own layer, its cabin).
+        public static T Field<T>(this object owner, string name) =>
+            (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+
         public static void Tap(this Phone phone, CCNode node)
         {
             var box = node.BoundingBoxTransformedToWorld;
