@@ -49,24 +49,31 @@ namespace WingsSavior.Tests
             phone.Drag(360, 1420 - game.player.PositionY, 200, 994);
             Assert.Equal(-160, game.player.PositionX, 1);
 
-            int maxLevel = 1, minAmmo = 6, minTouches = 4;
+            // Sitting still, the enemies' shots take the touches, then a life.
+            int minTouches = 4;
+            for (int s = 0; s < 20 && game.playerInfo.lives == 9; s++)
+            {
+                phone.Wait(1);
+                minTouches = Math.Min(minTouches, game.playerInfo.listaTouches.Count);
+            }
+            Assert.Equal(8, game.playerInfo.lives);
+            Assert.True(minTouches < 3);
+
+            // Hopping between the enemies' three columns shoots them down.
+            int maxLevel = 1, minAmmo = 6;
             var columns = new float[] { 200, 360, 520, 360 };
-            for (int k = 0; k < 28; k++)
+            for (int k = 0; k < 16; k++)
             {
                 var ship = game.player;
-                float x = ship.PositionX + 360, y = 1420 - ship.PositionY;
-                phone.Drag(x, y, columns[k % 4], 994);
-                phone.Wait(1);
+                phone.Drag(ship.PositionX + 360, 1420 - ship.PositionY, columns[k % 4], 994);
+                phone.Wait(0.8f);
                 maxLevel = Math.Max(maxLevel, game.levelBar.levelNumber);
                 minAmmo = Math.Min(minAmmo, game.playerInfo.numberRecargas.Count);
-                minTouches = Math.Min(minTouches, game.playerInfo.listaTouches.Count);
             }
             Assert.True(game.hudTexts.score > 0);
             Assert.True(game.playerInfo.rank < 99);
             Assert.True(maxLevel > 1);
             Assert.True(minAmmo < 6);
-            Assert.True(minTouches < 4);
-            Assert.True(game.playerInfo.lives < 9);
         }
 
         [Fact]
@@ -75,6 +82,8 @@ namespace WingsSavior.Tests
             var phone = Play.ToMenu();
             var beach = phone.ToBeach(plane: 1);
             phone.Wait(4.5f);
+            // The coin's last leg crosses the resting height at x = 254.
+            phone.Drag(360, 1420 - beach.commonScene.player.PositionY, 254, 994);
             var background = beach.Field<BeachLayer>("beachLayer").background;
             background.PositionY = -MainActivity.GiveMePercentage(MainActivity.screenTop, 106);
             phone.Wait(9);
