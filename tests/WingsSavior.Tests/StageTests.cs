@@ -1,0 +1,161 @@
+using System;
+using System.IO;
+using System.Linq;
+using CocosSharp;
+using Host;
+using WingsSavior.Common.Layers;
+using WingsSavior.PantallaRecords;
+using Xunit;
+
+namespace WingsSavior.Tests
+{
+    // The stages after the Beach one, their bosses, the stage clear, the map, the check screen and the ending.
+    // Each test starts the app, pushes a stage scene with the arguments the stage before would give it and plays it.
+    public class StageTests
+    {
+        const int Score = 1000, Rank = 35, Efficiency = 90, Touches = 4;
+
+        static Phone Start()
+        {
+            var phone = new Phone(dataDir: Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            phone.Wait(5);
+            return phone;
+        }
+
+        static T Push<T>(Phone phone, T scene) where T : CCScene
+        {
+            phone.Scene.Director.PushScene(scene);
+            phone.Wait(0.1f);
+            return scene;
+        }
+
+        // The stage layer's public field (every stage layer has its 'background' and its 'boss').
+        static T Field<T>(CCScene scene, string name) =>
+            scene.Children.Select(c => c.GetType().GetField(name)?.GetValue(c)).OfType<T>().First();
+
+        static CommonScene CommonOf(CCScene scene) =>
+            (CommonScene)scene.GetType().GetField("commonScene").GetValue(scene);
+
+        static bool Shows(Phone phone, string name) => phone.Screen().Contains(name);
+
+        static void TapOn(Phone phone, CCNode node)
+        {
+            var box = node.BoundingBoxTransformedToWorld;
+            phone.Tap(box.X + box.Width / 2, 1420 - (box.Y + box.Height / 2));
+        }
+
+        // Plays on, 'seconds' at most, until 'done'; meanwhile keeps the plane under the boss, as a player would.
+        static void PlayUntil(Phone phone, CCScene scene, Func<bool> done, float seconds, Action each = null)
+        {
+            var cs = CommonOf(scene);
+            var bosses = Field<CollisionsBosses>(scene, "boss");
+            for (float t = 0; t < seconds && !done(); t += 0.5f)
+            {
+                phone.Wait(0.5f);
+                each?.Invoke();
+                var boss = bosses.boss;
+                var p = cs.player;
+                if (boss != null && p.continueGame && p.PositionY > 0 && Math.Abs(360 + p.PositionX - boss.PositionX) > 20)
+                {
+                    float y = 1420 - p.PositionY + 57;
+                    phone.Drag(360 + p.PositionX, y, Math.Clamp(boss.PositionX, 40, 680), y);
+                }
+            }
+        }
+
+        // Once the boss is in play its bar is brought near its end; the plane's hits do the rest.
+        static void KillBoss(Phone phone, CCScene scene)
+        {
+            var cs = CommonOf(scene);
+            var bosses = Field<CollisionsBosses>(scene, "boss");
+            PlayUntil(phone, scene, () => cs.bossInfo.bossBar.bossDied, 60, () =>
+            {
+                if (bosses.boss != null && bosses.boss.PositionY < MainActivity.screenTop * 0.78f)
+                {
+                    cs.bossInfo.bossBar.bossBar.ScaleX = Math.Min(cs.bossInfo.bossBar.bossBar.ScaleX, 0.05f);
+                }
+            });
+            Assert.True(cs.bossInfo.bossBar.bossDied);
+        }
+
+        static string Output(Action play)
+        {
+            var old = Console.Out;
+            var text = new StringWriter();
+            Console.SetOut(text);
+            try
+            {
+                play();
+            }
+            finally
+            {
+                Console.SetOut(old);
+            }
+            return text.ToString();
+        }
+
+        // Job 1: at the end of the Beach scroll the warning, the boss with its bar and timer; hits shrink the bar; the kill
+        // gives 1200 and rank steps; the statistics; OK on the ad offer plays the rewarded video (one more coin); the map;
+        // Next pushes the Forest stage with everything carried over.
+        [Fact]
+        public void BeachBossKillLeadsThroughStatisticsAdAndMapToTheForest()
+        {
+            var phone = Start();
+            int lives = 3, plane = 1, touches = Touches;
+            var beach = Push(phone, new BeachScene(phone.Scene.GameView, Score, Rank, Efficiency, ref lives, ref plane, ref touches, 0));
+            var cs = CommonOf(beach);
+            var bosses = Field<CollisionsBosses>(beach, "boss");
+            phone.Wait(6);
+            Field<CCSprite>(beach, "background").PositionY = -MainActivity.screenTop * 2.2f;
+            PlayUntil(phone, beach, () => Shows(phone, "Hud/EndLevel/danger.webp"), 10);
+            PlayUntil(phone, beach, () => bosses.boss?.PositionY < MainActivity.screenTop * 0.78f, 20);
+            Assert.Contains("Hud/InfoEnemy/boss_bar", phone.Screen());
+            Assert.Contains("Hud/InfoEnemy/timer_decorator1", phone.Screen());
+            float full = cs.bossInfo.bossBar.bossBar.ScaleX;
+            PlayUntil(phone, beach, () => cs.bossInfo.bossBar.bossBar.ScaleX < full, 20);
+            Assert.True(cs.bossInfo.bossBar.bossBar.ScaleX < full);
+
+            int score = cs.hudTexts.score;
+            KillBoss(phone, beach);
+            Assert.Equal(score + 1200, cs.hudTexts.score);
+            Assert.Equal(Rank - 7, cs.playerInfo.rank);
+            phone.Wait(5);
+            Assert.Contains("Hud/EndLevel/rank.webp", phone.Screen());
+            Assert.Contains("Hud/EndLevel/score.webp", phone.Screen());
+            phone.Wait(5);
+            Assert.Contains("AdReward/okButton.webp", phone.Screen());
+
+            int coins = MainActivity.coins;
+            var shown = Output(() => { TapOn(phone, cs.rewardLayer.buttonOk); phone.Wait(0.1f); });
+            Assert.Contains("ad: rewarded video shown", shown);
+            Assert.Contains("toast: YOU GOT 1 COIN", shown);
+            Assert.Equal(coins + 1, MainActivity.coins);
+            phone.Wait(11);
+            Assert.Contains("Hud/Map/forest.webp", phone.Screen());
+            Assert.Contains("Hud/Map/next_stage.webp", phone.Screen());
+
+            TapOn(phone, cs.map.nextButton);
+            phone.Wait(3);
+            var forest = Assert.IsType<ForestScene>(phone.Scene);
+            var next = forest.commonScene;
+            Assert.Equal((cs.hudTexts.score, Rank - 7, cs.hudTexts.efficiency, cs.playerInfo.lives, 1, 1, MainActivity.coins),
+                (next.hudTexts.score, next.playerInfo.rank, next.hudTexts.efficiency, next.playerInfo.lives, forest.numeroPlayer,
+                 next.player.playerCommon.rankStars.Count, next.hudTexts.coins));
+        }
+
+        // Job 1: the boss timer running out ends in game over, then the records.
+        [Fact]
+        public void BossTimerRunningOutEndsInGameOver()
+        {
+            var phone = Start();
+            int lives = 99, plane = 1;
+            var forest = Push(phone, new ForestScene(phone.Scene.GameView, Score, Rank, Efficiency, ref lives, ref plane, Touches, 0));
+            phone.Wait(6);
+            Field<CCSprite>(forest, "background").PositionY = -MainActivity.screenTop * 2.2f;
+            phone.Wait(45);
+            Assert.Equal(0, forest.commonScene.bossInfo.bossBar.counter);
+            Assert.True(forest.commonScene.playerInfo.lives > 0);
+            Assert.IsType<RecordScene>(phone.Scene);
+        }
+    }
+}
