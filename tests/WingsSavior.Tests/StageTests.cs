@@ -157,5 +157,87 @@ namespace WingsSavior.Tests
             Assert.True(forest.commonScene.playerInfo.lives > 0);
             Assert.IsType<RecordScene>(phone.Scene);
         }
+
+        static CCScene Stage(Phone phone, string name, int lives, int coins = 0)
+        {
+            int plane = 1;
+            MainActivity.coins = coins;
+            var view = phone.Scene.GameView;
+            return Push<CCScene>(phone, name switch
+            {
+                "Forest" => new ForestScene(view, Score, Rank, Efficiency, ref lives, ref plane, Touches, 0),
+                "Mountain" => new MountainScene(view, Score, Rank, Efficiency, ref lives, ref plane, Touches, 0),
+                "City" => new CityScene(view, Score, Rank, Efficiency, ref lives, ref plane, Touches, 0),
+                "Space" => new SpaceScene(view, Score, Rank, Efficiency, ref lives, ref plane, Touches, 0),
+                _ => new PlanetScene(view, Score, Rank, Efficiency, ref lives, ref plane, Touches, 0),
+            });
+        }
+
+        // Plays the stage from its start to its boss's death; returns the kinds of node that came on screen meanwhile.
+        static string[] PlayStage(Phone phone, CCScene scene)
+        {
+            var seen = new System.Collections.Generic.HashSet<string>();
+            var screen = new CCRect(0, 0, 720, 1420);
+            PlayUntil(phone, scene, () => Field<CollisionsBosses>(scene, "boss").boss != null, 150, () =>
+                seen.UnionWith(scene.Subtree().Where(n => screen.IntersectsRect(n.BoundingBoxTransformedToWorld)).Select(n => n.GetType().Name)));
+            seen.Add(Field<CollisionsBosses>(scene, "boss").boss.GetType().Name);
+            KillBoss(phone, scene);
+            return seen.ToArray();
+        }
+
+        // Job 2: each stage runs with its own layer and enemies, its boss comes and its kill moves on: here the ad offer's
+        // close button skips the ad, the map shows and Next pushes the next stage.
+        [Theory]
+        [InlineData("Forest", "ForestLayer PlaneForest Apache BossPanzer", "Hud/Map/mountains.webp", typeof(MountainScene))]
+        [InlineData("Mountain", "MountainLayer Plane TorretaMountain TorretaTrain Rambo BossPerforator", "Hud/Map/city.webp", typeof(CityScene))]
+        [InlineData("City", "CityLayer PoliceMan Police Helicopter FanHelicopter BossCity", "Hud/Map/space.webp", typeof(SpaceScene))]
+        public void StageRunsToItsBossAndItsKillLeadsToTheNextStage(string stage, string kinds, string map, Type next)
+        {
+            var phone = Start();
+            var scene = Stage(phone, stage, 99);
+            var cs = CommonOf(scene);
+            Assert.Empty(kinds.Split(' ').Except(PlayStage(phone, scene)));
+            phone.Wait(10);
+            var shown = Output(() => { TapOn(phone, cs.rewardLayer.buttonClose); phone.Wait(6); });
+            Assert.DoesNotContain("rewarded video", shown);
+            Assert.Contains(map, phone.Screen());
+            TapOn(phone, cs.map.nextButton);
+            phone.Wait(3);
+            Assert.IsType(next, phone.Scene);
+        }
+
+        // Job 3: after the Space boss the check screen: rank 32 or better and 4 coins let Next push the Planet stage;
+        // with fewer coins Back shows the interstitial and the records.
+        [Theory]
+        [InlineData(4, "Hud/Map/passed.webp", typeof(PlanetScene))]
+        [InlineData(3, "Hud/Map/failed.webp", typeof(RecordScene))]
+        public void SpaceBossThenCheckScreenOpensThePlanetOrEnds(int coins, string verdict, Type next)
+        {
+            var phone = Start();
+            var scene = Stage(phone, "Space", 3, coins);
+            var cs = CommonOf(scene);
+            Assert.Contains("BossSpace", PlayStage(phone, scene));
+            Assert.True(cs.playerInfo.rank <= 32);
+            phone.Wait(18);
+            Assert.Contains("Hud/Map/check_coins_screen.webp", phone.Screen());
+            Assert.Contains(verdict, phone.Screen());
+            var shown = Output(() => { TapOn(phone, coins >= 4 ? cs.map.nextButton : cs.map.backButton); phone.Wait(4); });
+            Assert.IsType(next, phone.Scene);
+            Assert.Equal(coins < 4, shown.Contains("ad: interstitial shown"));
+        }
+
+        // Job 4: the Planet stage: the flight, the surface, the boss; its kill plays the ending, then the records.
+        [Fact]
+        public void PlanetRunsToItsBossAndItsKillPlaysTheEndingThenTheRecords()
+        {
+            var phone = Start();
+            var scene = Stage(phone, "Planet", 99);
+            Assert.Empty("PlanetLayer SpacePlane Asteroid Eye Conos FlyingSaucer BossPlanet".Split(' ').Except(PlayStage(phone, scene)));
+            phone.Wait(12);
+            Assert.Contains("Ending/congrat_text.webp", phone.Screen());
+            Assert.IsType<PlanetScene>(phone.Scene);
+            phone.Wait(6);
+            Assert.IsType<RecordScene>(phone.Scene);
+        }
     }
 }
