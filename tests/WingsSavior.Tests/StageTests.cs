@@ -36,6 +36,9 @@ namespace WingsSavior.Tests
         static CommonScene CommonOf(CCScene scene) =>
             (CommonScene)scene.GetType().GetField("commonScene").GetValue(scene);
 
+        // An image name as the code builds it, with the language's suffix.
+        static string L(string name) => name + MainActivity.language + ".webp";
+
         static bool Shows(Phone phone, string name) => phone.Screen().Contains(name);
 
         static void TapOn(Phone phone, CCNode node)
@@ -107,7 +110,9 @@ namespace WingsSavior.Tests
             var bosses = Field<CollisionsBosses>(beach, "boss");
             phone.Wait(6);
             Field<CCSprite>(beach, "background").PositionY = -MainActivity.screenTop * 2.2f;
-            PlayUntil(phone, beach, () => Shows(phone, "Hud/EndLevel/danger.webp"), 10);
+            bool warned = false;
+            PlayUntil(phone, beach, () => warned = Shows(phone, L("Hud/EndLevel/danger")), 10);
+            Assert.True(warned);
             PlayUntil(phone, beach, () => bosses.boss?.PositionY < MainActivity.screenTop * 0.78f, 20);
             Assert.Contains("Hud/InfoEnemy/boss_bar", phone.Screen());
             Assert.Contains("Hud/InfoEnemy/timer_decorator1", phone.Screen());
@@ -120,10 +125,10 @@ namespace WingsSavior.Tests
             Assert.Equal(score + 1200, cs.hudTexts.score);
             Assert.Equal(Rank - 7, cs.playerInfo.rank);
             phone.Wait(5);
-            Assert.Contains("Hud/EndLevel/rank.webp", phone.Screen());
-            Assert.Contains("Hud/EndLevel/score.webp", phone.Screen());
+            Assert.Contains(L("Hud/EndLevel/rank"), phone.Screen());
+            Assert.Contains(L("Hud/EndLevel/score"), phone.Screen());
             phone.Wait(5);
-            Assert.Contains("AdReward/okButton.webp", phone.Screen());
+            Assert.Contains(L("AdReward/okButton"), phone.Screen());
 
             int coins = MainActivity.coins;
             var shown = Output(() => { TapOn(phone, cs.rewardLayer.buttonOk); phone.Wait(0.1f); });
@@ -132,7 +137,7 @@ namespace WingsSavior.Tests
             Assert.Equal(coins + 1, MainActivity.coins);
             phone.Wait(11);
             Assert.Contains("Hud/Map/forest.webp", phone.Screen());
-            Assert.Contains("Hud/Map/next_stage.webp", phone.Screen());
+            Assert.Contains(L("Hud/Map/next_stage"), phone.Screen());
 
             TapOn(phone, cs.map.nextButton);
             phone.Wait(3);
@@ -209,8 +214,8 @@ namespace WingsSavior.Tests
         // Job 3: after the Space boss the check screen: rank 32 or better and 4 coins let Next push the Planet stage;
         // with fewer coins Back shows the interstitial and the records.
         [Theory]
-        [InlineData(4, "Hud/Map/passed.webp", typeof(PlanetScene))]
-        [InlineData(3, "Hud/Map/failed.webp", typeof(RecordScene))]
+        [InlineData(4, "Hud/Map/passed", typeof(PlanetScene))]
+        [InlineData(3, "Hud/Map/failed", typeof(RecordScene))]
         public void SpaceBossThenCheckScreenOpensThePlanetOrEnds(int coins, string verdict, Type next)
         {
             var phone = Start();
@@ -219,8 +224,8 @@ namespace WingsSavior.Tests
             Assert.Contains("BossSpace", PlayStage(phone, scene));
             Assert.True(cs.playerInfo.rank <= 32);
             phone.Wait(18);
-            Assert.Contains("Hud/Map/check_coins_screen.webp", phone.Screen());
-            Assert.Contains(verdict, phone.Screen());
+            Assert.Contains(L("Hud/Map/check_coins_screen"), phone.Screen());
+            Assert.Contains(L(verdict), phone.Screen());
             var shown = Output(() => { TapOn(phone, coins >= 4 ? cs.map.nextButton : cs.map.backButton); phone.Wait(4); });
             Assert.IsType(next, phone.Scene);
             Assert.Equal(coins < 4, shown.Contains("ad: interstitial shown"));
@@ -234,7 +239,7 @@ namespace WingsSavior.Tests
             var scene = Stage(phone, "Planet", 99);
             Assert.Empty("PlanetLayer SpacePlane Asteroid Eye Conos FlyingSaucer BossPlanet".Split(' ').Except(PlayStage(phone, scene)));
             phone.Wait(12);
-            Assert.Contains("Ending/congrat_text.webp", phone.Screen());
+            Assert.Contains(L("Ending/congrat_text"), phone.Screen());
             Assert.IsType<PlanetScene>(phone.Scene);
             phone.Wait(6);
             Assert.IsType<RecordScene>(phone.Scene);
