@@ -41,10 +41,11 @@ namespace WingsSavior.Tests
 
         static bool Shows(Phone phone, string name) => phone.Screen().Contains(name);
 
+        // A finger's tap a little off the node's middle (a shrunk node's box is only that middle point).
         static void TapOn(Phone phone, CCNode node)
         {
             var box = node.BoundingBoxTransformedToWorld;
-            phone.Tap(box.X + box.Width / 2, 1420 - (box.Y + box.Height / 2));
+            phone.Tap(box.X + box.Width / 2 + 8, 1420 - (box.Y + box.Height / 2) + 8);
         }
 
         // Plays on, 'seconds' at most, until 'done'; meanwhile keeps the plane under the boss, as a player would.
@@ -127,6 +128,7 @@ namespace WingsSavior.Tests
             phone.Wait(5);
             Assert.Contains(L("Hud/EndLevel/rank"), phone.Screen());
             Assert.Contains(L("Hud/EndLevel/score"), phone.Screen());
+            Assert.Contains(L("Hud/EndLevel/efficiency"), phone.Screen());
             phone.Wait(5);
             Assert.Contains(L("AdReward/okButton"), phone.Screen());
 
@@ -202,7 +204,11 @@ namespace WingsSavior.Tests
             var scene = Stage(phone, stage, 99);
             var cs = CommonOf(scene);
             Assert.Empty(kinds.Split(' ').Except(PlayStage(phone, scene)));
-            phone.Wait(10);
+            // Before the offer and the map show, their buttons (shrunk to nothing, or not yet live) do nothing.
+            var early = Output(() => { TapOn(phone, cs.rewardLayer.buttonOk); TapOn(phone, cs.map.nextButton); phone.Wait(5); });
+            Assert.DoesNotContain("rewarded video", early);
+            Assert.Same(scene, phone.Scene);
+            phone.Wait(5);
             var shown = Output(() => { TapOn(phone, cs.rewardLayer.buttonClose); phone.Wait(6); });
             Assert.DoesNotContain("rewarded video", shown);
             Assert.Contains(map, phone.Screen());
