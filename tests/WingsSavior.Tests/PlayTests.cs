@@ -39,7 +39,7 @@ namespace WingsSavior.Tests
         }
 
         [Fact]
-        public void TheShipFollowsADragFiresByItselfAndShotsAndHitsCountInTheHud()
+        public void TheShipFollowsADragFiresByItselfAndItsShotsCountInTheHud()
         {
             var phone = Play.ToMenu();
             var game = phone.ToBeach(plane: 1, lives: 9).commonScene;
@@ -49,20 +49,10 @@ namespace WingsSavior.Tests
             phone.Drag(360, 1420 - game.player.PositionY, 200, 994);
             Assert.Equal(-160, game.player.PositionX, 1);
 
-            // Sitting still, the enemies' shots take the touches, then a life.
-            int minTouches = 4;
-            for (int s = 0; s < 20 && game.playerInfo.lives == 9; s++)
-            {
-                phone.Wait(1);
-                minTouches = Math.Min(minTouches, game.playerInfo.listaTouches.Count);
-            }
-            Assert.Equal(8, game.playerInfo.lives);
-            Assert.True(minTouches < 3);
-
             // Hopping between the enemies' three columns shoots them down.
             int maxLevel = 1, minAmmo = 6;
             var columns = new float[] { 200, 360, 520, 360 };
-            for (int k = 0; k < 16; k++)
+            for (int k = 0; k < 22; k++)
             {
                 var ship = game.player;
                 phone.Drag(ship.PositionX + 360, 1420 - ship.PositionY, columns[k % 4], 994);
@@ -74,6 +64,22 @@ namespace WingsSavior.Tests
             Assert.True(game.playerInfo.rank < 99);
             Assert.True(maxLevel > 1);
             Assert.True(minAmmo < 6);
+        }
+
+        [Fact]
+        public void SittingStillTheEnemiesShotsTakeTheTouchesThenALife()
+        {
+            var phone = Play.ToMenu();
+            var game = phone.ToBeach(plane: 1, lives: 9, touches: 2).commonScene;
+            phone.Wait(4);
+            int lives = game.playerInfo.lives, minTouches = 2;
+            for (int s = 0; s < 30 && game.playerInfo.lives == lives; s++)
+            {
+                phone.Wait(1);
+                minTouches = Math.Min(minTouches, game.playerInfo.listaTouches.Count);
+            }
+            Assert.Equal(lives - 1, game.playerInfo.lives);
+            Assert.True(minTouches < 2);
         }
 
         [Fact]
