@@ -15,12 +15,7 @@ namespace WingsSavior.Tests
     {
         const int Score = 1000, Rank = 35, Efficiency = 90, Touches = 4;
 
-        static Phone Start()
-        {
-            var phone = new Phone(dataDir: Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-            phone.Wait(5);
-            return phone;
-        }
+        static Phone Start() => Play.ToMenu();
 
         static T Push<T>(Phone phone, T scene) where T : CCScene
         {
