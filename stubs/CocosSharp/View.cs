@@ -178,6 +178,15 @@ namespace CocosSharp
     {
         internal static string Root = Path.Combine(AppContext.BaseDirectory, "Assets", "Content");
         static readonly HashSet<string> missing = new HashSet<string>();
+        static readonly Dictionary<string, CCSize> sizes = new Dictionary<string, CCSize>();
+        static readonly Dictionary<string, List<CCSpriteFrame>> sheets = new Dictionary<string, List<CCSpriteFrame>>();
+
+        // Each file is read once: later sprites and sheets of the same name reuse what it gave.
+        internal static CCSize ImageSize(string name) =>
+            sizes.TryGetValue(name, out var size) ? size : sizes[name] = ReadImageSize(name);
+
+        internal static List<CCSpriteFrame> SheetFrames(string name) =>
+            new List<CCSpriteFrame>(sheets.TryGetValue(name, out var frames) ? frames : sheets[name] = ReadSheetFrames(name));
 
         // An image named without its extension, or by its sheet's plist, is looked for as .webp and .png.
         static string Find(string name, bool image)
@@ -200,7 +209,7 @@ namespace CocosSharp
             return null;
         }
 
-        internal static CCSize ImageSize(string name)
+        static CCSize ReadImageSize(string name)
         {
             var path = Find(name, true);
             if (path == null)
@@ -227,7 +236,7 @@ namespace CocosSharp
         }
 
         // The frames of a sprite-sheet plist, in their order: each frame's key and its size.
-        internal static List<CCSpriteFrame> SheetFrames(string name)
+        static List<CCSpriteFrame> ReadSheetFrames(string name)
         {
             var frames = new List<CCSpriteFrame>();
             var path = Find(name, false);
