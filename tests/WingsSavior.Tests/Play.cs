@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using CocosSharp;
 using Host;
@@ -23,9 +24,9 @@ namespace WingsSavior.Tests
         }
 
         // The stage as plane select starts it (plane 1 blue, 2 yellow, 3 red), pushed from the menu.
-        public static BeachScene ToBeach(this Phone phone, int plane, int lives = 2, int touches = 4, int score = 0, int rank = 99)
+        public static BeachScene ToBeach(this Phone phone, int plane, int lives = 2, int touches = 4, int score = 0, int rank = 99, int efficiency = 100)
         {
-            phone.Scene.Director.PushScene(new BeachScene(phone.Scene.GameView, score, rank, 100, ref lives, ref plane, ref touches, 0));
+            phone.Scene.Director.PushScene(new BeachScene(phone.Scene.GameView, score, rank, efficiency, ref lives, ref plane, ref touches, 0));
             phone.Wait(0.1f);
             return (BeachScene)phone.Scene;
         }
@@ -33,6 +34,23 @@ namespace WingsSavior.Tests
         // A private field of a game object (the stage's own layer, its cabin).
         public static T Field<T>(this object owner, string name) =>
             (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+
+        // What the stand-ins print (toasts, shown ads) while 'play' runs.
+        public static string Output(Action play)
+        {
+            var old = Console.Out;
+            var text = new StringWriter();
+            Console.SetOut(text);
+            try
+            {
+                play();
+            }
+            finally
+            {
+                Console.SetOut(old);
+            }
+            return text.ToString();
+        }
 
         public static void Tap(this Phone phone, CCNode node)
         {

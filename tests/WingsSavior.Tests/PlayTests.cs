@@ -162,24 +162,19 @@ namespace WingsSavior.Tests
             var data = Play.NewDataDir();
             var phone = Play.ToMenu(data);
             var game = phone.ToBeach(plane: 3, lives: 1, touches: 2, score: 5000, rank: 50).commonScene;
-            var printed = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(printed);
-            try
+            string screen = "";
+            var printed = Play.Output(() =>
             {
                 for (int s = 0; s < 60 && !game.isGameOver; s++)
                 {
                     phone.Wait(1);
                 }
                 phone.Wait(1);
-                Assert.Contains("Hud/gameover", phone.Screen());
+                screen = phone.Screen();
                 phone.Wait(3);
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Contains("ad: interstitial shown", printed.ToString());
+            });
+            Assert.Contains("Hud/gameover", screen);
+            Assert.Contains("ad: interstitial shown", printed);
             var records = (RecordScene)phone.Scene;
 
             var prefs = Application.Context.GetSharedPreferences("UserInfo", FileCreationMode.Private);

@@ -77,22 +77,6 @@ namespace WingsSavior.Tests
             Assert.True(cs.bossInfo.bossBar.bossDied);
         }
 
-        static string Output(Action play)
-        {
-            var old = Console.Out;
-            var text = new StringWriter();
-            Console.SetOut(text);
-            try
-            {
-                play();
-            }
-            finally
-            {
-                Console.SetOut(old);
-            }
-            return text.ToString();
-        }
-
         // Job 1: at the end of the Beach scroll the warning, the boss with its bar and timer; hits shrink the bar; the kill
         // gives 1200 and rank steps; the statistics; OK on the ad offer plays the rewarded video (one more coin); the map;
         // Next pushes the Forest stage with everything carried over.
@@ -100,8 +84,7 @@ namespace WingsSavior.Tests
         public void BeachBossKillLeadsThroughStatisticsAdAndMapToTheForest()
         {
             var phone = Start();
-            int lives = 9, plane = 1, touches = Touches;
-            var beach = Push(phone, new BeachScene(phone.Scene.GameView, Score, Rank, Efficiency, ref lives, ref plane, ref touches, 0));
+            var beach = phone.ToBeach(plane: 1, lives: 9, touches: Touches, score: Score, rank: Rank, efficiency: Efficiency);
             var cs = CommonOf(beach);
             var bosses = Field<CollisionsBosses>(beach, "boss");
             phone.Wait(6);
@@ -128,7 +111,7 @@ namespace WingsSavior.Tests
             Assert.Contains(L("AdReward/okButton"), phone.Screen());
 
             int coins = MainActivity.coins;
-            var shown = Output(() => { TapOn(phone, cs.rewardLayer.buttonOk); phone.Wait(0.1f); });
+            var shown = Play.Output(() => { TapOn(phone, cs.rewardLayer.buttonOk); phone.Wait(0.1f); });
             Assert.Contains("ad: rewarded video shown", shown);
             Assert.Contains("toast: YOU GOT 1 COIN", shown);
             Assert.Equal(coins + 1, MainActivity.coins);
@@ -150,8 +133,7 @@ namespace WingsSavior.Tests
         public void BossTimerRunningOutEndsInGameOver()
         {
             var phone = Start();
-            int lives = 99, plane = 1, touches = Touches;
-            var beach = Push(phone, new BeachScene(phone.Scene.GameView, Score, Rank, Efficiency, ref lives, ref plane, ref touches, 0));
+            var beach = phone.ToBeach(plane: 1, lives: 99, touches: Touches, score: Score, rank: Rank, efficiency: Efficiency);
             var cs = CommonOf(beach);
             phone.Wait(6);
             Field<CCSprite>(beach, "background").PositionY = -MainActivity.screenTop * 2.2f;
@@ -212,11 +194,11 @@ namespace WingsSavior.Tests
             var cs = CommonOf(scene);
             Assert.Empty(kinds.Split(' ').Except(PlayStage(phone, scene)));
             // Before the offer and the map show, their buttons (shrunk to nothing, or not yet live) do nothing.
-            var early = Output(() => { TapOn(phone, cs.rewardLayer.buttonOk); TapOn(phone, cs.map.nextButton); phone.Wait(5); });
+            var early = Play.Output(() => { TapOn(phone, cs.rewardLayer.buttonOk); TapOn(phone, cs.map.nextButton); phone.Wait(5); });
             Assert.DoesNotContain("rewarded video", early);
             Assert.Same(scene, phone.Scene);
             phone.Wait(5);
-            var shown = Output(() => { TapOn(phone, cs.rewardLayer.buttonClose); phone.Wait(6); });
+            var shown = Play.Output(() => { TapOn(phone, cs.rewardLayer.buttonClose); phone.Wait(6); });
             Assert.DoesNotContain("rewarded video", shown);
             Assert.Contains(map, phone.Screen());
             TapOn(phone, cs.map.nextButton);
@@ -239,7 +221,7 @@ namespace WingsSavior.Tests
             phone.Wait(18);
             Assert.Contains(L("Hud/Map/check_coins_screen"), phone.Screen());
             Assert.Contains(L(verdict), phone.Screen());
-            var shown = Output(() => { TapOn(phone, coins >= 4 ? cs.map.nextButton : cs.map.backButton); phone.Wait(4); });
+            var shown = Play.Output(() => { TapOn(phone, coins >= 4 ? cs.map.nextButton : cs.map.backButton); phone.Wait(4); });
             Assert.IsType(next, phone.Scene);
             Assert.Equal(coins < 4, shown.Contains("ad: interstitial shown"));
         }
