@@ -209,9 +209,10 @@ namespace CocosSharp
             return null;
         }
 
+        // An empty name is no file (a sprite made with no texture): size zero, nothing printed.
         static CCSize ReadImageSize(string name)
         {
-            var path = Find(name, true);
+            var path = name.Length == 0 ? null : Find(name, true);
             if (path == null)
             {
                 return new CCSize(0, 0);
