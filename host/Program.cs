@@ -38,7 +38,7 @@ while ((line = Console.ReadLine()) != null)
     {
         continue;
     }
-    var n = words.Skip(1).Select(w => float.Parse(w, CultureInfo.InvariantCulture)).ToArray();
+    var n = words.Skip(1).Select(w => float.TryParse(w, CultureInfo.InvariantCulture, out var x) ? x : float.NaN).ToArray();
     switch (words[0])
     {
         case "wait": phone.Wait(n[0]); break;

@@ -128,6 +128,7 @@ namespace WingsSavior.Common.Layers.Boss
 				CCCallFunc addBullet = new CCCallFunc(() =>
 				{
 					this.canRayo = true;
+					this.countRayo = 0;
 				});
 
 				CCCallFunc addBullet2 = new CCCallFunc(() =>

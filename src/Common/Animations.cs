@@ -277,7 +277,6 @@ namespace WingsSavior.Common
             float tamano, float posx, float posy, CCPoint anchor,
             float speed, float disapparitionTime, int layerPosition)
         {
-            sprite = new CCSprite();
             sprite.Scale = tamano;
             sprite.PositionX = posx;
             sprite.PositionY = posy;
@@ -482,7 +481,8 @@ namespace WingsSavior.Common
 
             var end = new CCCallFunc(() =>
             {
-                removeSpriteCharacters(listaCharacters);
+                sprite.RemoveFromParent();
+                listaCharacters.Remove(sprite);
             });
             SequenceAnimationSprite(
                 sprite, 1, false,
@@ -498,7 +498,8 @@ namespace WingsSavior.Common
         {
             var end = new CCCallFunc(() =>
             {
-                removeSpriteCharacters(listaCharacters);
+                sprite.RemoveFromParent();
+                listaCharacters.Remove(sprite);
             });
             SequenceAnimationSprite(
                 sprite, 1, false,

@@ -673,7 +673,7 @@ namespace WingsSavior
 			{
 				var sequnceLineRight = new CCCallFunc(() =>
 				{
-					AddSaucerBezier(3, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 100)), -280, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 67)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 69)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 46)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 110)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 90)), 60, -120);
+					AddSaucerBezier(3, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 100)), -280, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 67)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 69)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 46)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 110)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 90)), 60, -120);
 				});
 				Common.Animations.SequenceAnimationSprite(background, 1, false, Common.Animations.WaitAction(startTime), sequnceLineRight, Common.Animations.WaitAction(0.5f), sequnceLineRight, Common.Animations.WaitAction(0.5f), sequnceLineRight, Common.Animations.WaitAction(3f));
 			}

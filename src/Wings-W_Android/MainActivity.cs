@@ -254,7 +254,8 @@ namespace WingsSavior
                     Constants.checkMusic.Start();
                     break;
                 case "planet":
-
+                    Constants.suenaBackgroundPlanet = MediaPlayer.Create(Application.Context, 2131689530);
+                    Constants.suenaBackgroundPlanet.SetVolume(0.2f, 0.2f);
                     Constants.suenaBackgroundPlanet.Start();
                     break;
             }

@@ -254,7 +254,8 @@ namespace WingsSavior.Common.Layers
             });
 
             Constants.suenaBackgroundEnd.SetVolume(3.0f, 3.0f);
-            Constants.suenaBackgroundEnd.Start();
+            if (TextMenuLayer.music == true)
+                Constants.suenaBackgroundEnd.Start();
 
             CCCallFunc action1 = new CCCallFunc(delegate
             {

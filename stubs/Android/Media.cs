@@ -1,5 +1,5 @@
 // Stand-in for Android's media players (the phone's OS; a plain stand-in): they keep their state
-// (playing, paused, volume, looping, released) and play nothing.
+// (playing, paused, volume, looping, released) and play nothing; a released player refuses to start, pause or stop.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Content.Res;
@@ -27,9 +27,12 @@ namespace Android.Media
             return sound == null ? null : new MediaPlayer(sound);
         }
 
-        public void Start() => Playing = !Released;
-        public void Pause() => Playing = false;
-        public void Stop() => Playing = false;
+        public void Start() => Playing = InUse(true);
+        public void Pause() => Playing = InUse(false);
+        public void Stop() => Playing = InUse(false);
+
+        // As on Android, where a released player throws IllegalStateException.
+        bool InUse(bool playing) => Released ? throw new System.InvalidOperationException("MediaPlayer used after Release()") : playing;
 
         public void Release()
         {

@@ -116,6 +116,9 @@ namespace WingsSavior.Tests
             Assert.Contains("PantallaRecords/Positions/6", screen);
             Assert.Contains("PantallaRecords/medal_universe", screen);
 
+            // A second tap while the button shrinks is no second exit.
+            phone.Tap(records.textLayer.buttonExit);
+            phone.Wait(0.2f);
             phone.Tap(records.textLayer.buttonExit);
             phone.Wait(1);
             Assert.IsType<MenuScene>(phone.Scene);

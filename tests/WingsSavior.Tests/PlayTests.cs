@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Content;
+using Host;
 using WingsSavior.Common.Layers;
 using WingsSavior.PantallaRecords;
 using Xunit;
@@ -31,6 +32,13 @@ namespace WingsSavior.Tests
             phone.Wait(3);
             Assert.Equal("yellow_player", ((BeachScene)phone.Scene).commonScene.player.playerType.tipoPlayer);
 
+            // On a landscape screen the speech bubbles start on it too.
+            phone = new Phone(1420, 720, Play.NewDataDir());
+            phone.Wait(5);
+            phone.Scene.Director.PushScene(select = new SelectScene(phone.Scene.GameView));
+            phone.Wait(0.1f);
+            Assert.All(new[] { select.imageLayer.vineta2, select.imageLayer.vineta3 }, v => Assert.InRange(v.PositionY, 0, 720));
+
             phone = Play.ToMenu();
             phone.Tap(((MenuScene)phone.Scene).textLayer.introOn);
             phone.Tap(((MenuScene)phone.Scene).textLayer.startButton);
@@ -48,6 +56,11 @@ namespace WingsSavior.Tests
             Assert.NotEmpty(game.bullets.balas);
             phone.Drag(360, 1420 - game.player.PositionY, 200, 994);
             Assert.Equal(-160, game.player.PositionX, 1);
+            // Still for a while, then moving the same way again, the ship banks again.
+            phone.Wait(0.5f);
+            phone.Drag(200, 994, 150, 994);
+            var poses = game.player.playerMovement.listNormal[0];
+            Assert.Equal((0, 255), (poses[0].Sprite.Opacity, poses[1].Sprite.Opacity));
 
             // Hopping between the enemies' three columns shoots them down.
             int maxLevel = 1, minAmmo = 6;
@@ -151,7 +164,7 @@ namespace WingsSavior.Tests
             switch (plane)
             {
                 case 1: Assert.NotEmpty(bullets.bombs); break;
-                case 2: Assert.NotEmpty(bullets.magicSpheres); Assert.True(bullets.protection1.Opacity > 0); break;
+                case 2: Assert.NotEmpty(bullets.magicSpheres); Assert.True(bullets.protection1.Opacity > 0); Assert.False(game.player.playerCharacteristics.finishedSpecialYellow); break;
                 case 3: Assert.NotEmpty(bullets.rays); break;
             }
         }

@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using CocosSharp;
 using Host;
+using WingsSavior.Common;
 using WingsSavior.Common.Layers;
+using WingsSavior.Common.Layers.Boss;
 using WingsSavior.PantallaRecords;
 using Xunit;
 
@@ -135,11 +137,17 @@ namespace WingsSavior.Tests
             var phone = Start();
             var beach = phone.ToBeach(plane: 1, lives: 99, touches: Touches, score: Score, rank: Rank, efficiency: Efficiency);
             var cs = CommonOf(beach);
+            var bosses = Field<CollisionsBosses>(beach, "boss");
             phone.Wait(6);
             Field<CCSprite>(beach, "background").PositionY = -MainActivity.screenTop * 2.2f;
             // The boss roams the right half: the plane keeps to the left edge, out of its way.
+            bool burst = false, burstEnded = false;
             for (int s = 0; s < 60 && phone.Scene == beach; s++)
             {
+                // Its super turret fires a burst, then stops till the next.
+                bool firing = (bosses.boss as BossBeach)?.canFireSuperTorreta == true;
+                burstEnded |= burst && !firing;
+                burst |= firing;
                 var p = cs.player;
                 if (p.continueGame && p.PositionX > -200)
                 {
@@ -149,6 +157,7 @@ namespace WingsSavior.Tests
                 phone.Wait(1);
             }
             Assert.False(cs.bossInfo.bossBar.bossDied);
+            Assert.True(burstEnded);
             Assert.Equal(0, cs.bossInfo.bossBar.counter);
             Assert.True(cs.playerInfo.lives > 0);
             Assert.IsType<RecordScene>(phone.Scene);
@@ -206,6 +215,30 @@ namespace WingsSavior.Tests
             Assert.IsType(next, phone.Scene);
         }
 
+        // Job 2: the City boss's beam phase ends each time it comes (its timer and bar held meanwhile).
+        [Fact]
+        public void CityBossBeamPhaseEndsEachTime()
+        {
+            var phone = Start();
+            var scene = Stage(phone, "City", 99);
+            var cs = CommonOf(scene);
+            var bosses = Field<CollisionsBosses>(scene, "boss");
+            PlayUntil(phone, scene, () => bosses.boss != null, 150);
+            var boss = (BossCity)bosses.boss;
+            float full = cs.bossInfo.bossBar.bossBar.ScaleX;
+            int phases = 0;
+            bool beam = false;
+            for (int step = 0; step < 200; step++)
+            {
+                cs.bossInfo.bossBar.counter = 12;
+                cs.bossInfo.bossBar.bossBar.ScaleX = full;
+                phone.Wait(0.25f);
+                phases += beam && !boss.canRayo ? 1 : 0;
+                beam = boss.canRayo;
+            }
+            Assert.True(phases >= 2);
+        }
+
         // Job 3: after the Space boss the check screen: rank 32 or better and 4 coins let Next push the Planet stage;
         // with fewer coins Back shows the interstitial and the records.
         [Theory]
@@ -232,12 +265,22 @@ namespace WingsSavior.Tests
         {
             var phone = Start();
             var scene = Stage(phone, "Planet", 99);
+            // The stage starts with the rank stars it is given (none here).
+            Assert.Empty(CommonOf(scene).player.playerCommon.rankStars);
             Assert.Empty("PlanetLayer SpacePlane Asteroid Eye Conos FlyingSaucer BossPlanet".Split(' ').Except(PlayStage(phone, scene)));
             phone.Wait(12);
             Assert.Contains(L("Ending/congrat_text"), phone.Screen());
             Assert.IsType<PlanetScene>(phone.Scene);
             phone.Wait(6);
             Assert.IsType<RecordScene>(phone.Scene);
+
+            // Paused and resumed over the planet, its music plays on.
+            scene = Stage(phone, "Planet", 99);
+            PlayUntil(phone, scene, () => MainActivity.myMusicString == "planet", 150);
+            phone.Wait(4);
+            phone.Pause();
+            phone.Resume();
+            Assert.True(Constants.suenaBackgroundPlanet.Playing);
         }
     }
 }

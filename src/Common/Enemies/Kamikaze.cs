@@ -45,7 +45,7 @@ namespace WingsSavior.Beach
                 Opacity = 255,
                 SpriteFrame = spriteSheetKamikazeSombra.Frames[0]
             };
-            AddChild(kamikazeSpriteSombra, 2);
+            AddChild(kamikazeSpriteSombra, 1);
             CCRepeatForever myRepeat2 = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetKamikazeSombra.Frames, 0.07f)));
             kamikazeSpriteSombra.RunActions(myRepeat2);
 

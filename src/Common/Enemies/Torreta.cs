@@ -57,7 +57,7 @@ namespace WingsSavior.Beach
         {
             tiempoBullet += frameTimeInSeconds;
 
-            if (bulletFrequency - tiempoBullet < 0 && PositionY < MainActivity.GiveMePercentage(MainActivity.screenTop, 77) && PositionX > MainActivity.GiveMePercentage(MainActivity.screenTop, 42) && isDestroyed == false)
+            if (bulletFrequency - tiempoBullet < 0 && PositionY < MainActivity.GiveMePercentage(MainActivity.screenTop, 77) && PositionY > MainActivity.GiveMePercentage(MainActivity.screenTop, 42) && isDestroyed == false)
             {
                 AddBulletEnemy(bullets, typeBullet, posX, posY, destinationX, destinationY);                
                 tiempoBullet = 0;

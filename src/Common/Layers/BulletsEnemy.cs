@@ -223,6 +223,7 @@ namespace WingsSavior.Common.Layers
                     break;
                 case "bullet_beach_super_torreta":
                     this.isBalaAnimated = true;
+                    this.isBalaRotating = false;
                     this.spriteSheetBullet = new CCSpriteSheet("Beach/Boss/bala_boss_beach.plist");
                     bulletMove = "bullet_directed";
                     bulletType = "Beach/Boss/bala_boss_beach";

@@ -69,7 +69,7 @@ namespace WingsSavior.Common.Layers
 
         public void levelUpAnimation()
         {
-            TextMenuLayer.PlayMySound(mySoundPool2, levelUpSound, 2, 2);
+            int levelUpStream = TextMenuLayer.PlayMySound(mySoundPool2, levelUpSound, 2, 2);
             var callback1 = new CCCallFunc(() =>
             {
                 levelUp.Scale = 0;
@@ -77,7 +77,7 @@ namespace WingsSavior.Common.Layers
             });
             var callback2 = new CCCallFunc(() =>
             {
-                mySoundPool2.Pause(levelUpSound);
+                mySoundPool2.Pause(levelUpStream);
             });
             SequenceAnimationSprite(levelUp, 1, false, ZoomTo(.2f, 1.4f, 1.2f, "1.1"), WaitAction(.4f), callback2);
             SequenceAnimationSprite(levelUp, 1, false, WaitAction(1.5f), OpacityTo(.4f, 0, "1.1"), callback1);

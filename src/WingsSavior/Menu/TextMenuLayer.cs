@@ -442,10 +442,11 @@ namespace WingsSavior.Menu
             musica.Pause();
         }
 
-        public static void PlayMySound(SoundPool soundPool, int mySound, float volLeft, float volRight)
+        public static int PlayMySound(SoundPool soundPool, int mySound, float volLeft, float volRight)
         {
             if (sound)
-                soundPool.Play(mySound, volLeft, volRight, 1, 0, 1.0f);
+                return soundPool.Play(mySound, volLeft, volRight, 1, 0, 1.0f);
+            return 0;
         }
 
         protected override void AddedToScene()

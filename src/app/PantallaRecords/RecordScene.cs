@@ -16,6 +16,7 @@ namespace WingsSavior.PantallaRecords
         public TextRecordLayer textLayer;
         public SoundPool mySoundPoolMenu;
         public int buttonSound;
+        public bool canTouch = true;
 
         public RecordScene(CCGameView gameview, int  datoScore,
             int datoRank, int datoEfficiency, int datoVidas) : base(gameview)
@@ -112,7 +113,7 @@ namespace WingsSavior.PantallaRecords
                     prefEditor.PutInt("Rank", rank);
                     prefEditor.PutInt("Score", scoreOrigin);
                     prefEditor.PutInt("Efficiency", eff);
-                    prefEditor.PutInt("Position", myLastPosition);
+                    prefEditor.PutInt("Position", newPos);
                     prefEditor.PutInt("myCalculation", score1);
                     prefEditor.Apply();
                 }
@@ -200,13 +201,15 @@ namespace WingsSavior.PantallaRecords
                 var clickLocation = node.Layer.ScreenToWorldspace(locationOnScreen);
                 var clickWithinNodeBounds = node.BoundingBoxTransformedToWorld.ContainsPoint(clickLocation);
 
-                if (clickWithinNodeBounds)
+                if (clickWithinNodeBounds && canTouch)
                 {
+                    canTouch = false;
                     Menu.TextMenuLayer.PlayMySound(mySoundPoolMenu, buttonSound, 0.3f, 0.3f);
 
                     CCCallFunc callFunc7 = new CCCallFunc(() =>
                     {
                         Director.PushScene(new MenuScene(gameview));
+                        mySoundPoolMenu.Release();
 
                         if (prefs.GetInt("Music", 1) == 1)
                             MenuScene.StartMenuSong();

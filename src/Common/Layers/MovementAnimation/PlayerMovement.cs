@@ -101,6 +101,8 @@ namespace WingsSavior.Common.Layers
                     if (playerStatic)
                     {
                         playerStatic = false;
+                        playerIzqCheck = true;
+                        playerDerCheck = true;
                         ChangeOpacityStatic(listNormal, PlayerDetection(listNormal)[0], (byte)255);
                         ChangeOpacityStatic(listSombras, PlayerDetection(listNormal)[1], (byte)100);
                     }

@@ -23,7 +23,6 @@ namespace WingsSavior
             AdsManagement();
             this.numeroPlayer = numeroPlayer;
             CheckPlayerType(ref tipoPlayer);
-            starsCount = 3;
             commonScene = new CommonScene(this, 7, 6, tipoPlayer,
                 numeroPlayer.ToString(), "boss_planet", datoScore,
                 datoRank, datoEfficiency, datoVidas, datoTouches, starsCount);

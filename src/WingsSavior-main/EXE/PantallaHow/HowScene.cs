@@ -61,6 +61,7 @@ namespace WingsSavior.PantallaHow
                     var animationEnd = new CCCallFunc(() =>
                     {
                         this.Director.PushScene(new MenuScene(gameview));
+                        mySoundPoolMenu.Release();
                         if (pref.GetInt("Music", 1) == 1)
                             MenuScene.StartMenuSong();
                     });

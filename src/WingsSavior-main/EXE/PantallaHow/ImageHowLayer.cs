@@ -110,7 +110,7 @@ namespace WingsSavior.PantallaHow
                 var s = button.ContentSize;
                 var rect = button.BoundingBoxTransformedToWorld;
 
-                if (rect.ContainsPoint(locationInNode))
+                if (rect.ContainsPoint(locationInNode) && buttonNext.Opacity == 255)
                 {
                     foreach(var i in listInstructions)
                     {

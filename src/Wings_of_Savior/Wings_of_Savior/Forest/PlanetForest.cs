@@ -402,7 +402,7 @@ namespace WingsSavior.Forest
 			while (xGenerated.Count < 3)
 			{
 				int PosX = rnd.Next(1, 4);
-				float escala = new float[] { 0.7f, 1.0f, 0.2f, 0.5f }[rnd.Next(0, 3)];
+				float escala = new float[] { 0.7f, 1.0f, 0.2f, 0.5f }[rnd.Next(0, 4)];
 
 				if (!xGenerated.Contains(PosX))
 				{

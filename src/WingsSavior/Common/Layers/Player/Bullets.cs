@@ -147,15 +147,16 @@ namespace WingsSavior.Common.Layers.Player
                 BlendFunc = CCBlendFunc.NonPremultiplied
             };
             base.AddChild(bolaEffect, 2);
+            var bola = this.bolaEffect;
             var removeBola = new CCCallFunc(delegate
             {
-                this.bolaEffect.RemoveFromParent(true);
-                magicSpheres.Remove(bolaEffect);
+                bola.RemoveFromParent(true);
+                magicSpheres.Remove(bola);
             });
 
             var addMagicSphere = new CCCallFunc(delegate
             {
-                magicSpheres.Add(bolaEffect);
+                magicSpheres.Add(bola);
             });
 
             Animations.SequenceAnimationSprite(bolaEffect, number, false, ZoomTo(0.5f, MainActivity.ConvertScreenSize(1.2f, "width"), MainActivity.ConvertScreenSize(1.2f, "width"), "1.1"), ZoomTo(0.5f, MainActivity.ConvertScreenSize(0.5f, "width"), MainActivity.ConvertScreenSize(0.5f, "width"), "1.1"));
@@ -326,7 +327,7 @@ namespace WingsSavior.Common.Layers.Player
                 ScaleX = 0,
                 ScaleY = 0,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
-                PositionY = MainActivity.GiveMePercentage(MainActivity.screenRight, 30),
+                PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 30),
                 Opacity = 0,
                 AnchorPoint = CCPoint.AnchorMiddle,
                 BlendFunc = CCBlendFunc.NonPremultiplied
@@ -339,7 +340,7 @@ namespace WingsSavior.Common.Layers.Player
                 ScaleX = 0,
                 ScaleY = 0,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
-                PositionY = MainActivity.GiveMePercentage(MainActivity.screenRight, 30),
+                PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 30),
                 Opacity = 0,
                 AnchorPoint = CCPoint.AnchorMiddle,
                 BlendFunc = CCBlendFunc.NonPremultiplied
@@ -352,7 +353,7 @@ namespace WingsSavior.Common.Layers.Player
                 ScaleX = 0,
                 ScaleY = 0,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
-                PositionY = MainActivity.GiveMePercentage(MainActivity.screenRight, 30),
+                PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 30),
                 Opacity = 0,
                 AnchorPoint = CCPoint.AnchorMiddle,
                 BlendFunc = CCBlendFunc.NonPremultiplied
@@ -534,6 +535,7 @@ namespace WingsSavior.Common.Layers.Player
                     var removeBomb = new CCCallFunc(delegate
                     {
                         bomba.RemoveFromParent(true);
+                        misil.RemoveFromParent(true);
                         additionalBombs.Remove(bomba);
                     });
                     SequenceAnimationSprite(bomba, 1, false, Animations.ZoomTo(0.3f, 0, 0, "1.1"), WaitAction(0.3f), removeBomb);

@@ -356,24 +356,24 @@ namespace WingsSavior.Common.Layers
                 case "YellowPlayer":
                     buttonReload.PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 45);
                     buttonReload.PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 12);
-                    buttonReload.Scale = MainActivity.ConvertScreenSize(0.9f,"width");
-                    buttonReload.Scale = MainActivity.ConvertScreenSize(0.9f, "height");
+                    buttonReload.ScaleX = MainActivity.ConvertScreenSize(0.9f,"width");
+                    buttonReload.ScaleY = MainActivity.ConvertScreenSize(0.9f, "height");
 
                     buttonSpecial.PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 12);
                     buttonSpecial.PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 1);
-                    buttonSpecial.Scale = MainActivity.ConvertScreenSize(0.9f, "width");
-                    buttonSpecial.Scale = MainActivity.ConvertScreenSize(0.9f, "height");
+                    buttonSpecial.ScaleX = MainActivity.ConvertScreenSize(0.9f, "width");
+                    buttonSpecial.ScaleY = MainActivity.ConvertScreenSize(0.9f, "height");
                     break;
                 case "RedPlayer":
                     buttonReload.PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 65);
                     buttonReload.PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 10);
-                    buttonReload.Scale = MainActivity.ConvertScreenSize(0.9f, "width");
-                    buttonReload.Scale = MainActivity.ConvertScreenSize(0.9f, "height");
+                    buttonReload.ScaleX = MainActivity.ConvertScreenSize(0.9f, "width");
+                    buttonReload.ScaleY = MainActivity.ConvertScreenSize(0.9f, "height");
 
                     buttonSpecial.PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 74);
                     buttonSpecial.PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 13);
-                    buttonSpecial.Scale = MainActivity.ConvertScreenSize(0.9f, "width");
-                    buttonSpecial.Scale = MainActivity.ConvertScreenSize(0.9f, "height");
+                    buttonSpecial.ScaleX = MainActivity.ConvertScreenSize(0.9f, "width");
+                    buttonSpecial.ScaleY = MainActivity.ConvertScreenSize(0.9f, "height");
                     break;
             }
         }
@@ -493,6 +493,8 @@ namespace WingsSavior.Common.Layers
                     }
                     break;
                 case "yellow_player":
+                    player.playerMovement.listSombras[0][0].Sprite.Opacity = 100;
+
                     if (player.playerCommon.rankStars.Count() == 1)
                     {
                         player.playerMovement.listNormal[1][0].Sprite.Opacity = 255;

@@ -16,6 +16,7 @@ namespace WingsSavior.Common.Layers
 
         public SoundPool mySoundPool;
         public int explosionSimple, action, good, super, awesome, coinGet;
+        public int goodStream, superStream, awesomeStream;
 
         CCSpriteSheet spriteSheetExplosion;
         
@@ -251,22 +252,22 @@ namespace WingsSavior.Common.Layers
 
             if (text == "Hud/good"+ MainActivity.language + ".webp")
             {
-                TextMenuLayer.PlayMySound(mySoundPool, good, 0.7f, 0.7f);
-                mySoundPool.Pause(super);
-                mySoundPool.Pause(awesome);
+                goodStream = TextMenuLayer.PlayMySound(mySoundPool, good, 0.7f, 0.7f);
+                mySoundPool.Pause(superStream);
+                mySoundPool.Pause(awesomeStream);
             }
 
             else if (text == "Hud/very_good" + MainActivity.language + ".webp")
             {
-                TextMenuLayer.PlayMySound(mySoundPool, super, 0.3f, 0.3f);
-                mySoundPool.Pause(awesome);
-                mySoundPool.Pause(good);
+                superStream = TextMenuLayer.PlayMySound(mySoundPool, super, 0.3f, 0.3f);
+                mySoundPool.Pause(awesomeStream);
+                mySoundPool.Pause(goodStream);
             }
             else if (text == "Hud/awesome" + MainActivity.language + ".webp")
             {
-                TextMenuLayer.PlayMySound(mySoundPool, awesome, 1.3f, 1.3f);
-                mySoundPool.Pause(super);
-                mySoundPool.Pause(good);
+                awesomeStream = TextMenuLayer.PlayMySound(mySoundPool, awesome, 1.3f, 1.3f);
+                mySoundPool.Pause(superStream);
+                mySoundPool.Pause(goodStream);
             }
 
             textoGood.RemoveFromParent(true);
@@ -396,7 +397,7 @@ namespace WingsSavior.Common.Layers
             }
 
             Animations.SequenceAnimationSprite(marcoPlayerSpecial, 1, false, Animations.MoveTo(0.1f, correccionPosX, correccionPosY, "1.2"),
-                                                                                         Animations.WaitAction(0.8f), Animations.MoveTo(0.05f, -40, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 55f)), "1.2"));
+                                                                                         Animations.WaitAction(0.8f), Animations.MoveTo(0.05f, -40, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 55f)), "1.2"), disappearSpecial);
 
             Animations.SequenceAnimationSprite(nameSpecial, 1, false, Animations.WaitAction(0.2f), Animations.ZoomTo(0.1f, scaleW, scaleH, "1.2"),
                                                                                       Animations.WaitAction(0.3f), Animations.ZoomTo(0.05f, 0, scaleH, "1.2"));

@@ -139,7 +139,7 @@ namespace WingsSavior.PantallaSeleccion
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 71),
-                PositionY = MainActivity.screenTop - MainActivity.GiveMePercentage(MainActivity.screenRight, 60),
+                PositionY = MainActivity.screenTop - MainActivity.GiveMePercentage(MainActivity.screenTop, 60),
                 AnchorPoint = Constants.mMiddle,
                 ScaleX = MainActivity.ConvertScreenSize(0.8f, "width"),
                 ScaleY = MainActivity.ConvertScreenSize(0.8f, "height"),
@@ -150,7 +150,7 @@ namespace WingsSavior.PantallaSeleccion
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 70),
-                PositionY = MainActivity.screenTop - MainActivity.GiveMePercentage(MainActivity.screenRight, 60),
+                PositionY = MainActivity.screenTop - MainActivity.GiveMePercentage(MainActivity.screenTop, 60),
                 AnchorPoint = Constants.mMiddle,
                 ScaleX = MainActivity.ConvertScreenSize(0.8f, "width"),
                 ScaleY = MainActivity.ConvertScreenSize(0.8f, "height"),

@@ -49,7 +49,6 @@ namespace WingsSavior.PantallaSeleccion
                 };
 
                 counters.Insert(0, c0);
-                counters.Add(c0);
                 AddChild(c0, 5);
 
                 Animations.SequenceAnimationSprite(c0, 1, false,

@@ -192,10 +192,10 @@ namespace WingsSavior.Common.Layers.Player
 
                 if (jugador.isPlayerDead)
                 {
-                    jugador.isPlayerDead = false;
                     ray.ScaleX = 0;
                 }
             }
+            jugador.isPlayerDead = false;
 
             if (jugador.playerCommon.rankStars.Count == 1)
             {

@@ -303,7 +303,10 @@ namespace WingsSavior.Common.Layers.Boss
 
             }
             if (countSuper >= 6)
+            {
                 countSuper = 0;
+                canFireSuperTorreta = false;
+            }
         }
 
 
@@ -315,8 +318,8 @@ namespace WingsSavior.Common.Layers.Boss
             if (((2) - tiempoTorretas) < 0)
             {
                 tiempoTorretas = 0;
-                AddBulletEnemy(bullets, "bullet_beach_torreta", this.PositionX - MainActivity.GiveMePercentage(MainActivity.screenRight, 31.94f), this.PositionY - MainActivity.GiveMePercentage(MainActivity.screenTop, 9.86f), destinationX, -100, 9f);
-                AddBulletEnemy(bullets, "bullet_beach_torreta", this.PositionX - MainActivity.GiveMePercentage(MainActivity.screenRight, 11.11f), this.PositionY - MainActivity.GiveMePercentage(MainActivity.screenTop, 9.86f), destinationX, -100, 9f);
+                bullets.AddBullet("bullet_beach_torreta", this.PositionX - MainActivity.GiveMePercentage(MainActivity.screenRight, 31.94f), this.PositionY - MainActivity.GiveMePercentage(MainActivity.screenTop, 11.26f), destinationX, -100, 9f);
+                bullets.AddBullet("bullet_beach_torreta", this.PositionX - MainActivity.GiveMePercentage(MainActivity.screenRight, 11.11f), this.PositionY - MainActivity.GiveMePercentage(MainActivity.screenTop, 11.26f), destinationX, -100, 9f);
                 Animations.SequenceAnimationSprite(effectTorreta, 1, false,
                                            Animations.ZoomTo(0.2f, MainActivity.ConvertScreenSize(3.5f, "width"), MainActivity.ConvertScreenSize(3.5f, "height"), "1.1"),
                                             Animations.ZoomTo(0.1f, 0, 0, "1.1"));
