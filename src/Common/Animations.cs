@@ -29,15 +29,15 @@ namespace WingsSavior.Common
             var newAction = ChooseAnimation(callAction, type);
             return newAction;
         }
-        public static CCFiniteTimeAction ZoomTo(float duration, float posX, float posY, string type = "")
+        public static CCFiniteTimeAction ZoomTo(float duration, float scaleX, float scaleY, string type = "")
         {
-            var callAction = new CCScaleTo(duration, posX, posY);
+            var callAction = new CCScaleTo(duration, scaleX, scaleY);
             var newAction = ChooseAnimation(callAction, type);
             return newAction;
         }
-        public static CCFiniteTimeAction ZoomBy(float duration, float posX, float posY, string type)
+        public static CCFiniteTimeAction ZoomBy(float duration, float scaleX, float scaleY, string type)
         {
-            var callAction = new CCScaleBy(duration, posX, posY);
+            var callAction = new CCScaleBy(duration, scaleX, scaleY);
             var newAction = ChooseAnimation(callAction, type);
             return newAction;
         }
