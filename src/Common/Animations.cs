@@ -61,7 +61,7 @@ namespace WingsSavior.Common
         }
         public static CCFiniteTimeAction TintBy(float duration, byte red, byte green, byte blue, string type)
         {
-            var callAction = new CCTintBy(duration, (short)red, (short)green, (short)blue);
+            var callAction = new CCTintBy(duration, red, green, blue);
             var newAction = ChooseAnimation(callAction, type);
             return newAction;
         }
