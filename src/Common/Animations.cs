@@ -240,7 +240,7 @@ namespace WingsSavior.Common
 
             //Start the animation
             var animation = new CCAnimation(sheet.Frames, speed);
-            var animate = new CCAnimate(animation); ;
+            var animate = new CCAnimate(animation);
             sprite.RunAction(animate);
         }
 
