@@ -21,7 +21,7 @@ namespace WingsSavior.Mountain
 		public string typeBullet;
 		public float tiempoBullet;
 		public float bulletFrequency;
-		public CCSprite apacheSprite;
+		public CCSprite planeSprite;
 
 		public Plane(String sprite, String sombra, String helice, String heliceSombra):base("Mountains/plane.webp")
 		{
@@ -32,7 +32,7 @@ namespace WingsSavior.Mountain
 			this.Opacity = 0;
 			this.vida = 50;
 
-			this.apacheSprite = new CCSprite("Mountains/"+ sprite + ".webp")
+			this.planeSprite = new CCSprite("Mountains/"+ sprite + ".webp")
 			{
 				BlendFunc = CCBlendFunc.NonPremultiplied,
 				AnchorPoint = CCPoint.AnchorLowerLeft,
@@ -43,7 +43,7 @@ namespace WingsSavior.Mountain
 				ScaleY = 0.9f,
 				Opacity = 255,
 			};
-			base.AddChild(this.apacheSprite,2);
+			base.AddChild(this.planeSprite,2);
 
 			this.spriteToque = new CCSprite("Mountains/plane_touch")
 			{

@@ -11,7 +11,7 @@ namespace WingsSavior.Beach
 		public string typeBullet;
 		public float tiempoBullet = 0;
 		public float bulletFrequency;
-		public CCSprite apacheSprite;
+		public CCSprite planeSprite;
 
 		public PlaneForest() : base("Forest/plane")
 		{
@@ -21,7 +21,7 @@ namespace WingsSavior.Beach
             Scale = 0.8f;
             Opacity = 0;
             vida = 40;
-            apacheSprite = new CCSprite("Forest/plane")
+            planeSprite = new CCSprite("Forest/plane")
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 AnchorPoint = CCPoint.AnchorLowerLeft,
@@ -31,7 +31,7 @@ namespace WingsSavior.Beach
                 ScaleY = 0.9f,
                 Opacity = 255
             };
-            AddChild(apacheSprite, 2);
+            AddChild(planeSprite, 2);
             spriteToque = new CCSprite("Forest/plane_touch")
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,

@@ -13,7 +13,7 @@ namespace WingsSavior.Beach
 		public string typeBullet;
 		public float tiempoBullet = 0;
 		public float bulletFrequency;
-		public CCSprite apacheSprite;
+		public CCSprite planeSprite;
 
 		public StandardPlane(string sprite, string sombra, string helice, string heliceSombra) : base("Beach/enemy")
 		{
@@ -40,7 +40,7 @@ namespace WingsSavior.Beach
 			CCRepeatForever myRepeat = new CCRepeatForever(new CCAnimate(new CCAnimation(heliceWorldSheetSpinning.Frames, 0.05f)));
 			heliceSprite1.RunActions(myRepeat);
 
-			apacheSprite = new CCSprite("Beach/" + sprite)
+			planeSprite = new CCSprite("Beach/" + sprite)
             {
                 AnchorPoint = CCPoint.AnchorLowerLeft,
                 PositionX = PositionX + 30,
@@ -49,7 +49,7 @@ namespace WingsSavior.Beach
                 ScaleY = 0.9f,
                 Opacity = 255
             };
-            AddChild(apacheSprite, 2);
+            AddChild(planeSprite, 2);
             spriteToque = new CCSprite("Beach/enemy_touch")
             {
                 AnchorPoint = CCPoint.AnchorLowerLeft,
