@@ -18,7 +18,7 @@ namespace WingsSavior.Planet
         public float bulletFrequency;
 
 
-        public CCSprite ovniSprite;
+        public CCSprite planeSprite;
 
         public int positionXLimit = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 21));
 
@@ -32,7 +32,7 @@ namespace WingsSavior.Planet
             Opacity = 0;
             vida = 90;
 
-            ovniSprite = new CCSprite("Planet/Enemies/space_plane.webp")
+            planeSprite = new CCSprite("Planet/Enemies/space_plane.webp")
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 AnchorPoint = CCPoint.AnchorLowerLeft,
@@ -42,14 +42,14 @@ namespace WingsSavior.Planet
                 ScaleY = 0.9f,
                 Opacity = 255,
             };
-            AddChild(ovniSprite, 2);
+            AddChild(planeSprite, 2);
 
             spriteToque = new CCSprite("Planet/Enemies/space_plane_touch.webp")
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 AnchorPoint = CCPoint.AnchorLowerLeft,
-                PositionX = ovniSprite.PositionX,
-                PositionY = ovniSprite.PositionY,
+                PositionX = planeSprite.PositionX,
+                PositionY = planeSprite.PositionY,
                 ScaleX = 0.9f,
                 ScaleY = 0.9f,
                 Opacity = 0,
