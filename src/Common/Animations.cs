@@ -20,101 +20,85 @@ namespace WingsSavior.Common
         public static CCFiniteTimeAction MoveTo(float duration, int posX, int posY, string type)
         {
             var callAction = new CCMoveTo(duration, new CCPoint(posX, posY));
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction MovePixels(float duration, int posX, int posY, string type = "")
         {
             var callAction = new CCMoveBy(duration, new CCPoint(posX, posY));
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction ZoomTo(float duration, float scaleX, float scaleY, string type = "")
         {
             var callAction = new CCScaleTo(duration, scaleX, scaleY);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction ZoomBy(float duration, float scaleX, float scaleY, string type)
         {
             var callAction = new CCScaleBy(duration, scaleX, scaleY);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction Blink(float duration, uint numOfBlinks, string type)
         {
             var callAction = new CCBlink(duration, numOfBlinks);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction OpacityTo(float duration, byte opacity, string type = "")
         {
             var callAction = new CCFadeTo(duration, opacity);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction TintTo(float duration, byte red, byte green, byte blue, string type = "")
         {
             var callAction = new CCTintTo(duration, red, green, blue);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction TintBy(float duration, byte red, byte green, byte blue, string type)
         {
             var callAction = new CCTintBy(duration, red, green, blue);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction ProgressTo(float duration, float percentage, string type)
         {
             var callAction = new CCProgressTo(duration, percentage);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction ProgressToFrom(float duration, float percentageFrom, float percentageTo, string type)
         {
             var callAction = new CCProgressFromTo(duration, percentageFrom, percentageTo);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction RotateTo(float duration, float angle, string type)
         {
             var callAction = new CCRotateTo(duration, angle);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction RotateBy(float duration, float angle, string type = "")
         {
             var callAction = new CCRotateBy(duration, angle);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
         public static CCFiniteTimeAction JumpTo(float duration, int posX, int posY, float height, uint jumps, string type)
         {
             var callAction = new CCJumpTo(duration, new CCPoint(posX, posY), height, jumps);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
 
         }
         public static CCFiniteTimeAction JumpParabolic(float duration, int posX, int posY, float height, uint jumps, string type)
         {
             var callAction = new CCJumpBy(duration, new CCPoint(posX, posY), height, jumps);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
 
         }
         public static CCFiniteTimeAction SkewTo(float duration, float skewXY, string type)
         {
             var callAction = new CCSkewTo(duration, skewXY);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
 
         }
         public static CCFiniteTimeAction SkewBy(float duration, float skewXY, string type)
         {
             var callAction = new CCSkewBy(duration, skewXY);
-            var newAction = ChooseAnimation(callAction, type);
-            return newAction;
+            return ChooseAnimation(callAction, type);
         }
 
 
