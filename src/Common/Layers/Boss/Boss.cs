@@ -40,7 +40,7 @@ namespace WingsSavior.Common.Layers.Boss
             };
             AddChild(star, 2);
 
-            var speed = new CCSpriteSheet("Space/eye.plist");
+            var spriteSheetEye = new CCSpriteSheet("Space/eye.plist");
             picture = new CCSprite()
             {
                 ScaleX = 1.5f,
@@ -49,12 +49,12 @@ namespace WingsSavior.Common.Layers.Boss
                 PositionY = PositionY + 177,
                 AnchorPoint = CCPoint.AnchorMiddle,
                 BlendFunc = CCBlendFunc.NonPremultiplied,
-                SpriteFrame = speed.Frames[0],
+                SpriteFrame = spriteSheetEye.Frames[0],
                 Opacity = 0
             };
-            var speedPicture = new CCRepeatForever(new CCAnimate(new CCAnimation(speed.Frames, 0.15f)));
+            var pictureAnimation = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetEye.Frames, 0.15f)));
 
-            picture.RunActions(speedPicture);
+            picture.RunActions(pictureAnimation);
             AddChild(picture, 5);
         }
 

@@ -56,8 +56,8 @@ namespace WingsSavior.Common.Layers.Boss
                 SpriteFrame = spriteSheetHelice.Frames[0]
             };
             AddChild(helice, 6);
-            var rf = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetHelice.Frames, 0.1f)));
-            helice.RunActions(rf);
+            var heliceAnimation = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetHelice.Frames, 0.1f)));
+            helice.RunActions(heliceAnimation);
             spriteSheetHelice2 = new CCSpriteSheet("Beach/Boss/helice.plist");
             helice2 = new CCSprite
             {
@@ -70,8 +70,8 @@ namespace WingsSavior.Common.Layers.Boss
                 SpriteFrame = spriteSheetHelice2.Frames[0]
             };
             AddChild(helice2, 6);
-            var rf2 = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetHelice2.Frames, 0.1f)));
-            helice2.RunActions(rf2);
+            var heliceAnimation2 = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetHelice2.Frames, 0.1f)));
+            helice2.RunActions(heliceAnimation2);
             spriteSheetHelice3 = new CCSpriteSheet("Beach/Boss/helice.plist");
             helice3 = new CCSprite
             {
@@ -84,8 +84,8 @@ namespace WingsSavior.Common.Layers.Boss
                 SpriteFrame = spriteSheetHelice3.Frames[0]
             };
             AddChild(helice3, 6);
-            var rf3 = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetHelice3.Frames, 0.1f)));
-            helice3.RunActions(rf3);
+            var heliceAnimation3 = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetHelice3.Frames, 0.1f)));
+            helice3.RunActions(heliceAnimation3);
             spriteSheetHelice4 = new CCSpriteSheet("Beach/Boss/helice.plist");
             helice4 = new CCSprite
             {
@@ -98,8 +98,8 @@ namespace WingsSavior.Common.Layers.Boss
                 SpriteFrame = spriteSheetHelice4.Frames[0]
             };
             AddChild(helice4, 6);
-            var rf4 = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetHelice4.Frames, 0.1f)));
-            helice4.RunActions(rf4);
+            var heliceAnimation4 = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetHelice4.Frames, 0.1f)));
+            helice4.RunActions(heliceAnimation4);
             torretaSprite1 = new CCSprite("Beach/Boss/boss_beach_torreta")
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
@@ -256,10 +256,10 @@ namespace WingsSavior.Common.Layers.Boss
 
         void AddBulletEnemy(BulletsEnemy bullets, string bulletType, float posX, float posY, float destinationX, float destinationY, float bulletSpeed)
         {
-            var Yustas = new CCRepeat(new CCAnimate(new CCAnimation(spriteSheetMetralleta.Frames, 0.07f)), 3);
-            metralletaSprite.RunActions(Yustas);
-            var Yustas2 = new CCRepeat(new CCAnimate(new CCAnimation(spriteSheetMetralleta2.Frames, 0.07f)), 3);
-            metralletaSprite2.RunActions(Yustas2);
+            var metralletaAnimation = new CCRepeat(new CCAnimate(new CCAnimation(spriteSheetMetralleta.Frames, 0.07f)), 3);
+            metralletaSprite.RunActions(metralletaAnimation);
+            var metralletaAnimation2 = new CCRepeat(new CCAnimate(new CCAnimation(spriteSheetMetralleta2.Frames, 0.07f)), 3);
+            metralletaSprite2.RunActions(metralletaAnimation2);
             bullets.AddBullet(bulletType, posX, posY - MainActivity.GiveMePercentage(MainActivity.screenTop, 1.4f), destinationX, destinationY, bulletSpeed);
             Animations.SequenceAnimationSprite(effectMetralleta, 1, false,
             Animations.ZoomTo(0.2f, MainActivity.ConvertScreenSize(3.5f, "width"), MainActivity.ConvertScreenSize(3.5f, "height"), "1.1"),

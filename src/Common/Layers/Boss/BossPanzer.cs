@@ -136,8 +136,8 @@ namespace WingsSavior.Common.Layers.Boss
 
         void MoveWheels(uint times)
         {
-            var speedRuedas = new CCRepeat(new CCAnimate(new CCAnimation(spriteSheetRuedas.Frames, 0.07f)), times);
-            ruedas.RunActions(speedRuedas);
+            var ruedasAnimation = new CCRepeat(new CCAnimate(new CCAnimation(spriteSheetRuedas.Frames, 0.07f)), times);
+            ruedas.RunActions(ruedasAnimation);
         }
 
        

@@ -96,8 +96,8 @@ namespace WingsSavior.Common.Layers.Boss
 
         void MoveDrill(uint times)
         {
-            var Yustas = new CCRepeat(new CCAnimate(new CCAnimation(spriteSheetDrill.Frames, 0.1f)), times);
-            drill.RunActions(Yustas);
+            var drillAnimation = new CCRepeat(new CCAnimate(new CCAnimation(spriteSheetDrill.Frames, 0.1f)), times);
+            drill.RunActions(drillAnimation);
         }
 
         void AddBulletMetralleta(BulletsEnemy bullets, string bulletType, float posX, float posY)
@@ -175,7 +175,7 @@ namespace WingsSavior.Common.Layers.Boss
             {
                 bullets.AddBullet("drill", this.PositionX, this.PositionY, this.PositionX, this.PositionY, 5f);
                 canPerfora = true;
-                var Yustas2 = new CCCallFunc(() =>
+                var moveDrill = new CCCallFunc(() =>
                 {
                     MoveDrill(6);
                 });
@@ -190,7 +190,7 @@ namespace WingsSavior.Common.Layers.Boss
                  Animations.MoveTo(0.5f, System.Convert.ToInt32(this.PositionX), System.Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 74)), "1.1"),
                  stopPerfora);
                 Animations.SequenceAnimationSprite(this, 1, false,
-                    Yustas2);
+                    moveDrill);
                 tiempoPerfora = 0;
             }
             foreach (var enemy in bullets.balas)
