@@ -125,7 +125,7 @@ namespace WingsSavior.Common.Layers.Boss
 				int posX = 0;
 				int posY = -100;
 				int count = 0;
-				CCCallFunc addBullet = new CCCallFunc(() =>
+				CCCallFunc startRayo = new CCCallFunc(() =>
 				{
 					this.canRayo = true;
 					this.countRayo = 0;
@@ -146,7 +146,7 @@ namespace WingsSavior.Common.Layers.Boss
 				Animations.SequenceAnimationSprite(this, 5, false, Animations.WaitAction(1f), addBullet2);
 				//MODO TORRETA
 				Animations.SequenceAnimationSprite(this, 1, false, Animations.RotateBy(5f, 1080, "1.1"));
-				Animations.SequenceAnimationSprite(this, 1, false, Animations.WaitAction(7), addBullet);
+				Animations.SequenceAnimationSprite(this, 1, false, Animations.WaitAction(7), startRayo);
 
 
 				this.tiempoVoltereta = 0;

@@ -149,14 +149,14 @@ namespace WingsSavior.Common.Layers.Boss
 
         void AddBulletEnemyCanon(BulletsEnemy bullets, String bulletType, float posX, float posY, float destinationX, float destinationY, float bulletSpeed)
         {
-            var change = new CCCallFunc(() =>
+            var fireBullet = new CCCallFunc(() =>
             {
                 bullets.AddBullet(bulletType, posX, posY - 20, destinationX, destinationY, bulletSpeed);
             });
             Animations.SequenceAnimationSprite(canonEffect, 1, false,
             Animations.ZoomTo(0.2f, 1.5f, 1.5f, "1.1"),
             Animations.ZoomTo(0.2f, 0f, 0f, "1.1"),
-            change
+            fireBullet
             );
 
             Animations.SequenceAnimationSprite(spriteCanon, 1, false,
@@ -208,22 +208,22 @@ namespace WingsSavior.Common.Layers.Boss
         {
             float valor = 10;
 
-            var movementRight = new CCCallFunc(() =>
+            var fireTrain = new CCCallFunc(() =>
             {
                 bullets.AddBullet(bulletType, posX - MainActivity.GiveMePercentage(MainActivity.screenRight, 21), posY - MainActivity.GiveMePercentage(MainActivity.screenTop, 20.1f), posX - MainActivity.GiveMePercentage(MainActivity.screenRight, 21), -100, 4);
                 bullets.AddBullet(bulletType, posX + MainActivity.GiveMePercentage(MainActivity.screenRight, 7.5f), posY - MainActivity.GiveMePercentage(MainActivity.screenTop, 20.1f), posX + MainActivity.GiveMePercentage(MainActivity.screenRight, 7.5f), -100, 4);
             });
             Animations.SequenceAnimationSprite(effectTrain, 1, false,
                 Animations.WaitAction(0.2f),
-                movementRight,
+                fireTrain,
                 Animations.WaitAction(0.2f),
-                movementRight,
+                fireTrain,
                 Animations.WaitAction(0.2f),
-                movementRight,
+                fireTrain,
                 Animations.WaitAction(0.2f),
-                movementRight,
+                fireTrain,
                 Animations.WaitAction(0.2f),
-                movementRight
+                fireTrain
             );
             Animations.SequenceAnimationSprite(effectTrain, 1, false,
                 Animations.ZoomTo(0.2f, valor, valor, "1.1"),
