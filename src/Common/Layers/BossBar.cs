@@ -112,10 +112,10 @@ namespace WingsSavior.Common.Layers
 
         public void EnterBarAnimation(CCLayer layer, HudTexts texts)
         {
-            int significance = 0;
+            int languageOffset = 0;
             if (MainActivity.language == "_es")
             {
-                significance = 3;
+                languageOffset = 3;
             }
             int decoratorPosY = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 95));
             int bossNamePosY = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 90));
@@ -129,7 +129,7 @@ namespace WingsSavior.Common.Layers
             SequenceAnimationSprite(bossBarRed, 1, false,
             MoveTo(1, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 69)), decoratorPosY, "4.2"));
             SequenceAnimationSprite(bossName, 1, false,
-            MoveTo(1, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 98 + significance)), bossNamePosY, "4.2"));
+            MoveTo(1, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 98 + languageOffset)), bossNamePosY, "4.2"));
 
             SequenceAnimationSprite(bossTimeDecorator2, 1, false,
             MoveTo(1, bossPosX, decoratorPosY, "4.2"));
@@ -168,7 +168,7 @@ namespace WingsSavior.Common.Layers
                 Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 2)), CCPoint.AnchorMiddleLeft, true);
         }
         public void UpdateInfoNumbers(CCLayer layer, List<CCSprite> list, int posX, int posY,
-           int value, bool isRemoved, byte opacity, int orientation, CCPoint posicion, bool toRight)
+           int value, bool isRemoved, byte opacity, int separation, CCPoint posicion, bool toRight)
         {
 
             if (!isRemoved)
@@ -182,7 +182,7 @@ namespace WingsSavior.Common.Layers
                     posX = posX + 9;
                 }
                 Animations.removeSpriteCharacters(list);
-                Animations.AddSpriteNumberOrLetters(layer, list, numbersFolder, posX, posY, scaleX, scaleY, orientation,
+                Animations.AddSpriteNumberOrLetters(layer, list, numbersFolder, posX, posY, scaleX, scaleY, separation,
                     .1f, 1, "" + value, 0, "zoomKeep", 10, posicion, toRight, 0f, 0f);
 
                 foreach (CCSprite numbers in list)

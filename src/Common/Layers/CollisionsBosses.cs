@@ -21,14 +21,14 @@ namespace WingsSavior.Common.Layers
 
         private void EnemyHitEffect(CCLayer layer, CCSprite bala, PlayerTypes playerType, float posY)
         {
-            string playerTypeName = playerType.tipoPlayer switch
+            string hitEffectFile = playerType.tipoPlayer switch
             {
                 "yellow_player" => "hit_effect_yellow.plist",
                 "red_player" => "hit_effect_red.plist",
                 "blue_player" => "hit_effect_blue.plist",
                 _ => throw new Exception("You code in something else I don't recognize."),
             };
-            CCSpriteSheet spriteSheet = new("Player/" + playerTypeName);
+            CCSpriteSheet spriteSheet = new("Player/" + hitEffectFile);
             CCSprite bulletHit = new()
             {
                 AnchorPoint = CCPoint.AnchorMiddle,
@@ -113,7 +113,7 @@ namespace WingsSavior.Common.Layers
 
                 int xBoss = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 53.0f));
                 int yBoss = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 106.0f));
-                float acceleration = 0.0f;
+                float damageOffset = 0.0f;
                 float time = 4;
                 switch (typeEnemy)
                 {
@@ -124,7 +124,7 @@ namespace WingsSavior.Common.Layers
                         boss.ScaleY = MainActivity.ConvertScreenSize(0.9f, "height");
                         boss.PositionX = xBoss;
                         boss.PositionY = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 126.0f));
-                        acceleration = 0.0f;
+                        damageOffset = 0.0f;
                         break;
                     case "perforator":
                         xBoss = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 61.0f));
@@ -133,7 +133,7 @@ namespace WingsSavior.Common.Layers
                         boss.ScaleY = MainActivity.ConvertScreenSize(1.5f, "height");
                         boss.PositionX = xBoss;
                         boss.PositionY = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 106.0f));
-                        acceleration = 0.0f;
+                        damageOffset = 0.0f;
                         break;
                     case "boss_city":
                         xBoss = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 50.0f));
@@ -142,7 +142,7 @@ namespace WingsSavior.Common.Layers
                         boss.ScaleY = MainActivity.ConvertScreenSize(1.4f, "height");
                         boss.PositionX = xBoss;
                         boss.PositionY = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 106.0f));
-                        acceleration = 0.0f;
+                        damageOffset = 0.0f;
                         break;
                     case "boss_beach":
                         xBoss = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 72.0f));
@@ -151,7 +151,7 @@ namespace WingsSavior.Common.Layers
                         boss.ScaleY = MainActivity.ConvertScreenSize(0.4f, "height");
                         boss.PositionX = xBoss;
                         boss.PositionY = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 106.0f));
-                        acceleration = 0.0f;
+                        damageOffset = 0.0f;
                         break;
                     case "boss_space":
                         xBoss = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 50.0f));
@@ -162,7 +162,7 @@ namespace WingsSavior.Common.Layers
                         boss.PositionY = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 116.0f));
                         time = 10;
                         bossInfo.bossBar.counter = 17;
-                        acceleration = 0.0f;
+                        damageOffset = 0.0f;
                         break;
                     case "boss_planet":
                         xBoss = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 50.0f));
@@ -172,14 +172,14 @@ namespace WingsSavior.Common.Layers
                         boss.PositionX = xBoss;
                         boss.PositionY = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 155.0f));
                         bossInfo.bossBar.counter = 15;
-                        if (player.playerType.tipoPlayer == "red_player") acceleration = 0.037f;
-                        else if (player.playerType.tipoPlayer == "yellow_player") acceleration = -0.015f;
-                        else acceleration = -0.016f;
+                        if (player.playerType.tipoPlayer == "red_player") damageOffset = 0.037f;
+                        else if (player.playerType.tipoPlayer == "yellow_player") damageOffset = -0.015f;
+                        else damageOffset = -0.016f;
                         break;
                 }
 
                 boss.EnterAnimation(boss, time, xBoss, yBoss);
-                bossInfo.bossBar.bossDamage = player.playerType.danoEnemigo / 400.0f - acceleration;
+                bossInfo.bossBar.bossDamage = player.playerType.danoEnemigo / 400.0f - damageOffset;
             }
             else
             {
