@@ -114,12 +114,12 @@ namespace WingsSavior.Common.Layers
             {
                 CCCallFunc openBordersCC = new CCCallFunc(delegate
                 {
-                    SequenceAnimationSprite(borderBlackUp, 1, false, WaitAction(0.8f), ZoomTo(0.3f, (float)MainActivity.ConvertScreenSize(6f, "width"), (float)MainActivity.ConvertScreenSize(0f, "height"), "1.1"));
-                    SequenceAnimationSprite(borderBlackDown, 1, false, WaitAction(0.8f), ZoomTo(0.3f, (float)MainActivity.ConvertScreenSize(6f, "width"), (float)MainActivity.ConvertScreenSize(0f, "height"), "1.1"));
+                    SequenceAnimationSprite(borderBlackUp, 1, false, WaitAction(0.8f), ZoomTo(0.3f, MainActivity.ConvertScreenSize(6f, "width"), MainActivity.ConvertScreenSize(0f, "height"), "1.1"));
+                    SequenceAnimationSprite(borderBlackDown, 1, false, WaitAction(0.8f), ZoomTo(0.3f, MainActivity.ConvertScreenSize(6f, "width"), MainActivity.ConvertScreenSize(0f, "height"), "1.1"));
                 });
 
-                SequenceAnimationSprite(borderBlackUp, 1, false, ZoomTo(0.5f, (float)MainActivity.ConvertScreenSize(6f, "width"), (float)MainActivity.ConvertScreenSize(5f, "height"), "1.1"), WaitAction(1.5f), openBordersCC);
-                SequenceAnimationSprite(borderBlackDown, 1, false, ZoomTo(0.5f, (float)MainActivity.ConvertScreenSize(6f, "width"), (float)MainActivity.ConvertScreenSize(5f, "height"), "1.1"));
+                SequenceAnimationSprite(borderBlackUp, 1, false, ZoomTo(0.5f, MainActivity.ConvertScreenSize(6f, "width"), MainActivity.ConvertScreenSize(5f, "height"), "1.1"), WaitAction(1.5f), openBordersCC);
+                SequenceAnimationSprite(borderBlackDown, 1, false, ZoomTo(0.5f, MainActivity.ConvertScreenSize(6f, "width"), MainActivity.ConvertScreenSize(5f, "height"), "1.1"));
                 onceWarning = false;
             }
         }
@@ -228,8 +228,8 @@ namespace WingsSavior.Common.Layers
             //Ponemos una intro a la pantalla
             CCCallFunc openBordersCC = new CCCallFunc(delegate
             {
-                SequenceAnimationSprite(borderBlackUp, 1, false, ZoomTo(0.3f, (float)MainActivity.ConvertScreenSize(6f, "width"), (float)MainActivity.ConvertScreenSize(5.4f, "height"), "1.1"));
-                SequenceAnimationSprite(borderBlackDown, 1, false, ZoomTo(0.3f, (float)MainActivity.ConvertScreenSize(6f, "width"), (float)MainActivity.ConvertScreenSize(5f, "height"), "1.1"));
+                SequenceAnimationSprite(borderBlackUp, 1, false, ZoomTo(0.3f, MainActivity.ConvertScreenSize(6f, "width"), MainActivity.ConvertScreenSize(5.4f, "height"), "1.1"));
+                SequenceAnimationSprite(borderBlackDown, 1, false, ZoomTo(0.3f, MainActivity.ConvertScreenSize(6f, "width"), MainActivity.ConvertScreenSize(5f, "height"), "1.1"));
             });
 
             SequenceAnimationSprite(startText, 1, false, WaitAction(1.8f), openBordersCC);
@@ -247,12 +247,12 @@ namespace WingsSavior.Common.Layers
                 SequenceAnimationSprite(startText, 1, false, WaitAction(0.8f), ZoomTo(0.15f, 0, 0, "1.2"));
                 TextMenuLayer.PlayMySound(mySoundPool, destroyIt, 0.3f, 0.3f);
 
-                SequenceAnimationSprite(borderBlackUp, 1, false, WaitAction(0.8f), ZoomTo(0.3f, (float)MainActivity.ConvertScreenSize(6f, "width"), 0f, "1.1"));
-                SequenceAnimationSprite(borderBlackDown, 1, false, WaitAction(0.8f), ZoomTo(0.3f, (float)MainActivity.ConvertScreenSize(6f, "width"), 0f, "1.1"));
+                SequenceAnimationSprite(borderBlackUp, 1, false, WaitAction(0.8f), ZoomTo(0.3f, MainActivity.ConvertScreenSize(6f, "width"), 0f, "1.1"));
+                SequenceAnimationSprite(borderBlackDown, 1, false, WaitAction(0.8f), ZoomTo(0.3f, MainActivity.ConvertScreenSize(6f, "width"), 0f, "1.1"));
             });
 
             SequenceAnimationSprite(startText, 1, false, WaitAction(3.3f), OpacityTo(0.3f, 255, "1.1"));
-            SequenceAnimationSprite(startText, 1, false, WaitAction(3.3f), ZoomTo(0.3f, (float)MainActivity.ConvertScreenSize(1.5f, "width"), (float)MainActivity.ConvertScreenSize(1.8f, "height"), "1.1"));
+            SequenceAnimationSprite(startText, 1, false, WaitAction(3.3f), ZoomTo(0.3f, MainActivity.ConvertScreenSize(1.5f, "width"), MainActivity.ConvertScreenSize(1.8f, "height"), "1.1"));
             SequenceAnimationSprite(startText, 1, false, WaitAction(3.3f), sonidoDestroyIt);
 
             SequenceAnimationSprite(startText, 1, false, WaitAction(0.3f), planeEngine);
