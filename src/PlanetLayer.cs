@@ -242,7 +242,7 @@ namespace WingsSavior
 
 				cabin.isInPlanet = true;
 
-				var starvation = new CCSprite("Planet/red_cross")
+				var redCross = new CCSprite("Planet/red_cross")
 				{
 					BlendFunc = CCBlendFunc.NonPremultiplied,
 					ScaleX = MainActivity.ConvertScreenSize(15f, "width"),
@@ -253,7 +253,7 @@ namespace WingsSavior
 					Opacity = 0
 				};
 
-				levelBar.AddChild(starvation, 10);
+				levelBar.AddChild(redCross, 10);
 
 				var sequenceTargetFinish = new CCCallFunc(() =>
 				{
@@ -265,9 +265,9 @@ namespace WingsSavior
 					Menu.TextMenuLayer.PlayMySound(mySoundPool, soundCross, 0.4f, 0.4f);
 				});
 
-				Common.Animations.SequenceAnimationSprite(starvation, 1, false, Common.Animations.WaitAction(1f), Common.Animations.ZoomTo(1, 2.3f, 2.3f, "1.1"));
-				Common.Animations.SequenceAnimationSprite(starvation, 1, false, Common.Animations.WaitAction(1f), Common.Animations.OpacityTo(0.15f, 255, "1.1"));
-				Common.Animations.SequenceAnimationSprite(starvation, 1, false, Common.Animations.WaitAction(1f), sequenceTargetFinish);
+				Common.Animations.SequenceAnimationSprite(redCross, 1, false, Common.Animations.WaitAction(1f), Common.Animations.ZoomTo(1, 2.3f, 2.3f, "1.1"));
+				Common.Animations.SequenceAnimationSprite(redCross, 1, false, Common.Animations.WaitAction(1f), Common.Animations.OpacityTo(0.15f, 255, "1.1"));
+				Common.Animations.SequenceAnimationSprite(redCross, 1, false, Common.Animations.WaitAction(1f), sequenceTargetFinish);
 
 				var sequenceBackgroundPlanet = new CCCallFunc(() =>
 				{
@@ -323,7 +323,7 @@ namespace WingsSavior
 				}
 
 
-				var checkLevel = player.playerType.tipoPlayer switch
+				var playerFolder = player.playerType.tipoPlayer switch
 				{
 					"red_player" => "RedPlayer",
 					"yellow_player" => "YellowPlayer",
@@ -351,7 +351,7 @@ namespace WingsSavior
 				var repeat = new CCRepeat(anim, 50);
 				fire.RunActions(repeat);
 
-				var playerSprite = new CCSprite("Player/" + checkLevel + "/player_planet")
+				var playerSprite = new CCSprite("Player/" + playerFolder + "/player_planet")
 				{
 					ScaleX = MainActivity.ConvertScreenSize(2, "width"),
 					ScaleY = MainActivity.ConvertScreenSize(2.5f, "height"),
@@ -509,30 +509,30 @@ namespace WingsSavior
 		{
 			for (var i = eyeCollision.destroyedEnemies.Count - 1; i > -1; i--)
 			{
-				var star = eyeCollision.destroyedEnemies[i];
+				var destroyedEnemy = eyeCollision.destroyedEnemies[i];
 
-				star.PositionY -= MainActivity.GiveMePercentage(MainActivity.screenTop, 0.1f);
+				destroyedEnemy.PositionY -= MainActivity.GiveMePercentage(MainActivity.screenTop, 0.1f);
 
-				if (star.PositionY < 0)
+				if (destroyedEnemy.PositionY < 0)
 				{
-					star.RemoveFromParent();
+					destroyedEnemy.RemoveFromParent();
 
-					eyeCollision.destroyedEnemies.Remove(star);
+					eyeCollision.destroyedEnemies.Remove(destroyedEnemy);
 				}
 			}
 
 
 			for (var i = conosCollision.destroyedEnemies.Count - 1; i > -1; i--)
 			{
-				var star = conosCollision.destroyedEnemies[i];
+				var destroyedEnemy = conosCollision.destroyedEnemies[i];
 
-				star.PositionY -= MainActivity.GiveMePercentage(MainActivity.screenTop, 0.1f);
+				destroyedEnemy.PositionY -= MainActivity.GiveMePercentage(MainActivity.screenTop, 0.1f);
 
-				if (star.PositionY < 0)
+				if (destroyedEnemy.PositionY < 0)
 				{
-					star.RemoveFromParent();
+					destroyedEnemy.RemoveFromParent();
 
-					conosCollision.destroyedEnemies.Remove(star);
+					conosCollision.destroyedEnemies.Remove(destroyedEnemy);
 				}
 			}
 		}
@@ -652,17 +652,17 @@ namespace WingsSavior
 
 		public void AddPlaneLayer(float startTime)
 		{
-			var sequnceLineRight = new CCCallFunc(() =>
+			var sequenceLineRight = new CCCallFunc(() =>
 			{
 				AddPlaneBezier(3, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 100)), -280, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 67)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 69)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 46)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 110)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 90)), 60, -120);
 			});
 
-			var sequnceLineLeft = new CCCallFunc(() =>
+			var sequenceLineLeft = new CCCallFunc(() =>
 			{
 				AddPlaneBezier(3, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 86)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 66)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 74)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 69)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 46)), -200, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 22)), -10, 70);
 			});
 
-			Common.Animations.SequenceAnimationSprite(background, 1, false, Common.Animations.WaitAction(startTime), sequnceLineRight, Common.Animations.WaitAction(0.5f), sequnceLineRight, Common.Animations.WaitAction(0.5f), sequnceLineRight, Common.Animations.WaitAction(2f), sequnceLineLeft, Common.Animations.WaitAction(0.5f), sequnceLineLeft, Common.Animations.WaitAction(0.5f), sequnceLineLeft);
+			Common.Animations.SequenceAnimationSprite(background, 1, false, Common.Animations.WaitAction(startTime), sequenceLineRight, Common.Animations.WaitAction(0.5f), sequenceLineRight, Common.Animations.WaitAction(0.5f), sequenceLineRight, Common.Animations.WaitAction(2f), sequenceLineLeft, Common.Animations.WaitAction(0.5f), sequenceLineLeft, Common.Animations.WaitAction(0.5f), sequenceLineLeft);
 
 		}
 
@@ -671,20 +671,20 @@ namespace WingsSavior
 
 			if (background4.PositionY > -MainActivity.GiveMePercentage(MainActivity.screenTop, 211))
 			{
-				var sequnceLineRight = new CCCallFunc(() =>
+				var sequenceLineRight = new CCCallFunc(() =>
 				{
 					AddSaucerBezier(3, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 100)), -280, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 67)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 69)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 46)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 110)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 90)), 60, -120);
 				});
-				Common.Animations.SequenceAnimationSprite(background, 1, false, Common.Animations.WaitAction(startTime), sequnceLineRight, Common.Animations.WaitAction(0.5f), sequnceLineRight, Common.Animations.WaitAction(0.5f), sequnceLineRight, Common.Animations.WaitAction(3f));
+				Common.Animations.SequenceAnimationSprite(background, 1, false, Common.Animations.WaitAction(startTime), sequenceLineRight, Common.Animations.WaitAction(0.5f), sequenceLineRight, Common.Animations.WaitAction(0.5f), sequenceLineRight, Common.Animations.WaitAction(3f));
 			}
 			if (background4.PositionY > -MainActivity.GiveMePercentage(MainActivity.screenTop, 190))
 			{
-				var sequnceLineLeft = new CCCallFunc(() =>
+				var sequenceLineLeft = new CCCallFunc(() =>
 				{
 					AddSaucerBezier(3, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 86)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 66)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 74)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 69)), Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 46)), -200, Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 22)), -10, 70);
 				});
 
-				Common.Animations.SequenceAnimationSprite(background, 1, false, Common.Animations.WaitAction(startTime + 4), Common.Animations.WaitAction(2f), sequnceLineLeft, Common.Animations.WaitAction(0.5f), sequnceLineLeft, Common.Animations.WaitAction(0.5f), sequnceLineLeft);
+				Common.Animations.SequenceAnimationSprite(background, 1, false, Common.Animations.WaitAction(startTime + 4), Common.Animations.WaitAction(2f), sequenceLineLeft, Common.Animations.WaitAction(0.5f), sequenceLineLeft, Common.Animations.WaitAction(0.5f), sequenceLineLeft);
 			}
 		}
 
