@@ -378,7 +378,7 @@ namespace WingsSavior
 					player.playerCommon.indicatorExteriorSprite.Opacity = 0;
 				});
 
-				var sequenceHideIndicator = new CCCallFunc(() =>
+				var sequenceHidePlanetPlayer = new CCCallFunc(() =>
 				{
 					fire.RemoveFromParent();
 					player.playerCharacteristics.isInPlanet = "back";
@@ -388,7 +388,7 @@ namespace WingsSavior
 					player.canFire = true;
 				});
 
-				var sequenceShowPlayerIndicator = new CCCallFunc(() =>
+				var sequenceRemoveProtection = new CCCallFunc(() =>
 				{
 					bullets.spaceProtection.RemoveFromParent();
 
@@ -398,7 +398,7 @@ namespace WingsSavior
 					}
 				});
 
-				var sequenceChangeLayer = new CCCallFunc(() =>
+				var sequenceShowPlayerIndicator = new CCCallFunc(() =>
 				{
 
 					player.playerCommon.mano.Opacity = 255;
@@ -411,7 +411,7 @@ namespace WingsSavior
 					Common.Animations.SequenceAnimationSprite(planetIndicator, 0, true, Common.Animations.ZoomTo(0.5f, MainActivity.ConvertScreenSize(0.65f, "width"), MainActivity.ConvertScreenSize(0.65f, "height"), "1.1"), Common.Animations.ZoomTo(0.5f, MainActivity.ConvertScreenSize(0.5f, "width"), MainActivity.ConvertScreenSize(0.5f, "height"), "1.1"));
 					isShowedPlanetElements = true;
 
-					Common.Animations.SequenceAnimationSprite(planetIndicator, 1, false, Common.Animations.WaitAction(2f), sequenceShowPlayerIndicator, Common.Animations.WaitAction(4f), sequenceHideIndicator, Common.Animations.WaitAction(2f), sequenceChangeLayer);
+					Common.Animations.SequenceAnimationSprite(planetIndicator, 1, false, Common.Animations.WaitAction(2f), sequenceRemoveProtection, Common.Animations.WaitAction(4f), sequenceHidePlanetPlayer, Common.Animations.WaitAction(2f), sequenceShowPlayerIndicator);
 				});
 
 				var sequenceRestorePlayer = new CCCallFunc(() =>
