@@ -32,8 +32,8 @@ namespace WingsSavior.Common.Layers
         {
             //Variables
             this.stage = stage;
-            float transparency = 0;
-            float percentaje = MainActivity.GiveMePercentage(MainActivity.screenTop, 42);
+            float initialScale = 0;
+            float positionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 42);
 
             // Files
             Constants.suenaBackgroundMap = MediaPlayer.Create(Android.App.Application.Context, Resource.Raw.road_to_the_moon_20secs);
@@ -54,10 +54,10 @@ namespace WingsSavior.Common.Layers
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
-                PositionY = percentaje,
+                PositionY = positionY,
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = transparency,
-                ScaleY = transparency,
+                ScaleX = initialScale,
+                ScaleY = initialScale,
                 Opacity = 0,
             };
 
@@ -65,10 +65,10 @@ namespace WingsSavior.Common.Layers
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
-                PositionY = percentaje,
+                PositionY = positionY,
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = transparency,
-                ScaleY = transparency,
+                ScaleX = initialScale,
+                ScaleY = initialScale,
                 Opacity = 0,
             };
 
@@ -76,10 +76,10 @@ namespace WingsSavior.Common.Layers
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
-                PositionY = percentaje,
+                PositionY = positionY,
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = transparency,
-                ScaleY = transparency,
+                ScaleX = initialScale,
+                ScaleY = initialScale,
                 Opacity = 0,
             };
 
@@ -87,10 +87,10 @@ namespace WingsSavior.Common.Layers
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
-                PositionY = percentaje,
+                PositionY = positionY,
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = transparency,
-                ScaleY = transparency,
+                ScaleX = initialScale,
+                ScaleY = initialScale,
                 Opacity = 0,
             };
 
@@ -98,10 +98,10 @@ namespace WingsSavior.Common.Layers
             {
                 BlendFunc = CCBlendFunc.NonPremultiplied,
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
-                PositionY = percentaje,
+                PositionY = positionY,
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = transparency,
-                ScaleY = transparency,
+                ScaleX = initialScale,
+                ScaleY = initialScale,
                 Opacity = 0,
             };
 
