@@ -139,7 +139,7 @@ namespace WingsSavior.Common.Layers
                 TextMenuLayer.PlayMySound(mySoundPool, mission, 0.3f, 0.3f);
             });
 
-            CCCallFunc planeEngine = new CCCallFunc(delegate
+            CCCallFunc stageMusic = new CCCallFunc(delegate
             {
                 switch (stageNumber)
                 {
@@ -255,7 +255,7 @@ namespace WingsSavior.Common.Layers
             SequenceAnimationSprite(startText, 1, false, WaitAction(3.3f), ZoomTo(0.3f, MainActivity.ConvertScreenSize(1.5f, "width"), MainActivity.ConvertScreenSize(1.8f, "height"), "1.1"));
             SequenceAnimationSprite(startText, 1, false, WaitAction(3.3f), sonidoDestroyIt);
 
-            SequenceAnimationSprite(startText, 1, false, WaitAction(0.3f), planeEngine);
+            SequenceAnimationSprite(startText, 1, false, WaitAction(0.3f), stageMusic);
 
         }
 
