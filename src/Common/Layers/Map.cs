@@ -726,7 +726,7 @@ namespace WingsSavior.Common.Layers
             }
         }
 
-        public void UpdateInfoNumbers(CCLayer layer, List<CCSprite> list, int posX, int posY, int value, bool isRemoved, byte opacity, int orientation, CCPoint posicion, bool toRight)
+        public void UpdateInfoNumbers(CCLayer layer, List<CCSprite> list, int posX, int posY, int value, bool isRemoved, byte opacity, int separation, CCPoint posicion, bool toRight)
         {
             //Add numbers
             if (!isRemoved)
@@ -735,7 +735,7 @@ namespace WingsSavior.Common.Layers
                 float scaleX = MainActivity.ConvertScreenSize(2, width: "width");
                 float scaleY = MainActivity.ConvertScreenSize(2, width: "height");
                 removeSpriteCharacters(list);
-                AddSpriteNumberOrLetters(layer, list, path, posX, posY, scaleX, scaleY, orientation, 0.1f, 1, Convert.ToString(value), 0, "zoomKeep", 10, posicion, toRight);
+                AddSpriteNumberOrLetters(layer, list, path, posX, posY, scaleX, scaleY, separation, 0.1f, 1, Convert.ToString(value), 0, "zoomKeep", 10, posicion, toRight);
 
                 foreach (var number in list)
                 {

@@ -503,7 +503,7 @@ namespace WingsSavior.Common.Layers
                 });
             }
         }
-        public void UpdateInfoNumbers(CCLayer layer, List<CCSprite> list, int posX, int posY, int value, bool isRemoved, byte opacity, int orientation, CCPoint posicion, bool toRight)
+        public void UpdateInfoNumbers(CCLayer layer, List<CCSprite> list, int posX, int posY, int value, bool isRemoved, byte opacity, int separation, CCPoint posicion, bool toRight)
         {
             if (isRemoved == false)
             {
@@ -511,7 +511,7 @@ namespace WingsSavior.Common.Layers
                 float sizeX = MainActivity.ConvertScreenSize(2, "width");
                 float sizeY = MainActivity.ConvertScreenSize(2, "height");
                 removeSpriteCharacters(list);
-                AddSpriteNumberOrLetters(layer, list, path, posX, posY, sizeX, sizeY, orientation, 0.1f, 1f, value.ToString(), 0, "zoomKeep", 8,
+                AddSpriteNumberOrLetters(layer, list, path, posX, posY, sizeX, sizeY, separation, 0.1f, 1f, value.ToString(), 0, "zoomKeep", 8,
                     posicion, toRight);
                 foreach (var item in list)
                 {
