@@ -118,7 +118,7 @@ namespace WingsSavior
                 AnchorPoint = Constants.mMiddle,
                 ScaleX = scaleNum,
                 ScaleY = scaleNum,
-                Opacity = (byte)0
+                Opacity = 0
             };
             playerInfo.AddChild(message);
         }
@@ -134,7 +134,7 @@ namespace WingsSavior
                 AnchorPoint = Constants.mMiddle,
                 ScaleX = scaleNum,
                 ScaleY = scaleNum,
-                Opacity = (byte)255
+                Opacity = 255
             };
 
             Animations.SequenceAnimationSprite(coin, 0, true,
@@ -160,7 +160,7 @@ namespace WingsSavior
                 AnchorPoint = Constants.mMiddle,
                 ScaleX = 0,
                 ScaleY = 0,
-                Opacity = (byte)255
+                Opacity = 255
             };
             playerInfo.AddChild(star);
             star.RepeatForever(rotationStar);
@@ -173,7 +173,7 @@ namespace WingsSavior
                 AnchorPoint = Constants.mMiddle,
                 ScaleX = 0,
                 ScaleY = 0,
-                Opacity = (byte)255
+                Opacity = 255
             };
             playerInfo.AddChild(efectoCoin);
 
@@ -579,7 +579,7 @@ namespace WingsSavior
                 
                 if (hudTexts.textStage == 2 || hudTexts.textStage == 4)
                 {
-                    ((Activity)MainActivity.mActivity).RunOnUiThread(() => {
+                    MainActivity.mActivity.RunOnUiThread(() => {
                         MainActivity.ShowAd();
                     });
                 }

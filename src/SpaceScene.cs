@@ -124,15 +124,15 @@ namespace WingsSavior
             touchListener.OnTouchBegan = (touch, touchEvent) =>
             {
                 var locationOnScreen = touch.LocationOnScreen;
-                var node = (CCNode)(CCSprite)touchEvent.CurrentTarget;
+                var node = (CCSprite)touchEvent.CurrentTarget;
                 var clickLocation = node.Layer.ScreenToWorldspace(locationOnScreen);
                 var clickWithinNodeBounds = node.BoundingBoxTransformedToWorld.ContainsPoint(clickLocation);
-                if (clickWithinNodeBounds && ((CCSprite)commonScene.map.backButton).Opacity == 255)
+                if (clickWithinNodeBounds && commonScene.map.backButton.Opacity == 255)
                 {
                     Menu.TextMenuLayer.PlayMySound(commonScene.mySoundPool, commonScene.buttonSound, 0.3f, 0.3f);
                     CCCallFunc callFunc2 = new CCCallFunc(() =>
                     {
-                        ((Activity)MainActivity.mActivity).RunOnUiThread(() => { MainActivity.ShowAd(); });
+                        MainActivity.mActivity.RunOnUiThread(() => { MainActivity.ShowAd(); });
                         GoToRecords();
                         Constants.suenaBackgroundMap.Pause();
                     });
@@ -154,10 +154,10 @@ namespace WingsSavior
             touchListener2.OnTouchBegan = (touch, touchEvent) =>
             {
                 var locationOnScreen = touch.LocationOnScreen;
-                var node = (CCNode)(CCSprite)touchEvent.CurrentTarget;
+                var node = (CCSprite)touchEvent.CurrentTarget;
                 var clickLocation = node.Layer.ScreenToWorldspace(locationOnScreen);
                 var clickWithinNodeBounds = node.BoundingBoxTransformedToWorld.ContainsPoint(clickLocation);
-                if (clickWithinNodeBounds && commonScene.gameIsFinished && ((CCSprite)commonScene.map.passedWord).Opacity == 255)
+                if (clickWithinNodeBounds && commonScene.gameIsFinished && commonScene.map.passedWord.Opacity == 255)
                 {
                     Menu.TextMenuLayer.PlayMySound(commonScene.mySoundPool, commonScene.buttonSound, 0.3f, 0.3f);
                     CCCallFunc callFunc1 = new CCCallFunc(() => { GoToNextStage();

@@ -32,7 +32,7 @@ namespace WingsSavior.Menu
 				SpriteFrame = spriteSheetPlayer.Frames[0],
 				Opacity = 0
 			};
-			CCRepeatForever playerAnimation = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetPlayer.Frames, Convert.ToSingle(0.2f))));
+			CCRepeatForever playerAnimation = new CCRepeatForever(new CCAnimate(new CCAnimation(spriteSheetPlayer.Frames, 0.2f)));
 			player.RunActions(playerAnimation);
 
 			background = new CCSprite("Menu/fondoTitulo.webp")
