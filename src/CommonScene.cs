@@ -281,7 +281,7 @@ namespace WingsSavior
                 }
                 else
                 {
-                    // Before we Ininitia the Boss
+                    // Before we initiate the Boss
                     
                     elementsActivity.Invoke();
                 }
@@ -575,7 +575,7 @@ namespace WingsSavior
             CCCallFunc cCCallFuncCleared = new CCCallFunc(() =>
             {
                 bossInfo.HideHUD(player, levelBar, bossInfo, hudTexts, playerInfo ,startLetters, effects, cabin);
-                endLetters.ShowFinish(playerInfo.rank, hudTexts.efficiency, hudTexts.score, bossInfo.sizeDestroyedBossX, bossInfo.sizeDestroyedBossY, commonScene); //Shnow Score
+                endLetters.ShowFinish(playerInfo.rank, hudTexts.efficiency, hudTexts.score, bossInfo.sizeDestroyedBossX, bossInfo.sizeDestroyedBossY, commonScene); //Show Score
                 
                 if (hudTexts.textStage == 2 || hudTexts.textStage == 4)
                 {
