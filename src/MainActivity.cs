@@ -54,9 +54,9 @@ namespace WingsSavior
         {
             MainActivity that;
 
-            public AdListener(MainActivity t)
+            public AdListener(MainActivity activity)
             {
-                that = t;
+                that = activity;
             }
             public override void OnAdClosed()
             {
