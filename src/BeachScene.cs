@@ -120,7 +120,6 @@ namespace WingsSavior
 
                 // Get the position of the touch in the noun's layer space
                 var locationInNode = noun.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-                var s = noun.ContentSize;
                 // Test the bounds
                 if (noun.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
                 {
@@ -144,7 +143,6 @@ namespace WingsSavior
 
                 // Get the position of the touch in the noun's layer space
                 var locationInNode = noun.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-                var s = noun.ContentSize;
                 // Test the bounds
                 if (noun.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
                 {
@@ -167,7 +165,6 @@ namespace WingsSavior
 
                 // Get the position of the touch in the noun's layer space
                 var locationInNode = noun.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-                var s = noun.ContentSize;
                 // Test the bounds
                 if (noun.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode) && commonScene.gameIsFinished)
                 {

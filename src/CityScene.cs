@@ -167,8 +167,6 @@ namespace WingsSavior
                 var target = touchEvent.CurrentTarget as CCSprite;
 
                 var locationInNode = target.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-                var size = target.ContentSize;
-                var rect = new CCRect(0, 0, size.Width, size.Height);
 
                 if (target.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
                 {
@@ -195,8 +193,6 @@ namespace WingsSavior
                 var target = touchEvent.CurrentTarget as CCSprite;
 
                 var locationInNode = target.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-                var size = target.ContentSize;
-                var rect = new CCRect(0, 0, size.Width, size.Height);
 
                 if (target.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
                 {
@@ -216,8 +212,6 @@ namespace WingsSavior
                 var target = touchEvent.CurrentTarget as CCSprite;
 
                 var locationInNode = target.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-                var size = target.ContentSize;
-                var rect = new CCRect(0, 0, size.Width, size.Height);
 
                 if (target.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode) && commonScene.gameIsFinished)
                 {

@@ -146,7 +146,6 @@ namespace WingsSavior
             {
                 var node = (CCSprite)touchEvent.CurrentTarget;
                 var locationInNode = node.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-                var size = node.ContentSize;
                 if (node.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
                 {
                     if (commonScene.gameIsFinished)
