@@ -116,12 +116,12 @@ namespace WingsSavior
 
             reward.OnTouchBegan = (touch, touchEvent) =>
             {
-                var noun = (CCSprite)touchEvent.CurrentTarget;
+                var node = (CCSprite)touchEvent.CurrentTarget;
 
-                // Get the position of the touch in the noun's layer space
-                var locationInNode = noun.Layer.ScreenToWorldspace(touch.LocationOnScreen);
+                // Get the position of the touch in the node's layer space
+                var locationInNode = node.Layer.ScreenToWorldspace(touch.LocationOnScreen);
                 // Test the bounds
-                if (noun.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
+                if (node.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
                 {
                     MainActivity.isLoadedReward = true;
                     MainActivity.myMusicString = "map";
@@ -139,12 +139,12 @@ namespace WingsSavior
 
             rewardOk.OnTouchBegan = (touch, touchEvent) =>
             {
-                var noun = (CCSprite)touchEvent.CurrentTarget;
+                var node = (CCSprite)touchEvent.CurrentTarget;
 
-                // Get the position of the touch in the noun's layer space
-                var locationInNode = noun.Layer.ScreenToWorldspace(touch.LocationOnScreen);
+                // Get the position of the touch in the node's layer space
+                var locationInNode = node.Layer.ScreenToWorldspace(touch.LocationOnScreen);
                 // Test the bounds
-                if (noun.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
+                if (node.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
                 {
                     GoToReward();
 
@@ -161,12 +161,12 @@ namespace WingsSavior
 
             next.OnTouchBegan = (touch, touchEvent) =>
             {
-                var noun = (CCSprite)touchEvent.CurrentTarget;
+                var node = (CCSprite)touchEvent.CurrentTarget;
 
-                // Get the position of the touch in the noun's layer space
-                var locationInNode = noun.Layer.ScreenToWorldspace(touch.LocationOnScreen);
+                // Get the position of the touch in the node's layer space
+                var locationInNode = node.Layer.ScreenToWorldspace(touch.LocationOnScreen);
                 // Test the bounds
-                if (noun.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode) && commonScene.gameIsFinished)
+                if (node.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode) && commonScene.gameIsFinished)
                 {
 
                     TextMenuLayer.PlayMySound(commonScene.mySoundPool, commonScene.buttonSound, 0.3f, 0.3f);
