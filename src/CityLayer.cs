@@ -110,12 +110,12 @@ namespace WingsSavior
         {
             for (int i = policeManCollision.destroyedEnemies.Count-1; i>-1; i--)
             {
-                CCSprite enemey = policeManCollision.destroyedEnemies[i];
-                enemey.PositionY = enemey.PositionY - MainActivity.GiveMePercentage(MainActivity.screenTop, 0.1f);
-                if(enemey.PositionY<0)
+                CCSprite enemy = policeManCollision.destroyedEnemies[i];
+                enemy.PositionY = enemy.PositionY - MainActivity.GiveMePercentage(MainActivity.screenTop, 0.1f);
+                if(enemy.PositionY<0)
                 {
-                    enemey.RemoveFromParent();
-                    policeManCollision.destroyedEnemies.Remove(enemey);
+                    enemy.RemoveFromParent();
+                    policeManCollision.destroyedEnemies.Remove(enemy);
                 }
             }
         }
