@@ -307,9 +307,9 @@ namespace WingsSavior
                     cityLayer.policeManCollision.enemigos.Remove(enemy);
                 }
 
-                for (int balack = commonScene.bulletsEnemy.balas.Count - 1; balack > -1; balack--)
+                for (int i = commonScene.bulletsEnemy.balas.Count - 1; i > -1; i--)
                 {
-                    CCSprite bala = commonScene.bulletsEnemy.balas[balack];
+                    CCSprite bala = commonScene.bulletsEnemy.balas[i];
                     bala.RemoveFromParent(true);
                     commonScene.bulletsEnemy.balas.Remove(bala);
                 }
