@@ -53,7 +53,7 @@ namespace WingsSavior
                 PositionX = -MainActivity.GiveMePercentage(MainActivity.screenRight, 23.6f),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 2.8f),
                 AnchorPoint = CCPoint.AnchorLowerLeft,
-                Opacity = byte.Parse("255"),
+                Opacity = 255,
                 ScaleX = MainActivity.ConvertScreenSize(2, "width"),
                 ScaleY = MainActivity.ConvertScreenSize(2, "height")
             };
@@ -66,7 +66,7 @@ namespace WingsSavior
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 79),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 136.6f),
                 AnchorPoint = CCPoint.AnchorMiddle,
-                Opacity = byte.Parse("255"),
+                Opacity = 255,
                 Scale = size,
             };
             AddChild(torreta2, 2);
@@ -78,7 +78,7 @@ namespace WingsSavior
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 71),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 246.48f),
                 AnchorPoint = CCPoint.AnchorMiddle,
-                Opacity = byte.Parse("255"),
+                Opacity = 255,
                 Scale = size,
             };
             AddChild(torreta3, 2);
@@ -91,7 +91,7 @@ namespace WingsSavior
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 19),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 190.14f),
                 AnchorPoint = CCPoint.AnchorMiddle,
-                Opacity = byte.Parse("255"),
+                Opacity = 255,
                 Scale = size,
             };
             AddChild(torreta4, 2);
@@ -250,7 +250,7 @@ namespace WingsSavior
                     PositionX = 10 + (i * 160),
                     PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 100) + (randomNumber * 20),
                     AnchorPoint = CCPoint.AnchorLowerLeft,
-                    Opacity = byte.Parse("255"),
+                    Opacity = 255,
                     ScaleX = MainActivity.ConvertScreenSize(3, "width"),
                     ScaleY = MainActivity.ConvertScreenSize(3, "height")
                 };
@@ -266,7 +266,7 @@ namespace WingsSavior
                     PositionX = 10 + (i * 140),
                     PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 103) + (randomNumber * 20),
                     AnchorPoint = CCPoint.AnchorLowerLeft,
-                    Opacity = byte.Parse("255"),
+                    Opacity = 255,
                     ScaleX = MainActivity.ConvertScreenSize(2, "width"),
                     ScaleY = MainActivity.ConvertScreenSize(2, "height")
                 };
@@ -388,7 +388,7 @@ namespace WingsSavior
                     PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 108),
                     PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 118),
                     AnchorPoint = CCPoint.AnchorMiddle,
-                    Opacity = byte.Parse("255"),
+                    Opacity = 255,
                     ScaleX = MainActivity.ConvertScreenSize(1.6f, "width"),
                     ScaleY = MainActivity.ConvertScreenSize(1.6f, "height"),
                     Rotation = (float)343.0,
@@ -404,7 +404,7 @@ namespace WingsSavior
                     PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 79),
                     PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 62),
                     AnchorPoint = CCPoint.AnchorMiddle,
-                    Opacity = byte.Parse("255"),
+                    Opacity = 255,
                     ScaleX = MainActivity.ConvertScreenSize(2.4f, "width"),
                     ScaleY = MainActivity.ConvertScreenSize(2.4f, "height"),
                     Rotation = (float)0,
@@ -427,7 +427,7 @@ namespace WingsSavior
                     PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 102),
                     PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 88),
                     AnchorPoint = CCPoint.AnchorUpperLeft,
-                    Opacity = byte.Parse("255"),
+                    Opacity = 255,
                     ScaleX = MainActivity.ConvertScreenSize(1f, "width"),
                     ScaleY = MainActivity.ConvertScreenSize(1f, "height"),
                     Rotation = (float)-36.7 - MainActivity.CalculateRotation()
