@@ -129,7 +129,7 @@ namespace WingsSavior
                 {
                     WingsSavior.City.Helicopter helicopter = new WingsSavior.City.Helicopter("helicopter", "helicopter_sombra", "helicopter_helice", "helicopter_helice_sombra") { BlendFunc = CCBlendFunc.NonPremultiplied, PositionX = randomPos * (MainActivity.screenRight / 4), PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 110), AnchorPoint = CCPoint.AnchorMiddleBottom, Scale = MainActivity.ConvertScreenSize(0.5f, "width") }; AddChild(helicopter, 2);
                     helicopterCollision.enemigos.Add(new WingsSavior.Common.Layers.Enemies() { Helicopter = helicopter });
-                    WingsSavior.Common.Animations.SequenceAnimationSprite(helicopter, 1, false, WingsSavior.Common.Animations.MoveTo(8, Convert.ToInt32(helicopter.PositionX), Convert.ToInt32(posYDest), "1.1"));
+                    WingsSavior.Common.Animations.SequenceAnimationSprite(helicopter, 1, false, WingsSavior.Common.Animations.MoveTo(8, Convert.ToInt32(helicopter.PositionX), posYDest, "1.1"));
                 }
                 serial.Add(randomPos);
             }

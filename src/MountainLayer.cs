@@ -407,7 +407,7 @@ namespace WingsSavior
                     Opacity = 255,
                     ScaleX = MainActivity.ConvertScreenSize(2.4f, "width"),
                     ScaleY = MainActivity.ConvertScreenSize(2.4f, "height"),
-                    Rotation = (float)0,
+                    Rotation = 0,
                 };
                 AddChild(ramboTest, 2);
                 ramboCollision.enemigos.Add(new Enemies { Rambo = ramboTest });

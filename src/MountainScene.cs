@@ -124,7 +124,7 @@ namespace WingsSavior
             listener.IsSwallowTouches = false;
             listener.OnTouchBegan = (touch, touchEvent) =>
             {
-                CCNode home = (CCSprite)touchEvent.CurrentTarget;
+                CCNode home = touchEvent.CurrentTarget;
                 CCPoint locationInNode = home.Layer.ScreenToWorldspace(touch.LocationOnScreen);
 
                 if (home.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
@@ -147,7 +147,7 @@ namespace WingsSavior
             listener2.IsSwallowTouches = false;
             listener2.OnTouchBegan = (touch, touchEvent) =>
             {
-                CCNode play = (CCSprite)touchEvent.CurrentTarget;
+                CCNode play = touchEvent.CurrentTarget;
                 CCPoint locationInNode = play.Layer.ScreenToWorldspace(touch.LocationOnScreen);
 
                 if (play.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode))
@@ -164,7 +164,7 @@ namespace WingsSavior
             listener3.IsSwallowTouches = false;
             listener3.OnTouchBegan = (touch, touchEvent) =>
             {
-                CCNode nextStage = (CCSprite)touchEvent.CurrentTarget;
+                CCNode nextStage = touchEvent.CurrentTarget;
                 CCPoint locationInNode = nextStage.Layer.ScreenToWorldspace(touch.LocationOnScreen);
 
                 if (nextStage.BoundingBoxTransformedToWorld.ContainsPoint(locationInNode) && commonScene.gameIsFinished)
