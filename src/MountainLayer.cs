@@ -398,7 +398,7 @@ namespace WingsSavior
                 Animations.SequenceAnimationSprite(train, 1, false,
                     Animations.MovePixels(10, -Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenRight, 149)), -Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 88)), "1.1"));
 
-                var ramboTest = new Rambo("Mountains/rambo", "Mountains/rambo_touched")
+                var rambo = new Rambo("Mountains/rambo", "Mountains/rambo_touched")
                 {
                     BlendFunc = CCBlendFunc.NonPremultiplied,
                     PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 79),
@@ -409,8 +409,8 @@ namespace WingsSavior
                     ScaleY = MainActivity.ConvertScreenSize(2.4f, "height"),
                     Rotation = 0,
                 };
-                AddChild(ramboTest, 2);
-                ramboCollision.enemigos.Add(new Enemies { Rambo = ramboTest });
+                AddChild(rambo, 2);
+                ramboCollision.enemigos.Add(new Enemies { Rambo = rambo });
                 ramboAdded = true;
             }
 
