@@ -233,9 +233,9 @@ namespace WingsSavior
                 // Borrado de la nieve
                 for (var i = mountainLayer.nieve.Count - 1; i > -1; i--)
                 {
-                    var nube = mountainLayer.nieve[i];
-                    nube.RemoveFromParent(true);
-                    mountainLayer.nieve.Remove(nube);
+                    var copo = mountainLayer.nieve[i];
+                    copo.RemoveFromParent(true);
+                    mountainLayer.nieve.Remove(copo);
                 }
 
                 // Borrado de los aviones
