@@ -140,9 +140,9 @@ namespace WingsSavior
         }
         private void AddListeners()
         {
-            var eventListenerMouse = new CCEventListenerTouchOneByOne();
-            eventListenerMouse.IsSwallowTouches = false;
-            eventListenerMouse.OnTouchBegan = delegate (CCTouch touch, CCEvent touchEvent)
+            var touchListener = new CCEventListenerTouchOneByOne();
+            touchListener.IsSwallowTouches = false;
+            touchListener.OnTouchBegan = delegate (CCTouch touch, CCEvent touchEvent)
             {
                 var node = (CCSprite)touchEvent.CurrentTarget;
                 var locationInNode = node.Layer.ScreenToWorldspace(touch.LocationOnScreen);
@@ -158,7 +158,7 @@ namespace WingsSavior
                 }
                 return false;
             };
-            commonScene.map.nextButton.AddEventListener(eventListenerMouse);
+            commonScene.map.nextButton.AddEventListener(touchListener);
         }
         private void GoToNextStage()
         {
