@@ -19,9 +19,9 @@ namespace WingsSavior.Common.Layers
 
         public void AddBullet(string bulletType, float posX, float posY, float destinationX, float destinationY, float bulletSpeed)
         {
-            float bulletHeight = (float)MainActivity.ConvertScreenSize(0.2f, "height");
-            float bulletWidth = (float)MainActivity.ConvertScreenSize(2.1f, "width");
-            float bulletSprite = (float)MainActivity.ConvertScreenSize(0.2f, "width");
+            float bulletHeight = MainActivity.ConvertScreenSize(0.2f, "height");
+            float bulletWidth = MainActivity.ConvertScreenSize(2.1f, "width");
+            float bulletSprite = MainActivity.ConvertScreenSize(0.2f, "width");
             string bulletMove = "";
             string bulletIsInvisible = "";
 
@@ -31,16 +31,16 @@ namespace WingsSavior.Common.Layers
                     this.isBalaAnimated = false;
                     this.isBalaRotating = false;
                     bulletMove = "bullet_drill";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(1.35f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(1.35f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(1.35f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(1.35f, "height");
                     bulletType = "Beach/Elementos/bullet_boat";
                     break;
                 case "bullet_cono":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(0.2f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(0.3f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(0.2f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(0.3f, "height");
                     bulletType = "Planet/Enemies/bullet_cono";
                     break;
                 case "bullet_super_rayo":
@@ -49,32 +49,32 @@ namespace WingsSavior.Common.Layers
                     bulletMove = "bullet_rayo";
                     bulletType = "Planet/Boss/super_ray";
                     bulletWidth = 1;
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(0, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(4.3f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(0, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(4.3f, "height");
                     break;
                 case "canon_bullet":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = false;
                     bulletMove = "canon_bullet";
                     bulletType = "Forest/Boss/canon_bullet";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(2.5f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(2.2f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(2.5f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(2.2f, "height");
                     break;
                 case "bullet_crystal":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = false;
                     bulletMove = "bullet_train";
                     bulletType = "Planet/Boss/bullet_rayo";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(2, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(1.7f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(2, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(1.7f, "height");
                     break;
                 case "bullet_train":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = false;
                     bulletMove = "bullet_train";
                     bulletType = "Mountains/bullet_train";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(2, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(1.7f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(2, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(1.7f, "height");
                     break;
                 case "bullet_beam":
                     this.isBalaAnimated = false;
@@ -97,16 +97,16 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_train";
                     bulletType = "City/Boss/bullet_long";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(5.5f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(4, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(5.5f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(4, "height");
                     break;
                 case "bullet_normal_ray":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = false;
                     bulletMove = "bullet_train";
                     bulletType = "Space/bullet_rayo";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(2, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(2, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(2, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(2, "height");
                     break;
                 case "bullet_rayo":
                     this.isBalaAnimated = false;
@@ -114,16 +114,16 @@ namespace WingsSavior.Common.Layers
                     bulletMove = "bullet_rayo";
                     bulletType = "Space/bullet_ray";
                     bulletWidth = 1;
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(0, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(4.3f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(0, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(4.3f, "height");
                     break;
                 case "bullet_torreta":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "Mountains/bullet_torreta";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(3.1f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(3.5f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(3.1f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(3.5f, "height");
                     break;
                 case "bullet_boat":
                     bulletWidth = 0.6f;
@@ -155,8 +155,8 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = true;
                     bulletMove = "bullet_helicopter";
                     bulletType = "City/bullet_helicopter";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(1.92f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(1.72f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(1.92f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(1.72f, "height");
                     break;
                 case "bullet_apache":
                     this.isBalaAnimated = false;
@@ -172,8 +172,8 @@ namespace WingsSavior.Common.Layers
                     bulletMove = "bullet_apache";
                     bulletType = "Forest/bullet";
                     bulletIsInvisible = "type";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(4.1f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(4.1f, "width");
+                    bulletSprite = MainActivity.ConvertScreenSize(4.1f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(4.1f, "width");
                     break;
                 case "bullet_soldier":
                     this.isBalaAnimated = false;
@@ -184,8 +184,8 @@ namespace WingsSavior.Common.Layers
                 case "bullet_plane":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = false;
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(2.8f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(2.8f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(2.8f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(2.8f, "height");
                     bulletMove = "bullet_directed";
                     bulletType = "Mountains/bullet_plane";
                     break;
@@ -194,32 +194,32 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_plane";
                     bulletType = "Beach/Boss/bala_metralleta";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(2.2f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(2.4f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(2.2f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(2.4f, "height");
                     break;
                 case "bullet_beach_torreta":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "Beach/Boss/bala_torreta";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(1.2f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(1.2f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(1.2f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(1.2f, "height");
                     break;
                 case "bullet_green":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "Space/normal_bullet";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(1.2f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(1.4f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(1.2f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(1.4f, "height");
                     break;
                 case "zigzag_bullet":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "Space/zigzag_bullet";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(1.2f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(1.4f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(1.2f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(1.4f, "height");
                     break;
                 case "bullet_beach_super_torreta":
                     this.isBalaAnimated = true;
@@ -227,8 +227,8 @@ namespace WingsSavior.Common.Layers
                     this.spriteSheetBullet = new CCSpriteSheet("Beach/Boss/bala_boss_beach.plist");
                     bulletMove = "bullet_directed";
                     bulletType = "Beach/Boss/bala_boss_beach";
-                    bulletSprite = (float)MainActivity.ConvertScreenSize(0.4f, "width");
-                    bulletHeight = (float)MainActivity.ConvertScreenSize(0.4f, "height");
+                    bulletSprite = MainActivity.ConvertScreenSize(0.4f, "width");
+                    bulletHeight = MainActivity.ConvertScreenSize(0.4f, "height");
                     break;
 
             }
@@ -291,14 +291,14 @@ namespace WingsSavior.Common.Layers
                     var direction = -1;
 
                     if((destinationX - 360) < 0) {
-                        var idk = (float)bullet.PositionX - destinationX;
+                        var idk = bullet.PositionX - destinationX;
                         if(idk >= 0) {
                             bullet.Rotation = idk/15;
                         } else {
                             bullet.Rotation = idk/15;
                         }
                     } else if ((destinationX - 360) > 0) {
-                        var idk = (float)bullet.PositionX - destinationX;
+                        var idk = bullet.PositionX - destinationX;
                         if(idk >= 0) {
                             bullet.Rotation = (idk/15) * direction;
                         } else {
@@ -316,14 +316,14 @@ namespace WingsSavior.Common.Layers
                     var direction3 = -1;
 
                     if((destinationX - 360) < 0) {
-                        var idk = (float)bullet.PositionX - destinationX;
+                        var idk = bullet.PositionX - destinationX;
                         if(idk >= 0) {
                             bullet.Rotation = idk/15;
                         } else {
                             bullet.Rotation = idk/15;
                         }
                     } else if ((destinationX - 360) > 0) {
-                        var idk = (float)bullet.PositionX - destinationX;
+                        var idk = bullet.PositionX - destinationX;
                         if(idk >= 0) {
                             bullet.Rotation = (idk/15) * direction3;
                         } else {
@@ -343,14 +343,14 @@ namespace WingsSavior.Common.Layers
                     var direction2 = -1;
 
                     if((destinationX - 360) < 0) {
-                        var idk = (float)bullet.PositionX - destinationX;
+                        var idk = bullet.PositionX - destinationX;
                         if(idk >= 0) {
                             bullet.Rotation = idk/15;
                         } else {
                             bullet.Rotation = idk/15;
                         }
                     } else if ((destinationX - 360) > 0) {
-                        var idk = (float)bullet.PositionX - destinationX;
+                        var idk = bullet.PositionX - destinationX;
                         if(idk >= 0) {
                             bullet.Rotation = (idk/15) * direction2;
                         } else {
