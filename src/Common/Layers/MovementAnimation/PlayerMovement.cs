@@ -103,8 +103,8 @@ namespace WingsSavior.Common.Layers
                         playerStatic = false;
                         playerIzqCheck = true;
                         playerDerCheck = true;
-                        ChangeOpacityStatic(listNormal, PlayerDetection(listNormal)[0], (byte)255);
-                        ChangeOpacityStatic(listSombras, PlayerDetection(listNormal)[1], (byte)100);
+                        ChangeOpacityStatic(listNormal, PlayerDetection(listNormal)[0], 255);
+                        ChangeOpacityStatic(listSombras, PlayerDetection(listNormal)[1], 100);
                     }
                 }
             }
