@@ -291,18 +291,18 @@ namespace WingsSavior.Common.Layers
                     var direction = -1;
 
                     if((destinationX - 360) < 0) {
-                        var idk = bullet.PositionX - destinationX;
-                        if(idk >= 0) {
-                            bullet.Rotation = idk/15;
+                        var offsetX = bullet.PositionX - destinationX;
+                        if(offsetX >= 0) {
+                            bullet.Rotation = offsetX/15;
                         } else {
-                            bullet.Rotation = idk/15;
+                            bullet.Rotation = offsetX/15;
                         }
                     } else if ((destinationX - 360) > 0) {
-                        var idk = bullet.PositionX - destinationX;
-                        if(idk >= 0) {
-                            bullet.Rotation = (idk/15) * direction;
+                        var offsetX = bullet.PositionX - destinationX;
+                        if(offsetX >= 0) {
+                            bullet.Rotation = (offsetX/15) * direction;
                         } else {
-                            bullet.Rotation = idk/15;
+                            bullet.Rotation = offsetX/15;
                         }
                     } else {
                         bullet.Rotation = 0;
@@ -316,18 +316,18 @@ namespace WingsSavior.Common.Layers
                     var direction3 = -1;
 
                     if((destinationX - 360) < 0) {
-                        var idk = bullet.PositionX - destinationX;
-                        if(idk >= 0) {
-                            bullet.Rotation = idk/15;
+                        var offsetX = bullet.PositionX - destinationX;
+                        if(offsetX >= 0) {
+                            bullet.Rotation = offsetX/15;
                         } else {
-                            bullet.Rotation = idk/15;
+                            bullet.Rotation = offsetX/15;
                         }
                     } else if ((destinationX - 360) > 0) {
-                        var idk = bullet.PositionX - destinationX;
-                        if(idk >= 0) {
-                            bullet.Rotation = (idk/15) * direction3;
+                        var offsetX = bullet.PositionX - destinationX;
+                        if(offsetX >= 0) {
+                            bullet.Rotation = (offsetX/15) * direction3;
                         } else {
-                            bullet.Rotation = idk/15;
+                            bullet.Rotation = offsetX/15;
                         }
                     } else {
                         bullet.Rotation = 0;
@@ -343,18 +343,18 @@ namespace WingsSavior.Common.Layers
                     var direction2 = -1;
 
                     if((destinationX - 360) < 0) {
-                        var idk = bullet.PositionX - destinationX;
-                        if(idk >= 0) {
-                            bullet.Rotation = idk/15;
+                        var offsetX = bullet.PositionX - destinationX;
+                        if(offsetX >= 0) {
+                            bullet.Rotation = offsetX/15;
                         } else {
-                            bullet.Rotation = idk/15;
+                            bullet.Rotation = offsetX/15;
                         }
                     } else if ((destinationX - 360) > 0) {
-                        var idk = bullet.PositionX - destinationX;
-                        if(idk >= 0) {
-                            bullet.Rotation = (idk/15) * direction2;
+                        var offsetX = bullet.PositionX - destinationX;
+                        if(offsetX >= 0) {
+                            bullet.Rotation = (offsetX/15) * direction2;
                         } else {
-                            bullet.Rotation = idk/15;
+                            bullet.Rotation = offsetX/15;
                         }
                     } else {
                         bullet.Rotation = 0;
