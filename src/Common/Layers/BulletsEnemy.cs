@@ -21,7 +21,7 @@ namespace WingsSavior.Common.Layers
         {
             float bulletHeight = MainActivity.ConvertScreenSize(0.2f, "height");
             float bulletWidth = MainActivity.ConvertScreenSize(2.1f, "width");
-            float bulletSprite = MainActivity.ConvertScreenSize(0.2f, "width");
+            float bulletScaleX = MainActivity.ConvertScreenSize(0.2f, "width");
             string bulletMove = "";
             string bulletIsInvisible = "";
 
@@ -31,7 +31,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaAnimated = false;
                     this.isBalaRotating = false;
                     bulletMove = "bullet_drill";
-                    bulletSprite = MainActivity.ConvertScreenSize(1.35f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(1.35f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(1.35f, "height");
                     bulletType = "Beach/Elementos/bullet_boat";
                     break;
@@ -39,7 +39,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaAnimated = false;
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
-                    bulletSprite = MainActivity.ConvertScreenSize(0.2f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(0.2f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(0.3f, "height");
                     bulletType = "Planet/Enemies/bullet_cono";
                     break;
@@ -49,7 +49,7 @@ namespace WingsSavior.Common.Layers
                     bulletMove = "bullet_rayo";
                     bulletType = "Planet/Boss/super_ray";
                     bulletWidth = 1;
-                    bulletSprite = MainActivity.ConvertScreenSize(0, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(0, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(4.3f, "height");
                     break;
                 case "canon_bullet":
@@ -57,7 +57,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "canon_bullet";
                     bulletType = "Forest/Boss/canon_bullet";
-                    bulletSprite = MainActivity.ConvertScreenSize(2.5f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(2.5f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(2.2f, "height");
                     break;
                 case "bullet_crystal":
@@ -65,7 +65,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_train";
                     bulletType = "Planet/Boss/bullet_rayo";
-                    bulletSprite = MainActivity.ConvertScreenSize(2, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(2, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(1.7f, "height");
                     break;
                 case "bullet_train":
@@ -73,7 +73,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_train";
                     bulletType = "Mountains/bullet_train";
-                    bulletSprite = MainActivity.ConvertScreenSize(2, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(2, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(1.7f, "height");
                     break;
                 case "bullet_beam":
@@ -81,7 +81,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_beam";
                     bulletType = "Planet/Boss/bullet_beam";
-                    bulletSprite = 0;
+                    bulletScaleX = 0;
                     bulletHeight = 0;
                     break;
                 case "bullet_beam2":
@@ -89,7 +89,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_beam2";
                     bulletType = "Planet/Boss/bullet_beam2";
-                    bulletSprite = 0;
+                    bulletScaleX = 0;
                     bulletHeight = 0;
                     break;
                 case "bullet_long":
@@ -97,7 +97,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_train";
                     bulletType = "City/Boss/bullet_long";
-                    bulletSprite = MainActivity.ConvertScreenSize(5.5f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(5.5f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(4, "height");
                     break;
                 case "bullet_normal_ray":
@@ -105,7 +105,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_train";
                     bulletType = "Space/bullet_rayo";
-                    bulletSprite = MainActivity.ConvertScreenSize(2, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(2, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(2, "height");
                     break;
                 case "bullet_rayo":
@@ -114,7 +114,7 @@ namespace WingsSavior.Common.Layers
                     bulletMove = "bullet_rayo";
                     bulletType = "Space/bullet_ray";
                     bulletWidth = 1;
-                    bulletSprite = MainActivity.ConvertScreenSize(0, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(0, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(4.3f, "height");
                     break;
                 case "bullet_torreta":
@@ -122,7 +122,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "Mountains/bullet_torreta";
-                    bulletSprite = MainActivity.ConvertScreenSize(3.1f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(3.1f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(3.5f, "height");
                     break;
                 case "bullet_boat":
@@ -131,7 +131,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "Beach/Elementos/bullet_boat";
-                    bulletSprite = bulletWidth;
+                    bulletScaleX = bulletWidth;
                     bulletHeight = bulletWidth;
                     break;
                 case "bullet_police":
@@ -139,7 +139,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "City/bullet_police";
-                    bulletSprite = bulletWidth;
+                    bulletScaleX = bulletWidth;
                     bulletHeight = bulletWidth;
                     break;
                 case "bullet_police2":
@@ -147,7 +147,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "City/bullet_police2";
-                    bulletSprite = bulletWidth;
+                    bulletScaleX = bulletWidth;
                     bulletHeight = bulletWidth;
                     break;
                 case "bullet_helicopter":
@@ -155,7 +155,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = true;
                     bulletMove = "bullet_helicopter";
                     bulletType = "City/bullet_helicopter";
-                    bulletSprite = MainActivity.ConvertScreenSize(1.92f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(1.92f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(1.72f, "height");
                     break;
                 case "bullet_apache":
@@ -163,7 +163,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_apache";
                     bulletType = "Forest/bullet";
-                    bulletSprite = bulletWidth;
+                    bulletScaleX = bulletWidth;
                     bulletHeight = bulletWidth;
                     break;
                 case "bullet_pinza":
@@ -172,7 +172,7 @@ namespace WingsSavior.Common.Layers
                     bulletMove = "bullet_apache";
                     bulletType = "Forest/bullet";
                     bulletIsInvisible = "type";
-                    bulletSprite = MainActivity.ConvertScreenSize(4.1f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(4.1f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(4.1f, "width");
                     break;
                 case "bullet_soldier":
@@ -184,7 +184,7 @@ namespace WingsSavior.Common.Layers
                 case "bullet_plane":
                     this.isBalaAnimated = false;
                     this.isBalaRotating = false;
-                    bulletSprite = MainActivity.ConvertScreenSize(2.8f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(2.8f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(2.8f, "height");
                     bulletMove = "bullet_directed";
                     bulletType = "Mountains/bullet_plane";
@@ -194,7 +194,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = false;
                     bulletMove = "bullet_plane";
                     bulletType = "Beach/Boss/bala_metralleta";
-                    bulletSprite = MainActivity.ConvertScreenSize(2.2f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(2.2f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(2.4f, "height");
                     break;
                 case "bullet_beach_torreta":
@@ -202,7 +202,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "Beach/Boss/bala_torreta";
-                    bulletSprite = MainActivity.ConvertScreenSize(1.2f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(1.2f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(1.2f, "height");
                     break;
                 case "bullet_green":
@@ -210,7 +210,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "Space/normal_bullet";
-                    bulletSprite = MainActivity.ConvertScreenSize(1.2f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(1.2f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(1.4f, "height");
                     break;
                 case "zigzag_bullet":
@@ -218,7 +218,7 @@ namespace WingsSavior.Common.Layers
                     this.isBalaRotating = true;
                     bulletMove = "bullet_directed";
                     bulletType = "Space/zigzag_bullet";
-                    bulletSprite = MainActivity.ConvertScreenSize(1.2f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(1.2f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(1.4f, "height");
                     break;
                 case "bullet_beach_super_torreta":
@@ -227,7 +227,7 @@ namespace WingsSavior.Common.Layers
                     this.spriteSheetBullet = new CCSpriteSheet("Beach/Boss/bala_boss_beach.plist");
                     bulletMove = "bullet_directed";
                     bulletType = "Beach/Boss/bala_boss_beach";
-                    bulletSprite = MainActivity.ConvertScreenSize(0.4f, "width");
+                    bulletScaleX = MainActivity.ConvertScreenSize(0.4f, "width");
                     bulletHeight = MainActivity.ConvertScreenSize(0.4f, "height");
                     break;
 
@@ -240,7 +240,7 @@ namespace WingsSavior.Common.Layers
                 bullet = new CCSprite {
                     AnchorPoint = CCPoint.AnchorMiddle,
                     BlendFunc = CCBlendFunc.NonPremultiplied,
-                    ScaleX = bulletSprite,
+                    ScaleX = bulletScaleX,
                     ScaleY = bulletHeight,
                     PositionX = posX,
                     PositionY = posY,
@@ -257,7 +257,7 @@ namespace WingsSavior.Common.Layers
             } else {
                 bullet = new CCSprite(bulletType)
                 {
-                    ScaleX = bulletSprite,
+                    ScaleX = bulletScaleX,
                     ScaleY = bulletHeight,
                     PositionX = posX,
                     PositionY = posY,
