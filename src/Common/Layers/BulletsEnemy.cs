@@ -252,8 +252,7 @@ namespace WingsSavior.Common.Layers
             
                 balas.Add(bullet);
 
-                CCRepeatForever crf = new CCRepeatForever(new CCAnimate(new CCAnimation(this.spriteSheetBullet.Frames, 0.1f)));
-                bullet.RunActions(crf);
+                bullet.RunActions(new CCRepeatForever(new CCAnimate(new CCAnimation(this.spriteSheetBullet.Frames, 0.1f))));
             } else {
                 bullet = new CCSprite(bulletType)
                 {
