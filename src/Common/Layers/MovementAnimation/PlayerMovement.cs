@@ -319,13 +319,13 @@ namespace WingsSavior.Common.Layers
                 }
             }
         }
-        private void DeclareSprites(List<List<Movement>> list, String normal, String der, String izq)
+        private void DeclareSprites(List<List<Movement>> list, String normal, String izq, String der)
         {
             list.Add(new List<Movement>()
                 {
                     new Movement(null, null, "Player/YellowPlayer/" + normal + ".plist"),
-                    new Movement(null, null,  "Player/YellowPlayer/" + der + ".plist"),
                     new Movement(null, null,  "Player/YellowPlayer/" + izq + ".plist"),
+                    new Movement(null, null,  "Player/YellowPlayer/" + der + ".plist"),
                 });
         }
 
