@@ -121,11 +121,11 @@ namespace WingsSavior.Common.Layers
             }
         }
 
-        public void Collision(CCLayer layer, string typoBala, string typeEnemy, Player.Player player, Bullets bullets, HudPlayerInfo playerInfo, HudEffects effects, HudLevelBar levelBar, HudTexts hudTexts, int score, string destroyedString, int layerPos, Cabin cabin)
+        public void Collision(CCLayer layer, string tipoBala, string typeEnemy, Player.Player player, Bullets bullets, HudPlayerInfo playerInfo, HudEffects effects, HudLevelBar levelBar, HudTexts hudTexts, int score, string destroyedString, int layerPos, Cabin cabin)
         {
             List<CCSprite> playerBullet;
 
-            switch (typoBala)
+            switch (tipoBala)
             {
                 case "balas":
                     playerBullet = bullets.balas;
@@ -235,14 +235,14 @@ namespace WingsSavior.Common.Layers
                     {
                         if (!enemy.isDestroyed)
                         {
-                            if (typoBala != "rays" && typoBala != "bombs" && typoBala != "bola" && typoBala != "additional_bombs" && typeEnemy != "torreta_train")
+                            if (tipoBala != "rays" && tipoBala != "bombs" && tipoBala != "bola" && tipoBala != "additional_bombs" && typeEnemy != "torreta_train")
                             {
                                 EnemyHitEffect(layer, bala, player.playerType);
                             }
 
                             if (bala.ScaleX < MainActivity.ConvertScreenSize(3f, "width"))
                             {
-                                if (typoBala != "rays")
+                                if (tipoBala != "rays")
                                 {
                                     SequenceAnimationSprite(enemy.spriteToque, 1, false, OpacityTo(0.01f, 255, "1.1"), WaitAction(0.05f), OpacityTo(0.01f, 0, "1.1"));
                                     enemy.vida -= player.playerType.danoEnemigo;
@@ -254,7 +254,7 @@ namespace WingsSavior.Common.Layers
                                 }
                             }
 
-                            if (typoBala != "rays" && typoBala != "bombs" && typoBala != "additional_bombs" && typoBala != "magic_spheres")
+                            if (tipoBala != "rays" && tipoBala != "bombs" && tipoBala != "additional_bombs" && tipoBala != "magic_spheres")
                             {
                                 player.playerCharacteristics.InteractionBulletEnemigo(bullets, bala);
                             }
@@ -264,16 +264,16 @@ namespace WingsSavior.Common.Layers
                         {
                             enemy.isDestroyed = true;
 
-                            if (typoBala != "rays" && typoBala != "bombs" && typoBala != "bola")
+                            if (tipoBala != "rays" && tipoBala != "bombs" && tipoBala != "bola")
                             {
                                 counterRankPlanes++;
-                                RankLogic(layer, player, playerInfo, typoBala, ref counterRankPlanes);
+                                RankLogic(layer, player, playerInfo, tipoBala, ref counterRankPlanes);
                             }
 
-                            ReduceBulletsLogic(player, playerInfo, typoBala);
+                            ReduceBulletsLogic(player, playerInfo, tipoBala);
                             EnemyRemoveLogic(typeEnemy, layer, enemy, effects, hudTexts, score, destroyedString, layerPos);
                             int numberCombo = ComboLogic(player, hudTexts);
-                            LevelBarLogic(player, effects, levelBar, typoBala, numberCombo, cabin);
+                            LevelBarLogic(player, effects, levelBar, tipoBala, numberCombo, cabin);
                         }
                     }
                 }
@@ -285,22 +285,22 @@ namespace WingsSavior.Common.Layers
             }
         }
 
-        private void LevelBarLogic(Player.Player player, HudEffects effects, HudLevelBar levelBar, string typoBala, int numberCombo, Cabin cabin)
+        private void LevelBarLogic(Player.Player player, HudEffects effects, HudLevelBar levelBar, string tipoBala, int numberCombo, Cabin cabin)
         {
             effects.numeroCombo++;
             effects.tiempoCombo = 0f;
             effects.ComboHit(effects.numeroCombo);
 
-            if (typoBala != "rays" && typoBala != "bombs" && effects.numeroCombo > numberCombo && player.playerCharacteristics.finishedSpecialYellow && !cabin.isInPlanet)
+            if (tipoBala != "rays" && tipoBala != "bombs" && effects.numeroCombo > numberCombo && player.playerCharacteristics.finishedSpecialYellow && !cabin.isInPlanet)
             {
                 levelBar.levelNumber++;
                 levelBar.AddLevel(ref levelBar.levelNumber, player);
             }
         }
 
-        private void RankLogic(CCLayer layer, Player.Player player, HudPlayerInfo playerInfo, string typoBala, ref float counterRankPlanes)
+        private void RankLogic(CCLayer layer, Player.Player player, HudPlayerInfo playerInfo, string tipoBala, ref float counterRankPlanes)
         {
-            if (typoBala == "additional_bombs")
+            if (tipoBala == "additional_bombs")
             {
                 rankPlanes = 4f;
             }
@@ -328,11 +328,11 @@ namespace WingsSavior.Common.Layers
             }
         }
 
-        private void ReduceBulletsLogic(Player.Player player, HudPlayerInfo playerInfo, string typoBala)
+        private void ReduceBulletsLogic(Player.Player player, HudPlayerInfo playerInfo, string tipoBala)
         {
             if (counterRankPlanes == 0 && player.playerType.tipoPlayer == "blue_player")
             {
-                if (typoBala != "bombs")
+                if (tipoBala != "bombs")
                 {
                     playerInfo.RemoveBulletRecarga();
                 }
