@@ -462,7 +462,7 @@ namespace WingsSavior.Common.Layers
 
         public void ShowPlayerElements()
         {
-            player.playerCommon.isHidenStars = false;
+            player.playerCommon.isHiddenStars = false;
             player.waitBullets = false;
             switch (player.playerType.tipoPlayer)
             {
@@ -560,7 +560,7 @@ namespace WingsSavior.Common.Layers
 
         public void HidePlayerElements()
         {
-            player.playerCommon.isHidenStars = true;
+            player.playerCommon.isHiddenStars = true;
             player.waitBullets = true;
             effects.mobile.Opacity = 0;
 

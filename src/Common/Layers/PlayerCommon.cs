@@ -16,7 +16,7 @@ namespace WingsSavior.Common.Layers
         public SoundPool mySoundPool2;
         public List<CCSprite> rankStars = new List<CCSprite>();
         public List<float> rankStarsPositions;
-        public bool isHidenStars;
+        public bool isHiddenStars;
         public CCSprite indicatorInteriorSprite;
         public CCSprite indicatorExteriorSprite;
         public CCSprite mano;
@@ -201,7 +201,7 @@ namespace WingsSavior.Common.Layers
         {
             foreach (var star in rankStars)
             {
-                if (isHidenStars)
+                if (isHiddenStars)
                 {
                     star.Opacity = 0;
                 }
