@@ -229,7 +229,7 @@ namespace WingsSavior.Common.Layers
                     MoveTo(0.7f, 360, System.Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 0)), "1.1")
                );
 
-                CCCallFunc callFucAction = new CCCallFunc(() =>
+                CCCallFunc callFuncAction = new CCCallFunc(() =>
                 {
                     player.playerCommon.mano.Opacity = 255;
                     player.playerCommon.indicatorExteriorSprite.Opacity = 255;
@@ -248,7 +248,7 @@ namespace WingsSavior.Common.Layers
                     isShown = false;
                 });
 
-                SequenceAnimationSprite(player.playerMovement.listNormal[0][0].Sprite, 1, false, WaitAction(1), callFucAction, WaitAction(1), hideAction);
+                SequenceAnimationSprite(player.playerMovement.listNormal[0][0].Sprite, 1, false, WaitAction(1), callFuncAction, WaitAction(1), hideAction);
             });
 
             SequenceAnimationSprite(cabin,
