@@ -351,9 +351,9 @@ namespace WingsSavior.Common.Layers
             var scaleH = MainActivity.ConvertScreenSize(0.15f, "height");
 
             textoHit.Scale = 0;
-            foreach (var schar in listaHit)
+            foreach (var caracter in listaHit)
             {
-                schar.Scale = 0;
+                caracter.Scale = 0;
             }
 
             jugador.waitBullets = true;
