@@ -326,9 +326,9 @@ namespace WingsSavior.Common.Layers
         {
             if (isRemoved == false)
             {
-                string stringList = "Hud/Numbers/Red";
+                string spriteSheetPath = "Hud/Numbers/Red";
                 removeSpriteCharacters(list);
-                AddSpriteNumberOrLetters(layer, list, stringList,
+                AddSpriteNumberOrLetters(layer, list, spriteSheetPath,
                                                               posX, posY, MainActivity.ConvertScreenSize(0.8f, "width"), MainActivity.ConvertScreenSize(0.8f, "height"), numberSpace, 0.1f, 3f, value.ToString(), 0, "zoom", 10, posicion, toRight, MainActivity.ConvertScreenSize(2.7f, "width"), MainActivity.ConvertScreenSize(2.7f, "height"));
                 foreach (var caracter in list)
                 {
