@@ -31,7 +31,7 @@ namespace WingsSavior
                 Accelerometer.Start(speed);
                 started = true;
             }
-            catch (FeatureNotSupportedException fnsEx)
+            catch (FeatureNotSupportedException notSupportedEx)
             {
                 // Feature not supported on device
             }
@@ -48,7 +48,7 @@ namespace WingsSavior
                 Accelerometer.Stop();
                 started = false;
             }
-            catch (FeatureNotSupportedException fnsEx)
+            catch (FeatureNotSupportedException notSupportedEx)
             {
                 // Feature not supported on device
             }
