@@ -123,14 +123,14 @@ internal class SelectScene : CCScene
         CCCallFunc cCCallFunc_logicPlane = new CCCallFunc(() =>
 
         {
-            int histoire = this.tipoJugador switch
+            int datoRank = this.tipoJugador switch
             {
                 "blue_player" => 103,
                 "yellow_player" => 107,
                 "red_player" => 110,
                 _ => throw new System.Runtime.CompilerServices.SwitchExpressionException(this.tipoJugador),
             };
-            Director.PushScene(new BeachScene(GameView, 0, histoire, 100, ref datoVidas, ref numeroPlayer, ref datoTouches, 0));
+            Director.PushScene(new BeachScene(GameView, 0, datoRank, 100, ref datoVidas, ref numeroPlayer, ref datoTouches, 0));
         });
 
         CCCallFunc cCCallFunc_logicInactive = new CCCallFunc(() =>
@@ -367,14 +367,14 @@ internal class SelectScene : CCScene
         CCCallFunc cCCallFunc_logicPlane = new CCCallFunc(() =>
 
         {
-            int tiempo = this.tipoJugador switch
+            int datoRank = this.tipoJugador switch
             {
                 "blue_player" => 99,
                 "yellow_player" => 99,
                 "red_player" => 99,
                 _ => throw new System.Runtime.CompilerServices.SwitchExpressionException(this.tipoJugador),
             };
-            Director.PushScene(new BeachScene(GameView, 0, tiempo, 100, ref datoVidas, ref numeroPlayer, ref datoTouches, 0));
+            Director.PushScene(new BeachScene(GameView, 0, datoRank, 100, ref datoVidas, ref numeroPlayer, ref datoTouches, 0));
         });
 
         ComeOnAnimation(tipoPlayer, ref numeroPlayer, ref datoVidas, ref datoTouches, cCCallFunc_logicPlane);
