@@ -112,16 +112,16 @@ namespace WingsSavior.PantallaHow
 
                 if (rect.ContainsPoint(locationInNode) && buttonNext.Opacity == 255)
                 {
-                    foreach(var i in listInstructions)
+                    foreach(var instruction in listInstructions)
                     {
-						int o = listInstructions.IndexOf(i);
-                        if (o == count + 1)
+						int index = listInstructions.IndexOf(instruction);
+                        if (index == count + 1)
                         {
-                            i.Opacity = 255;
+                            instruction.Opacity = 255;
                         }
                         else 
                         {
-                            i.Opacity = 0;
+                            instruction.Opacity = 0;
                         }  
                     }
                     count = count + 1;
@@ -154,16 +154,16 @@ namespace WingsSavior.PantallaHow
                 {
 					buttonBack.Opacity = 0;
 					buttonNext.Opacity = 255;
-					foreach (var j in listInstructions)
+					foreach (var instruction in listInstructions)
 					{
-						int k = listInstructions.IndexOf(j);
-						if (k == count)
+						int index = listInstructions.IndexOf(instruction);
+						if (index == count)
 						{
-							j.Opacity = 255;
+							instruction.Opacity = 255;
 						}
 						else
 						{
-							j.Opacity = 0;
+							instruction.Opacity = 0;
 						}
 					}
 					return true;
