@@ -154,7 +154,7 @@ namespace WingsSavior.PantallaRecords
             ///////////////////////////////
             ////////NEW SCORE
             int scoreHeight = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 21));
-            GetMyPos(textLayer,myLastPosString, scoreHeight, CCColor3B.Red);
+            AddPositionLabel(textLayer,myLastPosString, scoreHeight, CCColor3B.Red);
             textLayer.AddBackgroundLine(scoreHeight);
             textLayer.AddName("New score", scoreHeight);
             textLayer.UpdateScore(datoScore, scoreHeight);
@@ -174,7 +174,7 @@ namespace WingsSavior.PantallaRecords
             /////////////////
             ///OLD SCORE///
             int myOldScoreHeight = Convert.ToInt32(MainActivity.GiveMePercentage(MainActivity.screenTop, 14));
-            GetMyPos(textLayer, myRealPosition, myOldScoreHeight, CCColor3B.White);
+            AddPositionLabel(textLayer, myRealPosition, myOldScoreHeight, CCColor3B.White);
             textLayer.AddBackgroundLine(myOldScoreHeight);
             textLayer.AddName("Old score", myOldScoreHeight);
             textLayer.UpdateScore(myRealScore, myOldScoreHeight);
@@ -230,7 +230,7 @@ namespace WingsSavior.PantallaRecords
             textLayer.buttonExit.AddEventListener(touchListener);
         }
 
-        private void GetMyPos(TextRecordLayer recordLayer, string myPosition, int posY, CCColor3B color)
+        private void AddPositionLabel(TextRecordLayer recordLayer, string myPosition, int posY, CCColor3B color)
         {
             CCLabel myLabel = new CCLabel(myPosition, "Fonts/SeymourOne_Regular.ttf",
                     60  , CCLabelFormat.SystemFont);
