@@ -226,14 +226,14 @@ namespace WingsSavior.PantallaRecords
 
 
 
-                int eAco = 0;
+                int screenSeparation = 0;
                 foreach (char e in value.ToString())
                 {
-                    eAco = eAco + orientation;
+                    screenSeparation = screenSeparation + orientation;
                     CCSprite numberScore = new CCSprite(folder + "/" + e.ToString())
                     {
                         BlendFunc = CCBlendFunc.NonPremultiplied,
-                        PositionX = posX + eAco,
+                        PositionX = posX + screenSeparation,
                         PositionY = posY ,
                         AnchorPoint = posicion,
                         ScaleX = scaleX,
