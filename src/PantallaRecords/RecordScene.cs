@@ -197,7 +197,7 @@ namespace WingsSavior.PantallaRecords
             touchListener.OnTouchBegan = (touch, touchEvent) =>
             {
                 var locationOnScreen = touch.LocationOnScreen;
-                var node = (CCNode)(CCSprite)touchEvent.CurrentTarget;
+                var node = touchEvent.CurrentTarget;
                 var clickLocation = node.Layer.ScreenToWorldspace(locationOnScreen);
                 var clickWithinNodeBounds = node.BoundingBoxTransformedToWorld.ContainsPoint(clickLocation);
 

@@ -50,7 +50,7 @@ namespace WingsSavior.Common.Layers
             this.playerInfo = playerInfo;
 
             var showAd = new CCCallFunc(delegate () {
-                ((Activity)MainActivity.mActivity).RunOnUiThread(delegate ()
+                MainActivity.mActivity.RunOnUiThread(delegate ()
                 {
                     MainActivity.ShowAd();
                 });
