@@ -53,7 +53,6 @@ internal class SelectScene : CCScene
         {
             var target = (CCSprite)touchEvent.CurrentTarget;
             CCPoint touchLocation = target.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-            CCSize size = target.ContentSize;
 
             if (target.BoundingBoxTransformedToWorld.ContainsPoint(touchLocation) && finishedAnimation && canTouch)
             {
@@ -101,7 +100,6 @@ internal class SelectScene : CCScene
         {
             var target = (CCSprite)touchEvent.CurrentTarget;
             CCPoint touchLocation = target.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-            CCSize size = target.ContentSize;
 
             if (target.BoundingBoxTransformedToWorld.ContainsPoint(touchLocation) && canTouch && MainActivity.CheckNetworkState() == Xamarin.Essentials.NetworkAccess.Internet)
             {

@@ -107,7 +107,6 @@ namespace WingsSavior.PantallaHow
             {
 				var button = touchEvent.CurrentTarget as CCSprite;
                 var locationInNode = button.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-                var s = button.ContentSize;
                 var rect = button.BoundingBoxTransformedToWorld;
 
                 if (rect.ContainsPoint(locationInNode) && buttonNext.Opacity == 255)
@@ -147,7 +146,6 @@ namespace WingsSavior.PantallaHow
             {
 				var button = touchEvent.CurrentTarget as CCSprite;
                 var locationInNode = button.Layer.ScreenToWorldspace(touch.LocationOnScreen);
-                var s = button.ContentSize;
                 var rect = button.BoundingBoxTransformedToWorld;
 
                 if (rect.ContainsPoint(locationInNode))
