@@ -27,8 +27,6 @@ namespace WingsSavior.PantallaRecords
 
             var prefs = Android.App.Application.Context.GetSharedPreferences("UserInfo", FileCreationMode.Private);
             var prefEditor = prefs.Edit();
-            string myRealName = prefs.GetString("Name", "ME");
-            string id = prefs.GetString("ID", string.Empty);
             int myRealRank = prefs.GetInt("Rank", 99);
             int myRealScore = prefs.GetInt("Score", 0);
             string myRealPosition = prefs.GetInt("Position",7).ToString();
