@@ -200,7 +200,7 @@ namespace WingsSavior.PantallaRecords
         }
 
 
-        public void UpdateInfoNumbers( CCLayer layer ,List<CCSprite> list, int posX, int posY, string value, bool isRemoved, byte opacity, int orientation, CCPoint posicion, bool toRight, string type)
+        public void UpdateInfoNumbers( CCLayer layer ,List<CCSprite> list, int posX, int posY, string value, bool isRemoved, byte opacity, int separation, CCPoint posicion, bool toRight, string type)
         {
             if (!isRemoved)
             {
@@ -229,7 +229,7 @@ namespace WingsSavior.PantallaRecords
                 int screenSeparation = 0;
                 foreach (char e in value.ToString())
                 {
-                    screenSeparation = screenSeparation + orientation;
+                    screenSeparation = screenSeparation + separation;
                     CCSprite numberScore = new CCSprite(folder + "/" + e.ToString())
                     {
                         BlendFunc = CCBlendFunc.NonPremultiplied,

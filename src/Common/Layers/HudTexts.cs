@@ -88,7 +88,7 @@ namespace WingsSavior.Common.Layers
         }
 
         public void UpdateInfoNumbers(CCLayer layer, List<CCSprite> list,
-            int posX, int posY, int value, bool isRemoved, byte opacity, int orientation, CCPoint posicion, bool toRight, string type)
+            int posX, int posY, int value, bool isRemoved, byte opacity, int separation, CCPoint posicion, bool toRight, string type)
         {
             if (!isRemoved)
             {
@@ -107,7 +107,7 @@ namespace WingsSavior.Common.Layers
                 }
                 removeSpriteCharacters(list);
                 AddSpriteNumberOrLetters(layer, list, spriteSheetPath, posX, posY, scaleX, scaleY,
-                orientation, 0.1f, 1.0f, value.ToString(), 0, "zoomKeep", 10, posicion, toRight, 0f, 0f);
+                separation, 0.1f, 1.0f, value.ToString(), 0, "zoomKeep", 10, posicion, toRight, 0f, 0f);
                 foreach (var number in list)
                 {
                     SequenceAnimationSprite(number, 1, false, OpacityTo(.5f, opacity, "1.1"));
