@@ -348,11 +348,11 @@ namespace WingsSavior
             view.RunWithScene(gamePlayScene);
         }
 
-        public static float ConvertScreenSize(float toConvert, string width)
+        public static float ConvertScreenSize(float toConvert, string type)
         {
             float converted = 0.0f;
 
-            if (width == "height")
+            if (type == "height")
             {
                 converted = toConvert + ( screenYFactor * toConvert);
             }

@@ -111,8 +111,8 @@ namespace WingsSavior.Common.Layers
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 78),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 10),
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = MainActivity.ConvertScreenSize(1.3f, width: "width"),
-                ScaleY = MainActivity.ConvertScreenSize(1.3f, width: "height"),
+                ScaleX = MainActivity.ConvertScreenSize(1.3f, "width"),
+                ScaleY = MainActivity.ConvertScreenSize(1.3f, "height"),
                 Opacity = 0,
             };
 
@@ -122,8 +122,8 @@ namespace WingsSavior.Common.Layers
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 78),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 10),
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = MainActivity.ConvertScreenSize(1, width: "width"),
-                ScaleY = MainActivity.ConvertScreenSize(1, width: "height"),
+                ScaleX = MainActivity.ConvertScreenSize(1, "width"),
+                ScaleY = MainActivity.ConvertScreenSize(1, "height"),
                 Opacity = 0,
             };
         }
@@ -159,8 +159,8 @@ namespace WingsSavior.Common.Layers
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 24),
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = MainActivity.ConvertScreenSize(5, width: "width"),
-                ScaleY = MainActivity.ConvertScreenSize(5, width: "height"),
+                ScaleX = MainActivity.ConvertScreenSize(5, "width"),
+                ScaleY = MainActivity.ConvertScreenSize(5, "height"),
                 Opacity = 0,
             };
             AddChild(failedWord, 5);
@@ -172,8 +172,8 @@ namespace WingsSavior.Common.Layers
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 24),
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = MainActivity.ConvertScreenSize(10, width: "width"),
-                ScaleY = MainActivity.ConvertScreenSize(10, width: "height"),
+                ScaleX = MainActivity.ConvertScreenSize(10, "width"),
+                ScaleY = MainActivity.ConvertScreenSize(10, "height"),
                 Opacity = 0,
             };
             AddChild(passedWord, 5);
@@ -221,8 +221,8 @@ namespace WingsSavior.Common.Layers
                             new CCFiniteTimeAction[]
                             {
                                     ZoomTo(0.5f,
-                                           MainActivity.ConvertScreenSize(2.0f, width: "width"),
-                                           MainActivity.ConvertScreenSize(2.0f, width: "height"), "1.1")
+                                           MainActivity.ConvertScreenSize(2.0f, "width"),
+                                           MainActivity.ConvertScreenSize(2.0f, "height"), "1.1")
 
                             });
                     }
@@ -237,8 +237,8 @@ namespace WingsSavior.Common.Layers
                             new CCFiniteTimeAction[]
                             {
                                     ZoomTo(0.5f,
-                                           MainActivity.ConvertScreenSize(2.0f, width: "width"),
-                                           MainActivity.ConvertScreenSize(2.0f, width: "height"), "1.1")
+                                           MainActivity.ConvertScreenSize(2.0f, "width"),
+                                           MainActivity.ConvertScreenSize(2.0f, "height"), "1.1")
 
                             });
 
@@ -262,8 +262,8 @@ namespace WingsSavior.Common.Layers
                    new CCFiniteTimeAction[] 
                    {
                         ZoomTo(0.5f,
-                                MainActivity.ConvertScreenSize(1.8f, width: "width"),
-                                MainActivity.ConvertScreenSize(1.8f, width: "height"), "1.1"),
+                                MainActivity.ConvertScreenSize(1.8f, "width"),
+                                MainActivity.ConvertScreenSize(1.8f, "height"), "1.1"),
                         myAction,
                    });
         }
@@ -323,40 +323,40 @@ namespace WingsSavior.Common.Layers
                    new CCFiniteTimeAction[]{
 
                                ZoomTo(0.5f,
-                               MainActivity.ConvertScreenSize(1.2f, width: "width"),
-                               MainActivity.ConvertScreenSize(1.2f, width: "height"), "1.1"),
+                               MainActivity.ConvertScreenSize(1.2f, "width"),
+                               MainActivity.ConvertScreenSize(1.2f, "height"), "1.1"),
                    });
 
             SequenceAnimationSprite(forest, 1, false,
                 new CCFiniteTimeAction[]{
 
                             ZoomTo(0.5f,
-                            MainActivity.ConvertScreenSize(1.2f, width: "width"),
-                            MainActivity.ConvertScreenSize(1.2f, width: "height"), "1.1"),
+                            MainActivity.ConvertScreenSize(1.2f, "width"),
+                            MainActivity.ConvertScreenSize(1.2f, "height"), "1.1"),
                 });
 
             SequenceAnimationSprite(mountains, 1, false,
                 new CCFiniteTimeAction[]{
 
                             ZoomTo(0.5f,
-                            MainActivity.ConvertScreenSize(1.2f, width: "width"),
-                            MainActivity.ConvertScreenSize(1.2f, width: "height"), "1.1"),
+                            MainActivity.ConvertScreenSize(1.2f, "width"),
+                            MainActivity.ConvertScreenSize(1.2f, "height"), "1.1"),
                 });
 
             SequenceAnimationSprite(city, 1, false,
                   new CCFiniteTimeAction[]{
 
                                 ZoomTo(0.5f,
-                                MainActivity.ConvertScreenSize(1.2f, width: "width"),
-                                MainActivity.ConvertScreenSize(1.2f, width: "height"), "1.1"),
+                                MainActivity.ConvertScreenSize(1.2f, "width"),
+                                MainActivity.ConvertScreenSize(1.2f, "height"), "1.1"),
                   });
 
             SequenceAnimationSprite(beach, 1, false,
               new CCFiniteTimeAction[]{
 
                             ZoomTo(0.5f,
-                            MainActivity.ConvertScreenSize(1.2f, width: "width"),
-                            MainActivity.ConvertScreenSize(1.2f, width: "height"), "1.1"),
+                            MainActivity.ConvertScreenSize(1.2f, "width"),
+                            MainActivity.ConvertScreenSize(1.2f, "height"), "1.1"),
               });
 
             SequenceAnimationSprite(background, 1, false,
@@ -386,8 +386,8 @@ namespace WingsSavior.Common.Layers
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 19),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 17),
                 AnchorPoint = Constants.mLeft,
-                ScaleX = MainActivity.ConvertScreenSize(1.3f, width: "width"),
-                ScaleY = MainActivity.ConvertScreenSize(1.3f, width: "height"),
+                ScaleX = MainActivity.ConvertScreenSize(1.3f, "width"),
+                ScaleY = MainActivity.ConvertScreenSize(1.3f, "height"),
                 Opacity = 255,
             };
             AddChild(startText, 2);
@@ -561,8 +561,8 @@ namespace WingsSavior.Common.Layers
                             PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 80),
                             PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 63),
                             AnchorPoint = Constants.mMiddle,
-                            ScaleX = MainActivity.ConvertScreenSize(0.5f, width: "width"),
-                            ScaleY = MainActivity.ConvertScreenSize(0.5f, width: "height"),
+                            ScaleX = MainActivity.ConvertScreenSize(0.5f, "width"),
+                            ScaleY = MainActivity.ConvertScreenSize(0.5f, "height"),
                             Opacity = 255,
                         };
                         AddChild(outerSpace, 3);
@@ -580,8 +580,8 @@ namespace WingsSavior.Common.Layers
                     PositionX = point[0],
                     PositionY = point[1],
                     AnchorPoint = Constants.mMiddle,
-                    ScaleX = MainActivity.ConvertScreenSize(2.5f, width: "width"),
-                    ScaleY = MainActivity.ConvertScreenSize(2.5f, width: "height"),
+                    ScaleX = MainActivity.ConvertScreenSize(2.5f, "width"),
+                    ScaleY = MainActivity.ConvertScreenSize(2.5f, "height"),
                     Opacity = 255,
                 };
                 AddChild(activePoint, 2);
@@ -597,8 +597,8 @@ namespace WingsSavior.Common.Layers
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 80),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 63),
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = MainActivity.ConvertScreenSize(0.5f, width: "width"),
-                ScaleY = MainActivity.ConvertScreenSize(0.5f, width: "height"),
+                ScaleX = MainActivity.ConvertScreenSize(0.5f, "width"),
+                ScaleY = MainActivity.ConvertScreenSize(0.5f, "height"),
                 Opacity = 0,
             };
             AddChild(outerSpaceActivated, 2);
@@ -610,8 +610,8 @@ namespace WingsSavior.Common.Layers
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 28),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 70),
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = MainActivity.ConvertScreenSize(0.5f, width: "width"),
-                ScaleY = MainActivity.ConvertScreenSize(0.5f, width: "height"),
+                ScaleX = MainActivity.ConvertScreenSize(0.5f, "width"),
+                ScaleY = MainActivity.ConvertScreenSize(0.5f, "height"),
                 Opacity = 0,
             };
             AddChild(planetActivated, 2);
@@ -623,8 +623,8 @@ namespace WingsSavior.Common.Layers
                 PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 47),
                 PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 44),
                 AnchorPoint = Constants.mMiddle,
-                ScaleX = MainActivity.ConvertScreenSize(25, width: "width"),
-                ScaleY = MainActivity.ConvertScreenSize(25, width: "height"),
+                ScaleX = MainActivity.ConvertScreenSize(25, "width"),
+                ScaleY = MainActivity.ConvertScreenSize(25, "height"),
                 Opacity = 0,
             };
             AddChild(localizationText, 2);
@@ -643,8 +643,8 @@ namespace WingsSavior.Common.Layers
                     {
                         WaitAction(waitFor),
                         ZoomTo(0.5f,
-                                MainActivity.ConvertScreenSize(1.3f, width: "width"),
-                                MainActivity.ConvertScreenSize(1.3f, width: "height"), "1.1")
+                                MainActivity.ConvertScreenSize(1.3f, "width"),
+                                MainActivity.ConvertScreenSize(1.3f, "height"), "1.1")
                     });
 
             SequenceAnimationSprite(localizationText, 1, false,
@@ -694,8 +694,8 @@ namespace WingsSavior.Common.Layers
                     PositionX = MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
                     PositionY = MainActivity.GiveMePercentage(MainActivity.screenTop, 56),
                     AnchorPoint = Constants.mMiddle,
-                    ScaleX = MainActivity.ConvertScreenSize(25, width: "width"),
-                    ScaleY = MainActivity.ConvertScreenSize(25, width: "height"),
+                    ScaleX = MainActivity.ConvertScreenSize(25, "width"),
+                    ScaleY = MainActivity.ConvertScreenSize(25, "height"),
                     Opacity = 0,
                 };
                 AddChild(activePoint, 2);
@@ -712,8 +712,8 @@ namespace WingsSavior.Common.Layers
                     new CCFiniteTimeAction[]
                     {
                         ZoomTo(0.5f,
-                                MainActivity.ConvertScreenSize(2.5f, width: "width"),
-                                MainActivity.ConvertScreenSize(2.5f, width: "height"), "1.1")
+                                MainActivity.ConvertScreenSize(2.5f, "width"),
+                                MainActivity.ConvertScreenSize(2.5f, "height"), "1.1")
 
                     });
 
@@ -732,8 +732,8 @@ namespace WingsSavior.Common.Layers
             if (!isRemoved)
             {
                 string path = "Hud/Numbers/Simple";
-                float scaleX = MainActivity.ConvertScreenSize(2, width: "width");
-                float scaleY = MainActivity.ConvertScreenSize(2, width: "height");
+                float scaleX = MainActivity.ConvertScreenSize(2, "width");
+                float scaleY = MainActivity.ConvertScreenSize(2, "height");
                 removeSpriteCharacters(list);
                 AddSpriteNumberOrLetters(layer, list, path, posX, posY, scaleX, scaleY, separation, 0.1f, 1, Convert.ToString(value), 0, "zoomKeep", 10, posicion, toRight);
 
