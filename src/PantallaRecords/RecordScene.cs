@@ -38,8 +38,7 @@ namespace WingsSavior.PantallaRecords
             AddLayer(imageLayer, 0);
             AddLayer(textLayer, 0);
 
-            List <TableRecords> myTableSQL = new List<TableRecords>();
-            myTableSQL = new List<TableRecords>
+            List <TableRecords> myTableRecords = new List<TableRecords>
             {
                 new TableRecords
                 {
@@ -91,7 +90,7 @@ namespace WingsSavior.PantallaRecords
             string myLastPosString = "7";
             int score1 = datoScore * datoEfficiency / datoRank;
             bool putMe = true;
-            foreach (TableRecords element in myTableSQL)
+            foreach (TableRecords element in myTableRecords)
             {
                 string name = element.Name;
                 int scoreOrigin = element.Score;
