@@ -7,9 +7,9 @@ namespace WingsSavior.Common.Layers.Player
     {
         public CCSpriteSheet spriteSheetHelice;
         public bool activateAnimations = true;
-        private bool activateSuport1 = false;
-        private bool activateSuport2 = false;
-        private bool activateSuport3 = false;
+        private bool activateSupport1 = false;
+        private bool activateSupport2 = false;
+        private bool activateSupport3 = false;
 
         public BluePlayerCharacteristics(Player player, PlayerTypes playerType, PlayerCommon playerCommon, int numberStars)
         {
@@ -199,9 +199,9 @@ namespace WingsSavior.Common.Layers.Player
 
             if (jugador.playerCommon.rankStars.Count == 1)
             {
-                if (!activateSuport1)
+                if (!activateSupport1)
                 {
-                    activateSuport1 = true;
+                    activateSupport1 = true;
                     soporteAnimation1.Opacity = 255;
                     var hide = new CCCallFunc(delegate
                     {
@@ -217,9 +217,9 @@ namespace WingsSavior.Common.Layers.Player
             }
             else if (jugador.playerCommon.rankStars.Count == 2)
             {
-                if (!activateSuport2)
+                if (!activateSupport2)
                 {
-                    activateSuport2 = true;
+                    activateSupport2 = true;
                     soporteAnimation2.Opacity = 255;
                     var hide = new CCCallFunc(delegate
                     {
@@ -235,9 +235,9 @@ namespace WingsSavior.Common.Layers.Player
             } 
             else if(jugador.playerCommon.rankStars.Count == 3)
             {
-                if (!activateSuport3)
+                if (!activateSupport3)
                 {
-                    activateSuport3 = true;
+                    activateSupport3 = true;
                     soporteAnimation3.Opacity = 255;
                     var hide = new CCCallFunc(delegate
                     {
