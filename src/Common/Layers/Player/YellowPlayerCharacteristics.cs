@@ -76,7 +76,7 @@ namespace WingsSavior.Common.Layers.Player
         public override void Actions(Player player, Bullets bullets, HudPlayerInfo playerInfo)
         {
             MoreActions(playerInfo, bullets);
-            // Destelloo de disparo, siempre que sea posible disparar se mostraran, de lo contrario seran invisibles
+            // Destello de disparo, siempre que sea posible disparar se mostraran, de lo contrario seran invisibles
             if (player.playerMovement.estoyInmovil)
             {
                 this.destelloDisparo.Opacity = 255;
@@ -273,16 +273,16 @@ namespace WingsSavior.Common.Layers.Player
         private void ProtectionAnimations(Bullets bullets, Player jugador)
         {
 
-            // Activa las animaciones del efecto de la barreara
+            // Activa las animaciones del efecto de la barrera
             if (this.activateAnimations)
             {
                 // Asegura que si se este activando
                 this.activateAnimations = false;
 
-                // Revisa que barreara debe mostrar
+                // Revisa que barrera debe mostrar
                 ProtectionVisibility(bullets);
                 
-                // Animaciones de la barrear obtenida
+                // Animaciones de la barrera obtenida
                 SequenceAnimationSprite(bullets.protection1, 1, false, new CCFiniteTimeAction[] { ZoomTo(0.5f, 1.1f, 1.1f, "1.2"), WaitAction(vidaFriend), ZoomTo(1f, 25, 25, "1.1") });
                 SequenceAnimationSprite(bullets.protection2, 1, false, new CCFiniteTimeAction[] { ZoomTo(0.5f, 1.2f, 1.2f, "1.2"), WaitAction(vidaFriend), ZoomTo(1f, 25, 25, "1.1") });
                 SequenceAnimationSprite(bullets.protection3, 1, false, new CCFiniteTimeAction[] { ZoomTo(0.5f, 1.3f, 1.3f, "1.2"), WaitAction(vidaFriend), ZoomTo(1f, 25, 25, "1.1") });
