@@ -460,14 +460,14 @@ namespace WingsSavior.Common.Layers.Player
             };
             layer.AddChild(exploFirst, 0);
 
-            CCCallFunc removeButton = new CCCallFunc(() =>
+            CCCallFunc removeExploFirst = new CCCallFunc(() =>
             {
                 exploFirst.RemoveFromParent();
             });
             Animations.SequenceAnimationSprite(exploFirst, 1, false,
                 Animations.ZoomTo(0.2f, MainActivity.ConvertScreenSize(2.5f, "width"), MainActivity.ConvertScreenSize(2.5f, "height")),
                 Animations.ZoomTo(0.5f, MainActivity.ConvertScreenSize(29f, "width"), 0f),
-                removeButton
+                removeExploFirst
                 );
             ExplosionFragments(layer, posX, posY + MainActivity.GiveMePercentage(MainActivity.screenTop, 14f));
         }
@@ -493,7 +493,7 @@ namespace WingsSavior.Common.Layers.Player
                 ScaleY = 0f
             };
             layer.AddChild(frag1, 0);
-            CCCallFunc removeButton = new CCCallFunc(() =>
+            CCCallFunc removeFragment = new CCCallFunc(() =>
             {
                 frag1.RemoveFromParent();
             });
@@ -513,7 +513,7 @@ namespace WingsSavior.Common.Layers.Player
             Animations.SequenceAnimationSprite(frag1, 1, false,
                 Animations.WaitAction(delay),
                 Animations.WaitAction(1f),
-                removeButton
+                removeFragment
             );
             Animations.SequenceAnimationSprite(frag1, 1, false,
                 Animations.WaitAction(delay),
