@@ -298,7 +298,7 @@ namespace WingsSavior.Common.Layers.Player
                 }
             }
         }
-        public void AnimateFriendEnter(Player player, int numberFriend, int originX, int originY, int destX, int destY, float speed, float originalScale, float endScale)
+        public void AnimateFriendEnter(Player player, int numberFriend, int originX, int originY, int destX, int destY, float duration, float originalScale, float endScale)
         {
             string type = "2.1";
 
@@ -312,13 +312,13 @@ namespace WingsSavior.Common.Layers.Player
             player.playerMovement.listNormal[numberFriend][1].Sprite.Scale = originalScale;
             player.playerMovement.listNormal[numberFriend][2].Sprite.Scale = originalScale;
 
-            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][0].Sprite, 1, false, Animations.MoveTo(speed, destX, destY, type));
-            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][1].Sprite, 1, false, Animations.MoveTo(speed, destX, destY, type));
-            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][2].Sprite, 1, false, Animations.MoveTo(speed, destX, destY, type));
-            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][0].Sprite, 1, false, Animations.MoveTo(speed, destX, destY, type));
-            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][0].Sprite, 1, false, Animations.ZoomTo(speed, endScale, endScale, type));
-            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][1].Sprite, 1, false, Animations.ZoomTo(speed, endScale, endScale, type));
-            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][2].Sprite, 1, false, Animations.ZoomTo(speed, endScale, endScale, type));
+            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][0].Sprite, 1, false, Animations.MoveTo(duration, destX, destY, type));
+            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][1].Sprite, 1, false, Animations.MoveTo(duration, destX, destY, type));
+            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][2].Sprite, 1, false, Animations.MoveTo(duration, destX, destY, type));
+            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][0].Sprite, 1, false, Animations.MoveTo(duration, destX, destY, type));
+            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][0].Sprite, 1, false, Animations.ZoomTo(duration, endScale, endScale, type));
+            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][1].Sprite, 1, false, Animations.ZoomTo(duration, endScale, endScale, type));
+            Animations.SequenceAnimationSprite(player.playerMovement.listNormal[numberFriend][2].Sprite, 1, false, Animations.ZoomTo(duration, endScale, endScale, type));
         }
         public void AddProtection()
         {
