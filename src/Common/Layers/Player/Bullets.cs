@@ -559,7 +559,7 @@ namespace WingsSavior.Common.Layers.Player
             base.AddChild(misil, 0);
 
             CCSpriteSheet spriteSheetTest = new CCSpriteSheet("Player/BluePlayer/bomba1.plist");
-            CCSprite test = new CCSprite()
+            CCSprite bomba = new CCSprite()
             {
                 ScaleX = 0,
                 ScaleY = 0,
@@ -570,8 +570,8 @@ namespace WingsSavior.Common.Layers.Player
                 SpriteFrame = spriteSheetTest.Frames[0],
                 Opacity = 255
             };
-            bombs.Add(test);
-            base.AddChild(test, 0);
+            bombs.Add(bomba);
+            base.AddChild(bomba, 0);
 
 
 
@@ -584,15 +584,15 @@ namespace WingsSavior.Common.Layers.Player
             var addBomb = new CCCallFunc(delegate
             {
                 WingsSavior.Menu.TextMenuLayer.PlayMySound(this.mySoundPool, this.exploL1, 300.3f, 300.3f);
-                Animations.SequenceAnimationSprite(test, 1, false, Animations.ZoomTo(0.4f, MainActivity.ConvertScreenSize(2.5f, "width"), MainActivity.ConvertScreenSize(2.5f, "height"), "1.1"));
+                Animations.SequenceAnimationSprite(bomba, 1, false, Animations.ZoomTo(0.4f, MainActivity.ConvertScreenSize(2.5f, "width"), MainActivity.ConvertScreenSize(2.5f, "height"), "1.1"));
             });
             var explosion = new CCCallFunc(delegate
             {
                 misil.RemoveFromParent(true);
                 var animate = new CCAnimate(new CCAnimation(spriteSheetTest.Frames, 0.1f));
-                test.RunActions(new CCFiniteTimeAction[] { animate });
+                bomba.RunActions(new CCFiniteTimeAction[] { animate });
 
-                SequenceAnimationSprite(test, 1, false, WaitAction(0.4f), Animations.OpacityTo(0.2f, 0, "1.1"));
+                SequenceAnimationSprite(bomba, 1, false, WaitAction(0.4f), Animations.OpacityTo(0.2f, 0, "1.1"));
                 WhiteEffect();
             });
             var removeMissil = new CCCallFunc(delegate
@@ -600,12 +600,12 @@ namespace WingsSavior.Common.Layers.Player
                 
                 var removeBomb = new CCCallFunc(delegate
                 {
-                    test.RemoveFromParent(true);
-                    bombs.Remove(test);
+                    bomba.RemoveFromParent(true);
+                    bombs.Remove(bomba);
                 });
-                SequenceAnimationSprite(test, 1, false, Animations.ZoomTo(0.3f, 0, 0, "1.1"), WaitAction(0.3f), removeBomb);
+                SequenceAnimationSprite(bomba, 1, false, Animations.ZoomTo(0.3f, 0, 0, "1.1"), WaitAction(0.3f), removeBomb);
             });
-            SequenceAnimationSprite(test, 1, false, WaitAction(0.7f), moveMissile, WaitAction(0.5f), addBomb, WaitAction(0.35f), explosion, WaitAction(0.3f), removeMissil);
+            SequenceAnimationSprite(bomba, 1, false, WaitAction(0.7f), moveMissile, WaitAction(0.5f), addBomb, WaitAction(0.35f), explosion, WaitAction(0.3f), removeMissil);
         }
 
         public void BlueBomb3(Player player)
@@ -625,7 +625,7 @@ namespace WingsSavior.Common.Layers.Player
             base.AddChild(misil, 0);
 
             CCSpriteSheet spriteSheetTest = new CCSpriteSheet("Player/BluePlayer/bomba3.plist");
-            CCSprite test = new CCSprite()
+            CCSprite bomba = new CCSprite()
             {
                 ScaleX = 0,
                 ScaleY = 0,
@@ -636,8 +636,8 @@ namespace WingsSavior.Common.Layers.Player
                 SpriteFrame = spriteSheetTest.Frames[0],
                 Opacity = 255
             };
-            bombs.Add(test);
-            base.AddChild(test, 0);
+            bombs.Add(bomba);
+            base.AddChild(bomba, 0);
 
             var moveMissile = new CCCallFunc(delegate
             {
@@ -652,25 +652,25 @@ namespace WingsSavior.Common.Layers.Player
             });
             var addBomb = new CCCallFunc(delegate
             {
-                Animations.SequenceAnimationSprite(test, 1, false, Animations.ZoomTo(0.4f, MainActivity.ConvertScreenSize(4f, "width"), MainActivity.ConvertScreenSize(4f, "height"), "1.1"));
+                Animations.SequenceAnimationSprite(bomba, 1, false, Animations.ZoomTo(0.4f, MainActivity.ConvertScreenSize(4f, "width"), MainActivity.ConvertScreenSize(4f, "height"), "1.1"));
             });
             var explosion = new CCCallFunc(delegate
             {
                 misil.RemoveFromParent(true);
                 var animate = new CCAnimate(new CCAnimation(spriteSheetTest.Frames, 0.1f));
-                test.RunActions(new CCFiniteTimeAction[] { animate });
+                bomba.RunActions(new CCFiniteTimeAction[] { animate });
                 WhiteEffect();
             });
             var removeMissil = new CCCallFunc(delegate
             {
                 var removeBomb = new CCCallFunc(delegate
                 {
-                    test.RemoveFromParent(true);
-                    bombs.Remove(test);
+                    bomba.RemoveFromParent(true);
+                    bombs.Remove(bomba);
                 });
-                SequenceAnimationSprite(test, 1, false, Animations.ZoomTo(0.8f, MainActivity.ConvertScreenSize(100f, "width"), 0, "1.1"), WaitAction(0.3f), removeBomb);
+                SequenceAnimationSprite(bomba, 1, false, Animations.ZoomTo(0.8f, MainActivity.ConvertScreenSize(100f, "width"), 0, "1.1"), WaitAction(0.3f), removeBomb);
             });
-            SequenceAnimationSprite(test, 1, false, moveMissile, WaitAction(1.4f), addBomb, WaitAction(0.35f), explosion, playSound, WaitAction(0.7f), removeMissil);
+            SequenceAnimationSprite(bomba, 1, false, moveMissile, WaitAction(1.4f), addBomb, WaitAction(0.35f), explosion, playSound, WaitAction(0.7f), removeMissil);
         }
 
         
@@ -694,7 +694,7 @@ namespace WingsSavior.Common.Layers.Player
             base.AddChild(misil, 0);
 
             CCSpriteSheet spriteSheetTest = new CCSpriteSheet("Player/BluePlayer/bomba2.plist");
-            CCSprite test = new CCSprite()
+            CCSprite bomba = new CCSprite()
             {
                 ScaleX = 0,
                 ScaleY = 0,
@@ -705,38 +705,38 @@ namespace WingsSavior.Common.Layers.Player
                 SpriteFrame = spriteSheetTest.Frames[0],
                 Opacity = 255
             };
-            bombs.Add(test);
-            base.AddChild(test, 0);
+            bombs.Add(bomba);
+            base.AddChild(bomba, 0);
 
             var moveMissile = new CCCallFunc(delegate
             {
                 misil.Opacity = 255;
-                test.Opacity = 255;
+                bomba.Opacity = 255;
                 Animations.SequenceAnimationSprite(misil, 1, false, Animations.MoveTo(1.4f, posX2, posY2, "1.1"));
                 Animations.SequenceAnimationSprite(misil, 1, false, WaitAction(0.3f), Animations.ZoomTo(0.5f, 0, 0, "1.1"));
             });
             var addBomb = new CCCallFunc(delegate
             {
                 WingsSavior.Menu.TextMenuLayer.PlayMySound(this.mySoundPool, this.exploL2, 300.3f, 300.3f);
-                Animations.SequenceAnimationSprite(test, 1, false, Animations.ZoomTo(0.4f, MainActivity.ConvertScreenSize(3f, "width"), MainActivity.ConvertScreenSize(3f, "height"), "1.1"));
+                Animations.SequenceAnimationSprite(bomba, 1, false, Animations.ZoomTo(0.4f, MainActivity.ConvertScreenSize(3f, "width"), MainActivity.ConvertScreenSize(3f, "height"), "1.1"));
             });
             var explosion = new CCCallFunc(delegate
             {
                 misil.RemoveFromParent(true);
                 var animate = new CCAnimate(new CCAnimation(spriteSheetTest.Frames, 0.1f));
-                test.RunActions(new CCFiniteTimeAction[] { animate });
+                bomba.RunActions(new CCFiniteTimeAction[] { animate });
                 WhiteEffect();
             });
             var removeMissil = new CCCallFunc(delegate
             {
                 var removeBomb = new CCCallFunc(delegate
                 {
-                    test.RemoveFromParent(true);
-                    bombs.Remove(test);
+                    bomba.RemoveFromParent(true);
+                    bombs.Remove(bomba);
                 });
-                SequenceAnimationSprite(test, 1, false, Animations.ZoomTo(0.3f, 0, 0, "1.1"), removeBomb);
+                SequenceAnimationSprite(bomba, 1, false, Animations.ZoomTo(0.3f, 0, 0, "1.1"), removeBomb);
             });
-            SequenceAnimationSprite(test, 1, false, WaitAction(0.3f), WaitAction(wait), moveMissile, WaitAction(1.1f), addBomb, WaitAction(0.3f), explosion, removeMissil);
+            SequenceAnimationSprite(bomba, 1, false, WaitAction(0.3f), WaitAction(wait), moveMissile, WaitAction(1.1f), addBomb, WaitAction(0.3f), explosion, removeMissil);
         }
         public void BlueBomb(Player player, int counter)
         {
