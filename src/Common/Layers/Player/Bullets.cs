@@ -167,7 +167,7 @@ namespace WingsSavior.Common.Layers.Player
 
         public void YellowPlayerBullet(Player player, string bulletType, float posX, float posY, float sizeX, float sizeY, float sizeXMaxFactor)
         {
-            var backgroundHigh = MainActivity.GiveMePercentage(MainActivity.screenTop, 3.5f);
+            var bulletOffsetY = MainActivity.GiveMePercentage(MainActivity.screenTop, 3.5f);
 
             bulletType = "Player/YellowPlayer/yellow_bullet";
             CCSprite bala = new CCSprite(bulletType)
@@ -175,7 +175,7 @@ namespace WingsSavior.Common.Layers.Player
                 ScaleX = sizeX,
                 ScaleY = sizeY,
                 PositionX = posX + 2,
-                PositionY = posY + backgroundHigh,
+                PositionY = posY + bulletOffsetY,
                 Opacity = 255,
                 AnchorPoint = CCPoint.AnchorMiddleBottom,
                 BlendFunc = CCBlendFunc.NonPremultiplied,
@@ -364,14 +364,14 @@ namespace WingsSavior.Common.Layers.Player
 
         public void BluePlayerBullet(Player player, float posX, float posY, float sizeX, float sizeY)
         {
-            var backgroundHigh = MainActivity.GiveMePercentage(MainActivity.screenTop, 7f);
+            var bulletOffsetY = MainActivity.GiveMePercentage(MainActivity.screenTop, 7f);
 
             CCSprite bala = new CCSprite("Player/BluePlayer/blue_bullet")
             {
                 ScaleX = sizeX,
                 ScaleY = sizeY,
                 PositionX = posX + 2,
-                PositionY = posY + backgroundHigh,
+                PositionY = posY + bulletOffsetY,
                 Opacity = 255,
                 AnchorPoint = CCPoint.AnchorMiddleBottom,
                 BlendFunc = CCBlendFunc.NonPremultiplied,
@@ -891,7 +891,7 @@ namespace WingsSavior.Common.Layers.Player
         }
         public void RedPlayerBullet(Player player, string bulletType, float posX, float posY, float sizeX, float sizeY, float sizeXMaxFactor)
         {
-            var backgroundHigh = MainActivity.GiveMePercentage(MainActivity.screenTop, 3.52f);
+            var bulletOffsetY = MainActivity.GiveMePercentage(MainActivity.screenTop, 3.52f);
 
             var size = MainActivity.ConvertScreenSize(0.5f, "width");
             if (player.playerCommon.rankStars.Count == 0)
@@ -902,7 +902,7 @@ namespace WingsSavior.Common.Layers.Player
                 {
                     Scale = size,
                     PositionX = posX,
-                    PositionY = posY + backgroundHigh,
+                    PositionY = posY + bulletOffsetY,
                     Opacity = 255,
                     AnchorPoint = CCPoint.AnchorMiddleBottom,
                     BlendFunc = CCBlendFunc.NonPremultiplied,
