@@ -156,11 +156,11 @@ namespace WingsSavior.Common.Layers.Player
 
         public override void AddBulletPlayer(Player jugador, Bullets bullets, string bulletType, float posX, float posY)
         {
-            if (jugador.avoidFiring && !jugador.waitBullets)
+            if (jugador.readyToFire && !jugador.waitBullets)
             {
                 bullets.AddBullet(jugador, bulletType, posX + MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
                 posY, jugador.playerType.tamanoBalaX, jugador.playerType.tamanoBalaY, jugador.sizeXMaxFactor);
-                jugador.avoidFiring = false;
+                jugador.readyToFire = false;
             }
         }
 

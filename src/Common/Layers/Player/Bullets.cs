@@ -824,7 +824,7 @@ namespace WingsSavior.Common.Layers.Player
         public void RedRayAnimation(Player player, string type, float duration)
         {
             player.playerCharacteristics.specialActivated = true;
-            player.avoidFiring = true;
+            player.readyToFire = true;
             float sizeX = MainActivity.ConvertScreenSize(1.2f, "width");
 
             var addSpecialRay1 = new CCCallFunc(delegate
@@ -867,7 +867,7 @@ namespace WingsSavior.Common.Layers.Player
                         SequenceAnimationSprite(ray3, 1, false, Animations.ZoomTo(0.5f, 0, MainActivity.ConvertScreenSize(1.63f, "width"), "1.1"));
                         break;
                 }
-                player.avoidFiring = false;
+                player.readyToFire = false;
                 player.isUsingSpecial = false;
                 player.playerCharacteristics.specialActivated = false;
             });

@@ -24,7 +24,7 @@ namespace WingsSavior.Common.Layers.Player
         public float effectSizeXFire;
         public float effectSizeYFire;
         public bool continueGame;
-        public bool avoidFiring = true;
+        public bool readyToFire = true;
         public bool waitBullets;
         public bool isPlayerDead;
         public bool detieneToque;
@@ -129,9 +129,9 @@ namespace WingsSavior.Common.Layers.Player
         {
             tiempoBullet += frameTimeInSeconds;
             if ((playerType.bulletFrequency - tiempoBullet) < 0 
-                && !avoidFiring && canFire)
+                && !readyToFire && canFire)
             {
-                avoidFiring = true;
+                readyToFire = true;
                 tiempoBullet = 0;
                 countBullets++;
             }

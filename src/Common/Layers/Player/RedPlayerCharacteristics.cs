@@ -127,12 +127,12 @@ namespace WingsSavior.Common.Layers.Player
 
         public override void AddBulletPlayer(Player jugador, Bullets bullets, string bulletType, float posX, float posY)
         {
-            if (jugador.avoidFiring && !jugador.waitBullets && !jugador.isUsingSpecial)
+            if (jugador.readyToFire && !jugador.waitBullets && !jugador.isUsingSpecial)
             {
                 bullets.AddBullet(jugador, bulletType, posX + MainActivity.GiveMePercentage(MainActivity.screenRight, 50),
                 posY + MainActivity.GiveMePercentage(MainActivity.screenTop, 2), jugador.playerType.tamanoBalaX, jugador.playerType.tamanoBalaY,
                 jugador.sizeXMaxFactor);
-                jugador.avoidFiring = false;
+                jugador.readyToFire = false;
             }
         }
 

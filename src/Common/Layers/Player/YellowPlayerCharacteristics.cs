@@ -103,11 +103,11 @@ namespace WingsSavior.Common.Layers.Player
         public override void AddBulletPlayer(Player jugador, Bullets bullets, string bulletType, float posX, float posY)
         {
             // Cada que se pueda disparar el arreglo booleano es verdadero y se anade la bala
-            if (jugador.avoidFiring && jugador.waitBullets == false)
+            if (jugador.readyToFire && jugador.waitBullets == false)
             {
                 bullets.AddBullet(jugador, bulletType, posX + MainActivity.GiveMePercentage(MainActivity.screenRight, 50), posY, jugador.playerType.tamanoBalaX, jugador.playerType.tamanoBalaY, jugador.sizeXMaxFactor); 
 
-                jugador.avoidFiring = false;
+                jugador.readyToFire = false;
                 SequenceAnimationSprite(this.destelloDisparo, 1, false, new CCFiniteTimeAction[] { ZoomTo(0.1f, 1, 1, "1.1"), ZoomTo(0.1f, 1, 0, "1.1") });
 
             }
